@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum NameColor
+{
+	eUSER,
+	eOTHERUSER,
+	eGROUP,
+	eNPC,
+	eMOB,
+	MAX
+}

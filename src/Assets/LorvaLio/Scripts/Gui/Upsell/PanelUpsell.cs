@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum UpsellState
+{
+	SponsorScreen,
+	HelpfulHintsScreen,
+	ExitUpsell
+}

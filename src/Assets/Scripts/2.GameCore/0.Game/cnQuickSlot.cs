@@ -1,0 +1,164 @@
+using UnityEngine;
+
+public class cnQuickSlot : MonoBehaviour
+{
+	private InventoryManagerScript mInventoryManagerScript;
+
+	public GameObject mInventoryManager;
+
+	public Rect QuickPanelRect;
+
+	public Rect EquippedContentRect;
+
+	public Rect RectQuickSlotBG;
+
+	public Texture QuickSlotBG;
+
+	public int df;
+
+	public int bsize;
+
+	public void OnOwnGUI(bool bEnClick)
+	{
+		DoQuick(bEnClick);
+	}
+
+	private void Update()
+	{
+		if (localized.MacroChat == eMacroChat.USE && Input.GetKey(localized.MacroChatKey))
+		{
+			return;
+		}
+		if (Input.GetKeyDown(KeyCode.Alpha5))
+		{
+			if (InventoryManagerScript.QuickItem[0] <= 0)
+			{
+				return;
+			}
+			cnEvent cnEvent2 = new cnEvent(11, 16);
+			cnEvent2[0] = 0;
+			cnEvent.SendEvent(cnEvent2);
+			Logger.Log("UseQuick 1");
+		}
+		else if (Input.GetKeyDown(KeyCode.Alpha6))
+		{
+			if (InventoryManagerScript.QuickItem[1] <= 0)
+			{
+				return;
+			}
+			cnEvent cnEvent3 = new cnEvent(11, 16);
+			cnEvent3[0] = 1;
+			cnEvent.SendEvent(cnEvent3);
+			Logger.Log("UseQuick 2");
+		}
+		else if (Input.GetKeyDown(KeyCode.Alpha7))
+		{
+			if (InventoryManagerScript.QuickItem[2] <= 0)
+			{
+				return;
+			}
+			cnEvent cnEvent4 = new cnEvent(11, 16);
+			cnEvent4[0] = 2;
+			cnEvent.SendEvent(cnEvent4);
+			Logger.Log("UseQuick 3");
+		}
+		else if (Input.GetKeyDown(KeyCode.Alpha8))
+		{
+			if (InventoryManagerScript.QuickItem[3] <= 0)
+			{
+				return;
+			}
+			cnEvent cnEvent5 = new cnEvent(11, 16);
+			cnEvent5[0] = 3;
+			cnEvent.SendEvent(cnEvent5);
+			Logger.Log("UseQuick 4");
+		}
+		else if (Input.GetKeyDown(KeyCode.Alpha9))
+		{
+			if (InventoryManagerScript.QuickItem[4] <= 0)
+			{
+				return;
+			}
+			cnEvent cnEvent6 = new cnEvent(11, 16);
+			cnEvent6[0] = 4;
+			cnEvent.SendEvent(cnEvent6);
+			Logger.Log("UseQuick 5");
+		}
+		else if (Input.GetKeyDown(KeyCode.Alpha0))
+		{
+			if (InventoryManagerScript.QuickItem[5] > 0)
+			{
+				cnEvent cnEvent7 = new cnEvent(11, 16);
+				cnEvent7[0] = 5;
+				cnEvent.SendEvent(cnEvent7);
+			}
+		}
+		else if (Input.GetKeyDown(KeyCode.KeypadMinus))
+		{
+			if (InventoryManagerScript.QuickItem[6] > 0)
+			{
+				cnEvent cnEvent8 = new cnEvent(11, 16);
+				cnEvent8[0] = 6;
+				cnEvent.SendEvent(cnEvent8);
+			}
+		}
+		else if (Input.GetKeyDown(KeyCode.KeypadEquals) && InventoryManagerScript.QuickItem[7] > 0)
+		{
+			cnEvent cnEvent9 = new cnEvent(11, 16);
+			cnEvent9[0] = 7;
+			cnEvent.SendEvent(cnEvent9);
+		}
+	}
+
+	private void DoQuick(bool bEnClick)
+	{
+		GUI.DrawTexture(RectQuickSlotBG, QuickSlotBG);
+		GUI.BeginGroup(QuickPanelRect);
+		GUI.BeginGroup(EquippedContentRect);
+		df = 1;
+		bsize = 34;
+		for (int num = 0; num < 8; num++)
+		{
+			if (InventoryManagerScript.QuickItem[num] > 0)
+			{
+				if (InventoryManagerScript.QuickInfo[num].t != null)
+				{
+					GUIStyle style = mInventoryManagerScript.FFSlot;
+					bool enabled = GUI.enabled;
+					if (InventoryManagerScript.QuickInfo[num].bEmpty)
+					{
+						GUI.enabled = false;
+					}
+					Rect position = new Rect((float)(num * (bsize + df)), 0f, bsize, bsize);
+					if (GUI.Button(position, new GUIContent(InventoryManagerScript.QuickInfo[num].t), style) && bEnClick)
+					{
+						string text = "Qslot: ";
+						for (int num2 = 0; num2 < 8; num2++)
+						{
+							text = text + InventoryManagerScript.QuickItem[num2] + " ";
+						}
+						Logger.Log(text);
+						cnEvent cnEvent2 = new cnEvent(11, 16);
+						cnEvent2[0] = num + 1;
+						cnEvent.SendEvent(cnEvent2);
+					}
+					GUI.enabled = enabled;
+					Rect rect = new Rect((float)(num * (bsize + df) + 1), 1f, bsize - 2, bsize - 2);
+					GameCondition.QuickItemCool(rect, InventoryManagerScript.QuickItem[num]);
+				}
+				else
+				{
+					Rect position2 = new Rect((float)(num * (bsize + df)), 0f, bsize, bsize);
+					GUI.Button(position2, new GUIContent(string.Empty), mInventoryManagerScript.FFSlotEmpty);
+				}
+			}
+			else
+			{
+				Rect position3 = new Rect((float)(num * (bsize + df)), 0f, bsize, bsize);
+				GUI.Button(position3, new GUIContent(string.Empty), mInventoryManagerScript.FFSlotEmpty);
+			}
+		}
+		GUI.EndGroup();
+		GUI.EndGroup();
+	}
+}

@@ -1,0 +1,349 @@
+using UnityEngine;
+using System;
+
+public class TuringPopup : BagicPopup
+{
+    public GUISkin skin;
+
+    protected Rect rectWindow = new Rect(0f, 0f, 220f, 185f);
+
+    protected int infoBlockStart;
+
+    protected int infoBlockEnd;
+
+    public Rect rectIcon = new Rect(110f, 8f, 64f, 64f);
+
+    public Rect rectName = new Rect(0f, 75f, 220f, 22f);
+
+    public Rect rectLevel = new Rect(8f, 103f, 220f, 22f);
+
+    public Rect rectComment = new Rect(8f, 80f, 204f, 44f);
+
+    public Rect rectClose = new Rect(181f, 7f, 32f, 32f);
+
+    public Rect rectTrashBut = new Rect(161f, 140f, 32f, 32f);
+
+    public Rect rectEquipBut = new Rect(8f, 140f, 215f, 32f);
+
+    public Rect rectActivateBut = new Rect(8f, 140f, 152f, 32f);
+
+    public Rect rectBankBut = new Rect(49f, 140f, 160f, 32f);
+
+    public Vector2 vecInPos = new Vector2(131f, 291f);
+
+    public Vector2 vecOutPos = new Vector2(300f, 365f);
+
+    public GUIStyle window = new GUIStyle();
+
+    protected GUIStyle close = new GUIStyle();
+
+    protected GUIStyle acm = new GUIStyle();
+
+    protected GUIStyle leftLabel = new GUIStyle();
+
+    protected cnItemDisplayInfo info;
+
+    private InventoryManagerScript script;
+
+    public int iEnchantCode;
+
+    public GeneralItemElement generalItem;
+
+    private void SendUse(int iUseOpt)
+    {
+        Logger.Log("SendUse slot " + mClickItem.SlotID);
+        var iInvToken = new cnEvent(2, 3, 2);
+        cnEvent.SendEvent(iInvToken, mClickItem.SlotID, iUseOpt);
+    }
+
+    public TuringPopup()
+    {
+    }
+
+    private void UpdateBut()
+    {
+        if (GUI.Button(rectClose, "", close))
+        {
+            PopupControll.HidePopup(this);
+        }
+
+        if (mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_General)
+        {
+            if (generalItem != null && (generalItem.m_iItemType == 11 || generalItem.m_iItemType == 12 || generalItem.m_iItemType == 13 || generalItem.m_iItemType == 14))
+            {
+                if (GUI.Button(rectActivateBut, TextManager.GetStr("ACTIVATE")))
+                {
+                    SendUse(0);
+                    PopupControll.HidePopup(this);
+                }
+
+                if (GUI.Button(rectTrashBut, "", acm))
+                {
+                    var iToken = new cnEvent(2, 26);
+                    cnEvent.SendEvent(iToken, "DeleteItem", mClickItem);
+                    PopupControll.HidePopup(this);
+                    SoundUtil.ButtonSound();
+                }
+            }
+            else if (popupType == 2)
+            {
+                if (GUI.Button(rectEquipBut, TextManager.GetStr("USE ITEM")))
+                {
+                    SendUse(0);
+                    PopupControll.HidePopup(this);
+                }
+            }
+            else if (popupType == 7)
+            {
+                if (mClickItem.iSlotType == 17)
+                {
+                    if (GUI.Button(rectEquipBut, TextManager.GetStr("UNREGIST")))
+                    {
+                        var iToken2 = new cnEvent(2, 3, 3);
+                        cnEvent.SendEvent(iToken2, mClickItem.BankSlotID);
+                        PopupControll.HidePopup(this);
+                    }
+                }
+                else if (mClickItem.iSlotType == 18 && GUI.Button(rectEquipBut, TextManager.GetStr("BUY ITEM")))
+                {
+                    var iToken3 = new cnEvent(2, 3, 4);
+                    cnEvent.SendEvent(iToken3, mClickItem.BankSlotID, mClickItem.iTaros);
+                    PopupControll.HidePopup(this);
+                }
+            }
+            else if (popupType == 9)
+            {
+                if (mClickItem.iSlotType == 1)
+                {
+                    if (iEnchantCode == 1)
+                    {
+                        var enabled = GUI.enabled;
+                        GUI.enabled = false;
+
+                        if (GUI.Button(rectEquipBut, TextManager.GetStr("USE ITEM")))
+                        {
+                            script.AttachEnchantItem(mClickItem, 22);
+                            PopupControll.HidePopup(this);
+                        }
+
+                        GUI.enabled = enabled;
+                    }
+                    else if (iEnchantCode == 2)
+                    {
+                        if (GUI.Button(rectEquipBut, TextManager.GetStr("USE ITEM")))
+                        {
+                            script.AttachEnchantItem(mClickItem, 22);
+                            PopupControll.HidePopup(this);
+                        }
+                    }
+                    else if (iEnchantCode == 3 && GUI.Button(rectEquipBut, TextManager.GetStr("USE ITEM")))
+                    {
+                        script.AttachEnchantItem(mClickItem, 23);
+                        PopupControll.HidePopup(this);
+                    }
+                }
+                else if (mClickItem.iSlotType == 22 || mClickItem.iSlotType == 23)
+                {
+                    if (GUI.Button(rectEquipBut, TextManager.GetStr("MOVE TO MY STUFF")))
+                    {
+                        script.DetachEnchantItem(mClickItem, 22);
+                        PopupControll.HidePopup(this);
+                    }
+                }
+            }
+            else if (popupType == 8 && (mClickItem.iSlotType == 20 || mClickItem.iSlotType == 19))
+            {
+                Rect sellRawButtonRect = new Rect(110f, 180f, 220f, 28f);
+                if (GUI.Button(sellRawButtonRect, TextManager.GetStr("MOVE TO MY STUFF")))
+                {
+                    script.DetachCombiItem(mClickItem, mClickItem.iSlotType);
+                    PopupControll.HidePopup(this);
+                }
+            }
+        }
+        else
+        {
+            if (popupType != 2 && GUI.Button(rectTrashBut, "", acm))
+            {
+                var iToken4 = new cnEvent(2, 26);
+                cnEvent.SendEvent(iToken4, "DeleteItem", mClickItem);
+                PopupControll.HidePopup(this);
+                SoundUtil.ButtonSound();
+            }
+
+            if (uiMode == 4)
+            {
+                return;
+            }
+
+            if (uiMode == 1)
+            {
+                if (mInout == eInout.eIn)
+                {
+                    if (GUI.Button(rectBankBut, TextManager.GetStr("MOVE TO VAULT")))
+                    {
+                        SendBank();
+                        PopupControll.HidePopup(this);
+                        SoundUtil.ButtonSound();
+                    }
+
+                    if (GUI.Button(rectTrashBut, "", acm))
+                    {
+                        var iToken5 = new cnEvent(2, 26);
+                        cnEvent.SendEvent(iToken5, "DeleteItem", mClickItem);
+                        PopupControll.HidePopup(this);
+                        SoundUtil.ButtonSound();
+                    }
+                }
+                else
+                {
+                    Rect byuButtonRect = rectBankBut;
+
+                    byuButtonRect.x -= 70f;
+                    byuButtonRect.width += 70f;
+
+                    if (GUI.Button(byuButtonRect, TextManager.GetStr("MOVE TO MY EQUIPMENT")))
+                    {
+                        SendBank();
+                        PopupControll.HidePopup(this);
+                        SoundUtil.ButtonSound();
+                    }
+                }
+            }
+            else if (popupType == 2 && mInout == eInout.eIn)
+            {
+                if (GUI.Button(rectEquipBut, TextManager.GetStr("OPEN")))
+                {
+                    if (mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Chest)
+                    {
+                        SoundUtil.Playsound("Container_Open01");
+                    }
+
+                    SendUse(0);
+                    PopupControll.HidePopup(this);
+                }
+
+                if (GUI.Button(rectTrashBut, "", acm))
+                {
+                    var iToken6 = new cnEvent(2, 26);
+                    cnEvent.SendEvent(iToken6, "DeleteItem", mClickItem);
+                    PopupControll.HidePopup(this);
+                    SoundUtil.ButtonSound();
+                }
+            }
+            else if (mInout == eInout.eOut)
+            {
+                if (GUI.Button(rectEquipBut, TextManager.GetStr("BUY")))
+                {
+                    if (mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Chest)
+                    {
+                        SoundUtil.Playsound("Container_Open01");
+                    }
+
+                    SendBuy();
+                    PopupControll.HidePopup(this);
+                }
+            }
+        }
+    }
+
+    private void SendBuy()
+    {
+        if (mClickItem == null)
+        {
+            return;
+        }
+        if (mClickItem.iSlotType == 9)
+        {
+
+            if (mClickItem.ItemType < InventoryManagerScript.sItemType.eItemType_Vehicle)
+            {
+                var iToken = new cnEvent(2, 3, 1);
+                cnEvent.SendEvent(iToken, mClickItem.iID, (int)mClickItem.ItemType, 0, mClickItem.iTimeLimit);
+            }
+            else if (mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Chest)
+            {
+                var iToken2 = new cnEvent(2, 3, 1);
+                cnEvent.SendEvent(iToken2, mClickItem.iID, (int)mClickItem.ItemType, 0, mClickItem.iTimeLimit);
+            }
+            else
+            {
+                var iToken3 = new cnEvent(2, 3, 1);
+                cnEvent.SendEvent(iToken3, mClickItem.iID, (int)mClickItem.ItemType, 0, mClickItem.iTimeLimit);
+            }
+        }
+        else if (mClickItem.ItemType < InventoryManagerScript.sItemType.eItemType_Vehicle && mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Vehicle)
+        {
+            var iToken4 = new cnEvent(2, 3, 3);
+            cnEvent.SendEvent(iToken4, mClickItem.SlotID + 1, mClickItem.iID, (int)mClickItem.ItemType, mClickItem.iOpt);
+        }
+        else
+        {
+            var iToken5 = new cnEvent(2, 3, 3);
+            cnEvent.SendEvent(iToken5, mClickItem.SlotID + 1, mClickItem.iID, (int)mClickItem.ItemType, mClickItem.iOpt);
+        }
+    }
+
+    private void SendBank()
+    {
+        if (mClickItem == null)
+        {
+            return;
+        }
+        if (mClickItem.iSlotType == 3)
+        {
+            var iToken = new cnEvent(5, 16, 6);
+            cnEvent.SendEvent(iToken, 1, 0);
+            int num;
+            if ((num = (int)iToken[0]) < 0)
+            {
+                cnSystemMessageManager.SendSystemMessageBox(cnSystemMessageElement.Type.eMsg_Ok, null, "", "", "Inventory is full");
+            }
+            else
+            {
+                iToken = new cnEvent(2, 3, 1);
+                Logger.Log("click slot " + mClickItem.SlotID + " inven slot " + num);
+                cnEvent.SendEvent(iToken, 3, mClickItem.SlotID, 1, num, mClickItem);
+            }
+        }
+        else
+        {
+            var mcToken = new cnEvent(5, 16, 6);
+            cnEvent.SendEvent(mcToken, 3, 0);
+            int num2;
+            if ((num2 = (int)mcToken[0]) < 0)
+            {
+                cnSystemMessageManager.SendSystemMessageBox(cnSystemMessageElement.Type.eMsg_Ok, null, "", "", "Bank is full!");
+            }
+            else
+            {
+                mcToken = new cnEvent(2, 3, 1);
+
+                Logger.Log("click slot " + mClickItem.SlotID + " bank slot " + num2);
+                cnEvent.SendEvent(mcToken, 1, mClickItem.SlotID, 3, num2, mClickItem);
+            }
+        }
+    }
+
+    public virtual void DrawInfoBlock() { }
+
+    public override void DrawPopup()
+    {
+        GUI.depth = depth;
+        var orgSkin = GUI.skin;
+        GUI.skin = skin;
+        acm = skin.GetStyle("trashbut");
+        GUI.BeginGroup(rectWindow, window);
+        GUI.Label(rectIcon, info.Icon);
+        GUI.Label(rectName, info.Name);
+        Color blue = new Color(0.21f, 1f, 1f);
+
+        GUI.color = blue;
+        GUI.Label(rectComment, info.Description, leftLabel);
+        GUI.color = Color.white;
+        DrawInfoBlock();
+        UpdateBut();
+        GUI.EndGroup();
+        GUI.skin = orgSkin;
+    }
+}
