@@ -469,6 +469,7 @@ public partial class GameFrame : MonoBehaviour
 		}
 
 		myGameFrame = this;
+		RegisterEvents();
 		pGUINanocom = FindObjectOfType( typeof( cnGUINanocom) ) as cnGUINanocom;
 	}
 

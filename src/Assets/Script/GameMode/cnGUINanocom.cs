@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The nano communicator's screen; GameFrame only looks it up.
+public class cnGUINanocom : MonoBehaviour
+{
+}

@@ -1,0 +1,10 @@
+// The player's account state; unpaid unless set.
+public class PlayerContainer
+{
+	public bool bPremiumMember;
+
+	public bool IsPremiumMember()
+	{
+		return bPremiumMember;
+	}
+}

@@ -1,0 +1,4 @@
+// A mission row; McMissionGuideLineRender only declares a field of it.
+public class MissionElement
+{
+}

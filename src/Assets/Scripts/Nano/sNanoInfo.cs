@@ -1,0 +1,5 @@
+// Which nano a nano object shows.
+public struct sNanoInfo
+{
+	public int iNanoID;
+}

@@ -1,0 +1,18 @@
+// The scripts' traces, written to the engine's log.
+public static class Logger
+{
+	public static void Log( object message )
+	{
+		UnityEngine.Debug.Log(message);
+	}
+
+	public static void LogWarning( object message )
+	{
+		UnityEngine.Debug.LogWarning(message);
+	}
+
+	public static void LogError( object message )
+	{
+		UnityEngine.Debug.LogError(message);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SoundShotManager : MonoBehaviour
+{
+	public bool bUISound;
+	public bool bPlay;
+}
