@@ -385,9 +385,6 @@ public class GameServer
 		GameServer server = new GameServer(args.Length > 1 ? args[1] : AppContext.BaseDirectory + "characters.txt");
 		int iPort = server.Start(int.Parse(args[0]));
 		server.Print("login port " + iPort + ", FE port " + server.FEPort);
-		while( Console.ReadLine() != null )
-		{
-		}
-		server.Stop();
+		System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
 	}
 }

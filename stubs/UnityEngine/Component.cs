@@ -91,7 +91,15 @@ namespace UnityEngine
 			}
 			set
 			{
+				if (bEnabled == value)
+				{
+					return;
+				}
 				bEnabled = value;
+				if (this is MonoBehaviour)
+				{
+					PlayerLoop.EnabledChanged((MonoBehaviour)this);
+				}
 			}
 		}
 	}

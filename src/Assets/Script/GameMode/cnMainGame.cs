@@ -67,6 +67,8 @@ public class cnMainGame : MonoBehaviour
 		player.AddComponent(typeof(NanoContainer));
 
 		UserContainer.SetPlayer(pPlayer);
+		InventoryManagerScript pInventory = FindObjectOfType(typeof(InventoryManagerScript)) as InventoryManagerScript;
+		pInventory.InitPcData(pPlayer, data);
 
 		cnEvent setAvatar = new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_SETAVATAR);
 		setAvatar[0] = pPlayer;

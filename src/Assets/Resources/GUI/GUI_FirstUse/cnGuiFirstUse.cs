@@ -107,6 +107,8 @@ public class cnGuiFirstUse : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
+		queHelpIcons = new Queue<sIconInfo>();
+		queCompuHelp = new Queue<sCompInfo>();
 		ButtonStyle = new GUIStyle();
 		ButtonStyle.normal.background = texIcon;
 		ButtonStyle.active.background = texIcon;

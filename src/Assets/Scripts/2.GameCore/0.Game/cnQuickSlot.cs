@@ -18,6 +18,11 @@ public class cnQuickSlot : MonoBehaviour
 
 	public int bsize;
 
+	private void Start()
+	{
+		mInventoryManagerScript = mInventoryManager.GetComponent(typeof(InventoryManagerScript)) as InventoryManagerScript;
+	}
+
 	public void OnOwnGUI(bool bEnClick)
 	{
 		DoQuick(bEnClick);

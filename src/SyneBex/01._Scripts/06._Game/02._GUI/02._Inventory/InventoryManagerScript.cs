@@ -95,6 +95,31 @@ public class InventoryManagerScript : MonoBehaviour
 	public cnOwnAvatarStatus ownstatus;
 	public cnAvatarStatus status;
 
+	public sPCLoadData2CL pcData;
+
+	// The player's data from the FE server's enter packet: status, items and quick slots.
+	public void InitPcData(Transform player, sPCLoadData2CL data)
+	{
+		pcData = data;
+		OwnAvatar = player.gameObject;
+		ownstatus = player.GetComponent(typeof(cnOwnAvatarStatus)) as cnOwnAvatarStatus;
+		status = player.GetComponent(typeof(cnAvatarStatus)) as cnAvatarStatus;
+		baseStatus.iCurHP = data.iHP;
+		baseStatus.iMaxHP = data.iMaxHP;
+		baseStatus.iLevel = data.iLevel;
+		for (int i = 0; i < QuickItem.Length; i++)
+		{
+			QuickItem[i] = data.aQuickItem[i] > 0 ? data.aInven[data.aQuickItem[i] - 1].iID : 0;
+			QuickInfo[i].bEmpty = false;
+			QuickInfo[i].t = null;
+			if (QuickItem[i] > 0)
+			{
+				ItemElement pItem = (ItemElement)TableContainer.GetTableData((int)eTDataTable.Item, 0, QuickItem[i]);
+				QuickInfo[i].t = AvatarUtil.GetIconTexture((IconElement)TableContainer.GetTableData((int)eTDataTable.Item, 2, pItem.m_iIcon));
+			}
+		}
+	}
+
 	public void RenderCharactor(Rect rect)
 	{
 	}
