@@ -113,6 +113,13 @@ public static class GameScene
 		nanoWheel.NanoRect = Rects(5f, 65f, 60f, 60f, 80f, 0f, 3);
 		nanoWheel.SkillRect = Rects(20f, 10f, 40f, 40f, 80f, 0f, 3);
 		nanoWheel.GumBallRect = Rects(0f, 60f, 70f, 70f, 80f, 0f, 3);
+		nanoWheel.backTexture = Tex("NanoWheelBack");
+		nanoWheel.SkillBack = Tex("SkillBack");
+		nanoWheel.NanoSBar = Tex("NanoStaminaBar");
+		nanoWheel.R_Bar = Tex("NanoStamina");
+		nanoWheel.PotionCount = Tex("NanoBattery");
+		nanoWheel.BoostCount = Tex("WeaponBattery");
+		nanoWheel.CoolTime_00 = Tex("CoolTime");
 		nanoWheel.NanoIcon = new Texture[3];
 		nanoWheel.SkillIcon = new Texture[3];
 		cnQuickSlot quickSlot = mainGame.GetComponent(typeof(cnQuickSlot)) as cnQuickSlot;
@@ -120,6 +127,7 @@ public static class GameScene
 		quickSlot.QuickPanelRect = new Rect(360f, 660f, 300f, 40f);
 		quickSlot.EquippedContentRect = new Rect(10f, 3f, 290f, 34f);
 		quickSlot.RectQuickSlotBG = new Rect(360f, 655f, 300f, 50f);
+		quickSlot.QuickSlotBG = Tex("QuickSlotBack");
 
 		GameObject nanoFreeTuning = Mode("NanoFreeTuning", typeof(NanoFreeTuningMode), typeof(CnGuiNanoFreeTuning));
 

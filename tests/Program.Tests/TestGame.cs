@@ -78,6 +78,13 @@ public class TestGame : IDisposable
 		throw new Exception("no button " + strText + " on the screen:\n" + PlayerLoop.Look());
 	}
 
+	public static int CurrentMode()
+	{
+		cnEvent ev = new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_GETCURRENTMODE);
+		cnEvent.SendEvent(ev);
+		return (int)ev[0];
+	}
+
 	public CnCharSelectionMode WaitForCharSelection()
 	{
 		CnCharSelectionMode mode = Find<CnCharSelectionMode>();

@@ -32,10 +32,11 @@ public class cnSystemMessageManager : MonoBehaviour
 		{ (int)cnMessageID.INPUT_TIME_OUT, "You have been idle too long and were logged out." },
 	};
 
-	private static string strText;
-	private static GameObject pSender;
-	private static string strCallback;
-	private static bool bFocusOut;
+	private static cnSystemMessageManager pManager;
+	private string strText;
+	private GameObject pSender;
+	private string strCallback;
+	private bool bFocusOut;
 
 	public Rect rectBox = new Rect(440f, 260f, 400f, 160f);
 	public Rect rectOk = new Rect(150f, 110f, 100f, 30f);
@@ -50,19 +51,24 @@ public class cnSystemMessageManager : MonoBehaviour
 	public static void SendSystemMessageBox(cnSystemMessageElement.Type type, GameObject sender, string callback, string title, string text)
 	{
 		Logger.Log("SystemMessage: " + text);
-		strText = text;
-		pSender = sender;
-		strCallback = callback;
+		pManager.strText = text;
+		pManager.pSender = sender;
+		pManager.strCallback = callback;
 	}
 
 	public static void SetFocusOUt(bool bOut)
 	{
-		bFocusOut = bOut;
+		pManager.bFocusOut = bOut;
 	}
 
 	public static bool IsSysPopUp()
 	{
-		return strText != null;
+		return pManager.strText != null;
+	}
+
+	void Awake()
+	{
+		pManager = this;
 	}
 
 	void OnGUI()
