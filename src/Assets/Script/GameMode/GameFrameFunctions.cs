@@ -114,6 +114,12 @@ public partial class GameFrame : MonoBehaviour
 		myevent.iReturn = guiFirstUse.OnComputressExitPressed() ? 1 : 0;
 	}
 
+	// 탈것 기간 만료: 다음 Update에서 첫사용 힌트
+	public void SetVehicleExpirationFirstuse()
+	{
+		bVehicleExpirationFirstuse = true;
+	}
+
 	private void RecieveNanoUP(cnEvent myevent)
 	{
 		bNanoUp = true;

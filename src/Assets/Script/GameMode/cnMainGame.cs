@@ -70,6 +70,9 @@ public class cnMainGame : MonoBehaviour
 		InventoryManagerScript pInventory = FindObjectOfType(typeof(InventoryManagerScript)) as InventoryManagerScript;
 		pInventory.InitPcData(pPlayer, data);
 
+		if (data.aEquip[8].iTimeLimit > 0 && data.aEquip[8].iTimeLimit <= (int)(pkEnter.uiSvrTime / 1000))
+			GameFrame.myGameFrame.SetVehicleExpirationFirstuse();
+
 		cnEvent setAvatar = new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_SETAVATAR);
 		setAvatar[0] = pPlayer;
 		cnEvent.SendEvent(setAvatar);
