@@ -105,11 +105,14 @@ public class TestGame : IDisposable
 		return mainGame;
 	}
 
+	// A script's exception, logged by the player loop, fails the test.
 	public void Dispose()
 	{
 		Find<cnNetwork>().Close();
 		Server.Stop();
+		string strErrors = string.Join("\n", PlayerLoop.Errors);
 		PlayerLoop.Reset();
 		cnEvent.Reset();
+		Xunit.Assert.Equal("", strErrors);
 	}
 }

@@ -109,6 +109,20 @@ public class UnequipPopup : BagicPopup
 
 	public Rect rectRent;
 
+	public override void Init(InventoryManagerScript pScript)
+	{
+		this.script = pScript;
+		this.skin = pScript.FFGuiSkin;
+		this.info = new cnItemDisplayInfo();
+		this.info.SetData((int)this.mClickItem.ItemType, this.mClickItem.iID, this.mClickItem.iOpt);
+		this.close = this.skin.GetStyle("closebut");
+		this.centerLabel = this.skin.GetStyle("centerlabel");
+		this.rightLabel = this.skin.GetStyle("rightlabel");
+		this.leftLabel = this.skin.GetStyle("leftlabel");
+		this.redBox = this.skin.GetStyle("reditembox");
+		this.ValueColor();
+	}
+
 	private void ValueColor()
 	{
 		this.colorDod = (this.colorDef = (this.colorPow = (this.colorAcc = this.colorW)));

@@ -26,6 +26,11 @@ public class BagicPopup
 	{
 	}
 
+	// Sets what the popup shows of mClickItem; the inventory calls it before showing the popup.
+	public virtual void Init(InventoryManagerScript pScript)
+	{
+	}
+
 	protected string TimeZoneName(DateTime time)
 	{
 		return TimeZoneInfo.Local.IsDaylightSavingTime(time) ? TimeZoneInfo.Local.DaylightName : TimeZoneInfo.Local.StandardName;

@@ -53,6 +53,11 @@ public class BoosterPopup : TuringPopup
 
     private Vector2 temporaryScrollPos;
 
+    public override void Init(InventoryManagerScript pScript)
+    {
+        base.Init(pScript);
+        naString = TextManager.GetStr("N/A");
+    }
 
     public override void DrawInfoBlock()
     {

@@ -60,6 +60,15 @@ public class TuringPopup : BagicPopup
     {
     }
 
+    public override void Init(InventoryManagerScript pScript)
+    {
+        script = pScript;
+        skin = pScript.FFGuiSkin;
+        info = new cnItemDisplayInfo();
+        info.SetData((int)mClickItem.ItemType, mClickItem.iID, mClickItem.iOpt);
+        generalItem = TableContainer.GetTableData((int)eTDataTable.Item, 3, mClickItem.iID) as GeneralItemElement;
+    }
+
     private void UpdateBut()
     {
         if (GUI.Button(rectClose, "", close))

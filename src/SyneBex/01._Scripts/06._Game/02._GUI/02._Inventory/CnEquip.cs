@@ -1,14 +1,16 @@
 using UnityEngine;
 
-// The inventory mode (MODE.EQUIP): opening it shows the character panel, each frame updates and draws it and the
-// shown item popup, closing frees the panel's assets.
+// The inventory mode (MODE.EQUIP): opening it shows the character panel, each frame updates and draws it, the
+// inventory's items and the shown item popup, closing frees the panel's assets.
 public class CnEquip : MonoBehaviour
 {
 	private Panel_UserClothes pPanel;
+	private InventoryManagerScript pInventory;
 
 	void Awake()
 	{
 		pPanel = GetComponent(typeof(Panel_UserClothes)) as Panel_UserClothes;
+		pInventory = GetComponent(typeof(InventoryManagerScript)) as InventoryManagerScript;
 	}
 
 	void OnEnable()
@@ -30,6 +32,7 @@ public class CnEquip : MonoBehaviour
 	void OnGUI()
 	{
 		pPanel.DoGUI();
+		pInventory.RenderInventory();
 		PopupControll.DrawPopup();
 	}
 
