@@ -3,8 +3,10 @@ using Xunit;
 
 public class FirstUseTests
 {
+	// The ready character's expired-vehicle hint (71) was seen in an earlier game, so it stays away here.
 	static cnGuiFirstUse EnterGame(TestGame game)
 	{
+		cnFirstUseSysManager.iFirstUseFlag2 = 1L << 6;
 		game.EnterGame();
 		return game.Frame.guiFirstUse;
 	}
@@ -22,10 +24,8 @@ public class FirstUseTests
 	{
 		using (TestGame game = new TestGame())
 		{
-			EnterGame(game);
-			game.Frame.SetVehicleExpirationFirstuse();
-			PlayerLoop.Step(2);
-			Assert.True(game.Screen("box \"Your rented vehicle has expired."));
+			game.EnterGame();
+			Assert.True(game.StepUntil(() => game.Screen("box \"Your rented vehicle has expired.")));
 			Assert.NotNull(GameObject.Find("FirstUseSoundObject"));
 			Assert.True(game.StepUntil(() => FlagPackets(game) == 1));
 			Assert.Equal(1L << 6, cnFirstUseSysManager.iFirstUseFlag2);
@@ -41,8 +41,8 @@ public class FirstUseTests
 	}
 
 	[Theory]
-	[InlineData(64, 1L << 63, 0L)]
-	[InlineData(65, 0L, 1L)]
+	[InlineData(64, 1L << 63, 1L << 6)]
+	[InlineData(65, 0L, 1L | 1L << 6)]
 	public void FlagWordsSplitAt64AndASecondOccurrenceDoesNothing(int iCond, long iFlag1, long iFlag2)
 	{
 		using (TestGame game = new TestGame())
@@ -102,7 +102,7 @@ public class FirstUseTests
 		using (TestGame game = new TestGame())
 		{
 			cnGuiFirstUse gui = EnterGame(game);
-			int[] arrConds = { 14, 22, 23, 39, 40, 49, 51, 64, 65, 71, 2 };
+			int[] arrConds = { 14, 22, 23, 39, 40, 49, 51, 64, 65, 15, 2 };
 			foreach (int iCond in arrConds)
 			{
 				cnFirstUseSysManager.CheckCondition(iCond);
