@@ -23,7 +23,7 @@ public class InventoryPanelTests
 		using (TestGame game = new TestGame())
 		{
 			OpenInventory(game);
-			foreach (string strShown in new string[] { "label \"Max Power\"", "label \"10\"", "label \"800/800\"", "label \"120/500\"", "label \"Dexter\"", "label \"Buttercup\"", "label \"Hoverboard\"", "button \"Icons/head_ballcap.png\"", "quest_1hour", "combat_1day", "race_1day" })
+			foreach (string strShown in new string[] { "label \"Max Power\"", "label \"10\"", "label \"800/800\"", "label \"120/500\"", "label \"18\"", "label \"Dexter\"", "label \"Buttercup\"", "label \"Hoverboard\"", "button \"Icons/head_ballcap.png\"", "quest_1hour", "combat_1day", "race_1day" })
 				Assert.True(game.Screen(strShown), strShown + "\n" + PlayerLoop.Look());
 			game.ClickButton("HOP ON");
 			Assert.True(game.StepUntil(() => game.ServerGot("CL2FE_REQ_PC_VEHICLE_ON")));

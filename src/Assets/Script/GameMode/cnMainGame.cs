@@ -49,7 +49,16 @@ public class cnMainGame : MonoBehaviour
 		avStatus.SetLook(data.PCStyle);
 		avStatus.iClass = data.iClass;
 		for (int i = 0; i < data.aEquip.Length; i++)
+		{
 			avStatus.iEquipSlot[i] = data.aEquip[i].iID;
+			ItemElement pItem = TableContainer.GetTableData((int)eTDataTable.Item, 0, data.aEquip[i].iID) as ItemElement;
+			if (pItem != null)
+			{
+				avStatus.CurAttrib.iPointRat += pItem.m_iPointRat;
+				avStatus.CurAttrib.iGroupRat += pItem.m_iGroupRat;
+				avStatus.CurAttrib.iDefenseRat += pItem.m_iDefenseRat;
+			}
+		}
 
 		cnOwnAvatarStatus ownStatus = player.AddComponent(typeof(cnOwnAvatarStatus)) as cnOwnAvatarStatus;
 		ownStatus.iGuide = data.iMentor;
