@@ -80,13 +80,16 @@ public class CharSelectionTests
 	}
 
 	[Theory]
-	[InlineData("Sam New", (int)MODE.CREATION)]
-	[InlineData("Player", (int)MODE.NAMECREATION)]
-	public void FirstTimeAndRejectedNamesGoToTheirScreens(string strButton, int iMode)
+	[InlineData("Sam New", false, (int)MODE.CREATION)]
+	[InlineData("Player", false, (int)MODE.NAMECREATION)]
+	[InlineData("Max Power", true, (int)MODE.DEXTERSCENE)]
+	public void FirstTimeRejectedNameAndTutorialGoToTheirScreens(string strButton, bool bTutorialLeft, int iMode)
 	{
 		using (TestGame game = new TestGame())
 		{
-			game.WaitForCharSelection();
+			CnCharSelectionMode mode = game.WaitForCharSelection();
+			if (bTutorialLeft)
+				mode.arrCharacterInfo[0].sStyle2.iTutorialFlag = 0;
 			game.ClickButton(strButton);
 			game.ClickButton("Enter");
 			if (game.StepUntil(() => game.Screen("rejected"), 3))
