@@ -8,8 +8,7 @@ namespace UnityEngine
 	{
 		WindowsWebPlayer,
 		OSXWebPlayer,
-		LinuxPlayer,
-		WindowsPlayer
+		LinuxPlayer
 	}
 
 	public static class Application
@@ -50,10 +49,6 @@ namespace UnityEngine
 			{
 				return iWidth;
 			}
-			set
-			{
-				iWidth = value;
-			}
 		}
 
 		public static int height
@@ -61,10 +56,6 @@ namespace UnityEngine
 			get
 			{
 				return iHeight;
-			}
-			set
-			{
-				iHeight = value;
 			}
 		}
 
@@ -166,23 +157,16 @@ namespace UnityEngine
 		{
 			Write("[error] " + message);
 		}
-
-		public static void LogException(Exception exception)
-		{
-			Write("[error] " + exception);
-		}
 	}
 
 	// reads a local file path or file:// URL at once
 	public class WWW
 	{
-		string strUrl;
 		byte[] arrData;
 		string strError;
 
 		public WWW(string url)
 		{
-			strUrl = url;
 			string path = url;
 			if (path.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
@@ -196,14 +180,6 @@ namespace UnityEngine
 			{
 				arrData = new byte[0];
 				strError = "not found";
-			}
-		}
-
-		public string url
-		{
-			get
-			{
-				return strUrl;
 			}
 		}
 

@@ -5,45 +5,10 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		int iWidth;
-		int iHeight;
-
-		public int width
-		{
-			get
-			{
-				return iWidth;
-			}
-			set
-			{
-				iWidth = value;
-			}
-		}
-
-		public int height
-		{
-			get
-			{
-				return iHeight;
-			}
-			set
-			{
-				iHeight = value;
-			}
-		}
 	}
 
 	public class Texture2D : Texture
 	{
-		public Texture2D()
-		{
-		}
-
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
 	}
 
 	public class AudioClip : Object
@@ -58,19 +23,9 @@ namespace UnityEngine
 		// old API
 		public float rolloffFactor = 1f;
 		public AudioClip clip;
-		bool bPlaying;
-
-		public bool isPlaying
-		{
-			get
-			{
-				return bPlaying;
-			}
-		}
 
 		public void Play()
 		{
-			bPlaying = true;
 		}
 	}
 
@@ -83,7 +38,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		Dictionary<string, AnimationState> dicStates = new Dictionary<string, AnimationState>();
-		string strCurrent;
 
 		internal override void ResetEngineLinks(GameObject go)
 		{
@@ -93,13 +47,7 @@ namespace UnityEngine
 
 		public bool Play(string animation)
 		{
-			strCurrent = animation;
 			return true;
-		}
-
-		public bool IsPlaying(string animation)
-		{
-			return strCurrent == animation;
 		}
 
 		public AnimationState this[string name]
@@ -120,30 +68,11 @@ namespace UnityEngine
 
 	public class AssetBundleRequest
 	{
-		Object m_asset;
-
-		public AssetBundleRequest()
-		{
-		}
-
-		public AssetBundleRequest(Object asset)
-		{
-			m_asset = asset;
-		}
-
 		public bool isDone
 		{
 			get
 			{
 				return true;
-			}
-		}
-
-		public Object asset
-		{
-			get
-			{
-				return m_asset;
 			}
 		}
 	}

@@ -63,16 +63,6 @@ namespace UnityEngine
 			return m_gameObject.GetComponent(type);
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return m_gameObject.GetComponents(type);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			m_gameObject.SendMessage(methodName);
-		}
-
 		public void SendMessage(string methodName, object value)
 		{
 			m_gameObject.SendMessage(methodName, value);

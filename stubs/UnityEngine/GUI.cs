@@ -263,11 +263,6 @@ namespace UnityEngine
 			DrawTexture(position, image, ScaleMode.StretchToFill, true);
 		}
 
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
-		{
-			DrawTexture(position, image, scaleMode, true);
-		}
-
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)
 		{
 			Add("texture", TextureName(image), ToScreen(position));
@@ -283,24 +278,9 @@ namespace UnityEngine
 			Add("label", TextureName(image), ToScreen(position));
 		}
 
-		public static void Label(Rect position, GUIContent content)
-		{
-			Add("label", ContentText(content), ToScreen(position));
-		}
-
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 			Add("label", text, ToScreen(position));
-		}
-
-		public static void Label(Rect position, Texture image, GUIStyle style)
-		{
-			Add("label", TextureName(image), ToScreen(position));
-		}
-
-		public static void Label(Rect position, GUIContent content, GUIStyle style)
-		{
-			Add("label", ContentText(content), ToScreen(position));
 		}
 
 		public static void Box(Rect position, string text, GUIStyle style)
@@ -348,16 +328,6 @@ namespace UnityEngine
 		public static bool RepeatButton(Rect position, string text, GUIStyle style)
 		{
 			return DoButton(position, text);
-		}
-
-		public static bool RepeatButton(Rect position, GUIContent content)
-		{
-			return DoButton(position, ContentText(content));
-		}
-
-		public static bool RepeatButton(Rect position, GUIContent content, GUIStyle style)
-		{
-			return DoButton(position, ContentText(content));
 		}
 
 		// gets the typed text when it is the focused field (the last one clicked),
@@ -533,11 +503,6 @@ namespace UnityEngine
 			Advance(Current, g.fWidth, g.fHeight);
 		}
 
-		public static void Label(string text)
-		{
-			Label(text, (GUIStyle)null);
-		}
-
 		public static void Label(string text, GUIStyle style)
 		{
 			LayoutGroup g = Current;
@@ -655,10 +620,6 @@ namespace UnityEngine
 			{
 				return GetStyle("box");
 			}
-			set
-			{
-				dicStyles["box"] = value;
-			}
 		}
 	}
 
@@ -666,11 +627,6 @@ namespace UnityEngine
 	{
 		public string text { get; set; }
 		public Texture image { get; set; }
-
-		public GUIContent()
-		{
-			text = "";
-		}
 
 		public GUIContent(string text)
 		{
@@ -680,12 +636,6 @@ namespace UnityEngine
 		public GUIContent(Texture image)
 		{
 			text = "";
-			this.image = image;
-		}
-
-		public GUIContent(string text, Texture image)
-		{
-			this.text = text;
 			this.image = image;
 		}
 	}
@@ -700,8 +650,6 @@ namespace UnityEngine
 
 	public enum EventType
 	{
-		MouseDown = 0,
-		MouseUp = 1,
 		Repaint = 7,
 		Layout = 8
 	}
@@ -745,20 +693,14 @@ namespace UnityEngine
 	public enum ScaleMode
 	{
 		StretchToFill,
-		ScaleAndCrop,
 		ScaleToFit
 	}
 
 	public enum TextAnchor
 	{
 		UpperLeft,
-		UpperCenter,
-		UpperRight,
 		MiddleLeft,
 		MiddleCenter,
-		MiddleRight,
-		LowerLeft,
-		LowerCenter,
-		LowerRight
+		MiddleRight
 	}
 }

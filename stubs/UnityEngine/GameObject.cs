@@ -13,10 +13,6 @@ namespace UnityEngine
 
 		static Dictionary<string, Type> dicTypeByName = new Dictionary<string, Type>();
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, true)
 		{
 		}

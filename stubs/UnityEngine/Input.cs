@@ -30,15 +30,6 @@ namespace UnityEngine
 			}
 		}
 
-		// screen coordinates as the engine gives them: origin bottom left
-		public static Vector3 mousePosition
-		{
-			get
-			{
-				return new Vector3(vMouse.x, Screen.height - vMouse.y, 0);
-			}
-		}
-
 		internal static void EndFrame()
 		{
 			setDown.Clear();
@@ -98,7 +89,6 @@ namespace UnityEngine
 		X = 120,
 		Y = 121,
 		Z = 122,
-		Delete = 127,
 		Keypad0 = 256,
 		Keypad1 = 257,
 		Keypad2 = 258,
@@ -109,9 +99,6 @@ namespace UnityEngine
 		Keypad7 = 263,
 		Keypad8 = 264,
 		Keypad9 = 265,
-		KeypadPeriod = 266,
-		KeypadDivide = 267,
-		KeypadMultiply = 268,
 		KeypadMinus = 269,
 		KeypadPlus = 270,
 		KeypadEnter = 271,
@@ -134,11 +121,8 @@ namespace UnityEngine
 		F12 = 293,
 		RightShift = 303,
 		LeftShift = 304,
-		RightControl = 305,
 		LeftControl = 306,
-		RightAlt = 307,
 		LeftAlt = 308,
-		Mouse0 = 323,
-		Mouse1 = 324
+		Mouse0 = 323
 	}
 }

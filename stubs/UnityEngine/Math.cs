@@ -14,11 +14,6 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -42,27 +37,11 @@ namespace UnityEngine
 			}
 		}
 
-		public static Vector3 one
-		{
-			get
-			{
-				return new Vector3(1, 1, 1);
-			}
-		}
-
 		public static Vector3 forward
 		{
 			get
 			{
 				return new Vector3(0, 0, 1);
-			}
-		}
-
-		public static Vector3 up
-		{
-			get
-			{
-				return new Vector3(0, 1, 0);
 			}
 		}
 
@@ -85,11 +64,6 @@ namespace UnityEngine
 		}
 
 		public static Vector3 operator *(Vector3 a, float d)
-		{
-			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator *(float d, Vector3 a)
 		{
 			return new Vector3(a.x * d, a.y * d, a.z * d);
 		}
@@ -356,11 +330,6 @@ namespace UnityEngine
 				return new Color(1f, 0.92156863f, 0.015686275f, 1f);
 			}
 		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
 	}
 
 	public static class Mathf
@@ -389,42 +358,6 @@ namespace UnityEngine
 		{
 			return (int)Math.Floor(f);
 		}
-
-		public static float Clamp(float value, float min, float max)
-		{
-			if (value < min)
-			{
-				return min;
-			}
-			if (value > max)
-			{
-				return max;
-			}
-			return value;
-		}
-
-		public static int Clamp(int value, int min, int max)
-		{
-			if (value < min)
-			{
-				return min;
-			}
-			if (value > max)
-			{
-				return max;
-			}
-			return value;
-		}
-
-		public static float Abs(float f)
-		{
-			return Math.Abs(f);
-		}
-
-		public static int Abs(int value)
-		{
-			return Math.Abs(value);
-		}
 	}
 
 	// deterministic: one seeded generator, re-seeded by PlayerLoop.Reset
@@ -446,12 +379,6 @@ namespace UnityEngine
 				return min;
 			}
 			return rand.Next(min, max);
-		}
-
-		// max is inclusive
-		public static float Range(float min, float max)
-		{
-			return min + (float)rand.NextDouble() * (max - min);
 		}
 	}
 }
