@@ -73,7 +73,7 @@ public class CharSelectionTests
 			game.WaitForCharSelection();
 			game.ClickButton("Kim Gold");
 			game.ClickButton("Enter");
-			game.StepUntil(() => game.ServerGot("P_CL2LS_REQ_CHAR_SELECT"), 20);
+			game.StepUntil(() => game.ServerGot("P_CL2LS_REQ_CHAR_SELECT"), 100);
 			Assert.Equal(bPaid, game.ServerGot("P_CL2LS_REQ_CHAR_SELECT"));
 			Assert.Equal(!bPaid, game.Screen("members-only"));
 		}

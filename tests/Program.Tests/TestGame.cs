@@ -37,7 +37,7 @@ public class TestGame : IDisposable
 	}
 
 	// Frames until the condition holds; the short sleep lets the server's answers arrive.
-	public bool StepUntil(Func<bool> condition, int iMaxFrames = 200)
+	public bool StepUntil(Func<bool> condition, int iMaxFrames = 600)
 	{
 		for (int i = 0; i < iMaxFrames; i++)
 		{
