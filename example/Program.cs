@@ -4,6 +4,7 @@ using UnityEngine;
 
 // The start: loads the game's scene into the stand-in player and runs frames; each console line is the player's
 // keyboard or mouse (`key Alpha5`, `click 400 300`, `type Player`), `look` prints this frame's screen, `quit` ends.
+// `mode NAME` and `tune ID` do what the game's menus outside these scripts would: open a mode, start a nano tuning.
 public static class Program
 {
 	const int FRAMES_PER_LINE = 15;
@@ -27,6 +28,18 @@ public static class Program
 					break;
 				case "type":
 					PlayerLoop.TypeText(words.Length > 1 ? words[1] : "");
+					break;
+				case "mode":
+					MODE mode;
+					if (Enum.TryParse(words.Length > 1 ? words[1] : "", out mode))
+						cnEvent.SendEvent(new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_CREATEGAMEMODE), (int)mode);
+					else
+						Console.WriteLine("no mode " + (words.Length > 1 ? words[1] : ""));
+					break;
+				case "tune":
+					// what the part of the game that starts a tuning sends: the mode becomes current, then its InitMode
+					cnEvent.SendEvent(new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_CREATEGAMEMODE), (int)MODE.NANOFREETUNING);
+					cnEvent.SendEvent(new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_SENDTOMODE, (int)NanoFreeTuningMode.FuncType.InitMode), (int)MODE.NANOFREETUNING, int.Parse(words[1]));
 					break;
 				case "look":
 					Console.WriteLine(PlayerLoop.Look());
