@@ -76,7 +76,7 @@ public static class GameScene
 		for (int i = 0; i < guiSelection.camMyAvatars.Length; i++)
 			guiSelection.camMyAvatars[i] = Camera("MyAvatarCamera" + i, typeof(cnSimpleCharRenderCamera));
 
-		GameObject userEquip = Mode("UserEquip", typeof(CnEquip), typeof(InventoryManagerScript), typeof(Panel_UserClothes));
+		GameObject userEquip = Mode("UserEquip", typeof(CnEquip), typeof(InventoryManagerScript), typeof(Panel_UserClothes), typeof(cnBank));
 		InventoryManagerScript inventory = userEquip.GetComponent(typeof(InventoryManagerScript)) as InventoryManagerScript;
 		inventory.FFGuiSkin = new GUISkin();
 		inventory.FFSlot = new GUIStyle();
@@ -158,6 +158,7 @@ public static class GameScene
 		frame.NameCreation = Mode("NameCreation", typeof(CnCharNameCreationMode));
 		frame.MainGame = mainGame;
 		frame.UserEquip = userEquip;
+		frame.Bank = userEquip;
 		frame.NpcIcon = Mode("NpcIcon", typeof(NpcIconMode));
 		frame.WorldMap = Mode("WorldMap", typeof(WorldMapMode));
 		frame.DexterScene = Mode("DexterScene", typeof(cnDexterShipEventScene));

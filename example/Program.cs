@@ -3,7 +3,7 @@ using System.Threading;
 using UnityEngine;
 
 // The start: loads the game's scene into the stand-in player and runs frames; each console line is the player's
-// keyboard or mouse (`key Alpha5`, `click 400 300`, `type Player`), `look` prints this frame's screen, `quit` ends.
+// keyboard or mouse (`key Alpha5`, `click 400 300`, `drag 910 125 300 250`, `type Player`), `look` prints this frame's screen, `quit` ends.
 // `mode NAME` and `tune ID` do what the game's menus outside these scripts would: open a mode, start a nano tuning.
 public static class Program
 {
@@ -25,6 +25,12 @@ public static class Program
 				case "click":
 					string[] xy = words[1].Split(' ');
 					PlayerLoop.Click(float.Parse(xy[0]), float.Parse(xy[1]));
+					break;
+				case "drag":
+					string[] arrXY = words[1].Split(' ');
+					PlayerLoop.Press(float.Parse(arrXY[0]), float.Parse(arrXY[1]));
+					RunFrames();
+					PlayerLoop.Release(float.Parse(arrXY[2]), float.Parse(arrXY[3]));
 					break;
 				case "type":
 					PlayerLoop.TypeText(words.Length > 1 ? words[1] : "");

@@ -1,6 +1,6 @@
 // The stand-in for the game's login/FE server: on 127.0.0.1 it plays the login server (characters, char select,
-// shard select, char delete) and the FE server (PC enter, loading complete, nano tune) with the project's own packet
-// structs, from the characters of its data file (characters.txt), and logs every packet it gets.
+// shard select, char delete) and the FE server (PC enter, loading complete, nano tune, the item requests) with the
+// project's own packet structs, from the characters of its data file (characters.txt), and logs every packet it gets.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +18,7 @@ public class GameServer
 		public int iSlot;
 		public sPCStyle2 style2;
 		public sPCLoadData2CL data;
+		public sItemBase[] aBank = new sItemBase[200];
 	}
 
 	// The enums of PacketIds.cs, in file order, that name a packet id in the log.
@@ -281,6 +282,33 @@ public class GameServer
 						}
 						break;
 					}
+					case (int)P_CL2FE.REQ_ITEM_MOVE:
+						MoveItem(stream, ch, packet.GetStructT<sP_CL2FE_REQ_ITEM_MOVE>(0));
+						break;
+					case (int)P_CL2FE.REQ_ITEM_USE:
+						UseItem(stream, ch, packet.GetStructT<sP_CL2FE_REQ_ITEM_USE>(0).iSlotNum);
+						break;
+					case (int)P_CL2FE.REQ_QUICK_USE:
+					{
+						int iQuick = packet.GetStructT<sP_CL2FE_REQ_QUICK_USE>(0).iQuickSlot;
+						UseItem(stream, ch, (ch != null && iQuick >= 0 && iQuick < 8) ? ch.data.aQuickItem[iQuick] - 1 : -1);
+						break;
+					}
+					case (int)P_CL2FE.REQ_ITEM_DELETE:
+					{
+						sP_FE2CL_REP_ITEM_SLOT rep = new sP_FE2CL_REP_ITEM_SLOT();
+						rep.iSlotType = packet.GetStructT<sP_CL2FE_REQ_ITEM_DELETE>(0).iSlotType;
+						rep.iSlotNum = packet.GetStructT<sP_CL2FE_REQ_ITEM_DELETE>(0).iSlotNum;
+						sItemBase[] arrSlots = Slots(ch, rep.iSlotType);
+						if( !InSlots(arrSlots, rep.iSlotNum) )
+						{
+							Print("item delete: no such slot");
+							break;
+						}
+						arrSlots[rep.iSlotNum] = new sItemBase();
+						Send(stream, (int)P_FE2CL.REP_ITEM_DELETE_SUCC, rep);
+						break;
+					}
 				}
 			}
 		}
@@ -332,6 +360,78 @@ public class GameServer
 			}
 		}
 		return null;
+	}
+
+	// The slots of a slot type (0 equipped, 1 inventory, 3 bank) of the entered character, or null.
+	static sItemBase[] Slots( Character ch, int iSlotType )
+	{
+		if( ch == null )
+			return null;
+		switch( iSlotType )
+		{
+			case 0: return ch.data.aEquip;
+			case 1: return ch.data.aInven;
+			case 3: return ch.aBank;
+		}
+		return null;
+	}
+
+	static bool InSlots( sItemBase[] arrSlots, int iSlot )
+	{
+		return arrSlots != null && iSlot >= 0 && iSlot < arrSlots.Length;
+	}
+
+	// An equip slot takes only the items of its type; the other slots take any.
+	static bool Fits( int iSlotType, int iSlot, sItemBase item )
+	{
+		return iSlotType != 0 || item.iID == 0 || InventoryManagerScript.EquipSlotOf(item.iType) == iSlot;
+	}
+
+	// Moves an item into another slot, swapping with what is there; refused from an empty slot or into an equip
+	// slot of another type.
+	void MoveItem( NetworkStream stream, Character ch, sP_CL2FE_REQ_ITEM_MOVE req )
+	{
+		sItemBase[] arrFrom = Slots(ch, req.iFromSlotType);
+		sItemBase[] arrTo = Slots(ch, req.iToSlotType);
+		if( !InSlots(arrFrom, req.iFromSlotNum) || !InSlots(arrTo, req.iToSlotNum) || arrFrom[req.iFromSlotNum].iID == 0
+			|| !Fits(req.iToSlotType, req.iToSlotNum, arrFrom[req.iFromSlotNum]) || !Fits(req.iFromSlotType, req.iFromSlotNum, arrTo[req.iToSlotNum]) )
+		{
+			sP_FE2CL_REP_ITEM_FAIL fail = new sP_FE2CL_REP_ITEM_FAIL();
+			fail.iErrorCode = 1;
+			Send(stream, (int)P_FE2CL.REP_ITEM_MOVE_FAIL, fail);
+			return;
+		}
+		sItemBase item = arrFrom[req.iFromSlotNum];
+		arrFrom[req.iFromSlotNum] = arrTo[req.iToSlotNum];
+		arrTo[req.iToSlotNum] = item;
+		sP_FE2CL_REP_ITEM_MOVE_SUCC succ = new sP_FE2CL_REP_ITEM_MOVE_SUCC();
+		succ.iFromSlotType = req.iFromSlotType;
+		succ.iFromSlotNum = req.iFromSlotNum;
+		succ.FromItem = arrFrom[req.iFromSlotNum];
+		succ.iToSlotType = req.iToSlotType;
+		succ.iToSlotNum = req.iToSlotNum;
+		succ.ToItem = item;
+		Send(stream, (int)P_FE2CL.REP_ITEM_MOVE_SUCC, succ);
+	}
+
+	// Uses one of an inventory slot's item (its count, iOpt); at 0 the slot empties. Refused for an empty slot.
+	void UseItem( NetworkStream stream, Character ch, int iSlot )
+	{
+		sItemBase[] arrInven = Slots(ch, 1);
+		if( !InSlots(arrInven, iSlot) || arrInven[iSlot].iID == 0 )
+		{
+			sP_FE2CL_REP_ITEM_FAIL fail = new sP_FE2CL_REP_ITEM_FAIL();
+			fail.iErrorCode = 1;
+			Send(stream, (int)P_FE2CL.REP_ITEM_USE_FAIL, fail);
+			return;
+		}
+		if( --arrInven[iSlot].iOpt <= 0 )
+			arrInven[iSlot] = new sItemBase();
+		sP_FE2CL_REP_ITEM_SLOT rep = new sP_FE2CL_REP_ITEM_SLOT();
+		rep.iSlotType = 1;
+		rep.iSlotNum = iSlot;
+		rep.Item = arrInven[iSlot];
+		Send(stream, (int)P_FE2CL.REP_ITEM_USE_SUCC, rep);
 	}
 
 	// The tune when the player owns the nano and the tune is one of the nano's (Nano table), else null.

@@ -10,6 +10,7 @@ namespace UnityEngine
 		// GUI coordinates (origin top left)
 		internal static Vector2 vMouse = new Vector2(0, 0);
 		internal static bool bClick;
+		internal static bool bMouseUp;
 		internal static string strTyped = "";
 
 		public static bool GetKeyDown(KeyCode key)
@@ -20,6 +21,17 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key)
 		{
 			return setDown.Contains(key) || setHeld.Contains(key);
+		}
+
+		// the left button (0) went down or up this frame; a click does both
+		public static bool GetMouseButtonDown(int button)
+		{
+			return button == 0 && setDown.Contains(KeyCode.Mouse0);
+		}
+
+		public static bool GetMouseButtonUp(int button)
+		{
+			return button == 0 && bMouseUp;
 		}
 
 		public static bool anyKeyDown
@@ -34,6 +46,7 @@ namespace UnityEngine
 		{
 			setDown.Clear();
 			bClick = false;
+			bMouseUp = false;
 			strTyped = "";
 		}
 

@@ -5,28 +5,36 @@ using Xunit;
 
 public class HudTests
 {
+	// A key (5: slot 0, 6: slot 1) or a click on a quick slot uses that slot's item through the server; the HUD loses
+	// its icon. An empty slot or the held chat key sends nothing.
 	[Theory]
-	[InlineData(KeyCode.Alpha5, false, "cnEvent 11,16,0 values: 0 ")]
-	[InlineData(KeyCode.Alpha6, false, "cnEvent 11,16,0 values: 1 ")]
-	[InlineData(KeyCode.Alpha7, false, null)]
-	[InlineData(KeyCode.Alpha5, true, null)]
-	public void QuickSlotKeyUsesItsSlotOnlyWhenItHoldsAnItem(KeyCode key, bool bChatKeyHeld, string strSent)
+	[InlineData(KeyCode.Alpha5, -1, false, "booster_quest", "crate")]
+	[InlineData(KeyCode.Alpha6, -1, false, "crate", "booster_quest")]
+	[InlineData(KeyCode.None, 1, false, "crate", "booster_quest")]
+	[InlineData(KeyCode.Alpha7, -1, false, null, null)]
+	[InlineData(KeyCode.Alpha5, -1, true, null, null)]
+	public void QuickSlotUsesItsItemOnlyWhenItHoldsOne(KeyCode key, int iClickSlot, bool bChatKeyHeld, string strUsed, string strKept)
 	{
 		using (TestGame game = new TestGame())
 		{
 			game.EnterGame();
 			List<string> lines = new List<string>();
-			Action<string> watch = line => { if (line.Contains("cnEvent 11,16")) lines.Add(line); };
+			Action<string> watch = line => { if (line.EndsWith("send " + (int)P_CL2FE.REQ_QUICK_USE)) lines.Add(line); };
 			Debug.Logged += watch;
 			PlayerLoop.HoldKey(localized.MacroChatKey, bChatKeyHeld);
-			PlayerLoop.PressKey(key);
+			if (iClickSlot >= 0)
+				PlayerLoop.Click(375 + 35 * iClickSlot, 668);
+			else
+				PlayerLoop.PressKey(key);
 			PlayerLoop.Step(2);
 			PlayerLoop.HoldKey(localized.MacroChatKey, false);
 			Debug.Logged -= watch;
-			if (strSent == null)
-				Assert.Empty(lines);
-			else
-				Assert.Contains(lines, line => line.Contains(strSent));
+			Assert.Equal(strUsed == null ? 0 : 1, lines.Count);
+			if (strUsed != null)
+			{
+				Assert.True(game.StepUntil(() => !game.Screen("Icons/" + strUsed + ".png")));
+				Assert.True(game.Screen("button \"Icons/" + strKept + ".png\""));
+			}
 		}
 	}
 

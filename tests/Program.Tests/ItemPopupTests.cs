@@ -5,12 +5,11 @@ using Xunit;
 
 public class ItemPopupTests
 {
-	private static InventoryManagerScript OpenInventory(TestGame game)
+	// Enters the game and opens the inventory (MODE.EQUIP) or the vault (MODE.BANK), as the game's menus would.
+	private static InventoryManagerScript OpenInventory(TestGame game, MODE eMode = MODE.EQUIP)
 	{
 		game.EnterGame();
-		cnEvent ev = new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_CREATEGAMEMODE);
-		ev[0] = (int)MODE.EQUIP;
-		cnEvent.SendEvent(ev);
+		cnEvent.SendEvent(new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_CREATEGAMEMODE), (int)eMode);
 		PlayerLoop.Step(2);
 		return TestGame.Find<InventoryManagerScript>();
 	}
@@ -23,31 +22,80 @@ public class ItemPopupTests
 		return item;
 	}
 
-	// A click on an item shows its popup (equipped: unequip, booster, other); the button sends its request to the bus.
+	// A click on an item shows its popup (equipped: unequip; booster; other, with the vault's buttons in the vault); its
+	// button (null: the trash) goes to the server, whose answer empties the item's slot (type 0 equipped, 1 inventory).
 	[Theory]
-	[InlineData("head_ballcap", "Equipped", "UNEQUIP", false, "cnEvent 2,3,1 values: 0 4 1 5 ")]
-	[InlineData("crate", "C.R.A.T.E.", "MOVE TO VAULT", false, "cnEvent 2,3,1 values: 1 3 3 0 ")]
-	[InlineData("crate", "C.R.A.T.E.", "MOVE TO VAULT", true, "SystemMessage: Bank is full!")]
-	[InlineData("booster_quest", "Race FM", "ACTIVATE", false, "cnEvent 2,3,2 values: 0 0 ")]
-	public void PopupButtonSendsItsRequest(string strIcon, string strShown, string strButton, bool bBankFull, string strSent)
+	[InlineData(MODE.EQUIP, "head_ballcap", "Equipped", "UNEQUIP", 0, 4)]
+	[InlineData(MODE.EQUIP, "crate", "C.R.A.T.E.", "OPEN", 1, 3)]
+	[InlineData(MODE.EQUIP, "booster_hunter", "Race FM", null, 1, 1)]
+	[InlineData(MODE.BANK, "crate", "C.R.A.T.E.", "MOVE TO VAULT", 1, 3)]
+	public void PopupButtonEmptiesTheItemsSlotThroughTheServer(MODE eMode, string strIcon, string strShown, string strButton, int iSlotType, int iSlot)
+	{
+		using (TestGame game = new TestGame())
+		{
+			InventoryManagerScript inventory = OpenInventory(game, eMode);
+			sItemBase[] arrSlots = (iSlotType == 0) ? inventory.pcData.aEquip : inventory.pcData.aInven;
+			game.ClickButton("Icons/" + strIcon + ".png");
+			Assert.True(game.Screen(strShown), PlayerLoop.Look());
+			if (strButton == null)
+			{
+				PlayerLoop.Click(165, 145);
+				PlayerLoop.Step();
+			}
+			else
+				game.ClickButton(strButton);
+			Assert.False(PopupControll.IsShowPopup());
+			Assert.True(game.StepUntil(() => arrSlots[iSlot].iID == 0));
+			Assert.Equal(strButton == "UNEQUIP", inventory.pcData.aInven[5].iID == 5);
+			Assert.Equal(strButton == "MOVE TO VAULT", inventory.pBankSlot.GetEntity(0, 0) != null);
+		}
+	}
+
+	// In the vault with every bank slot taken, MOVE TO VAULT only says so.
+	[Fact]
+	public void MoveToAFullVaultSendsNothing()
+	{
+		using (TestGame game = new TestGame())
+		{
+			InventoryManagerScript inventory = OpenInventory(game, MODE.BANK);
+			inventory.pBankSlot.SetEntityArray(0, 200, System.Array.ConvertAll(new int[200], i => Item(1, 0)));
+			game.ClickButton("Icons/crate.png");
+			game.ClickButton("MOVE TO VAULT");
+			PlayerLoop.Step();
+			Assert.True(game.Screen("box \"Bank is full!\""));
+			game.ClickButton("OK");
+			Assert.False(game.StepUntil(() => game.ServerGot("REQ_ITEM_MOVE"), 30));
+		}
+	}
+
+	// Drag and drop through the server: the cap dragged off the avatar into an inventory slot, dropped on the avatar
+	// again (equipped into the head slot), onto the weapon slot (refused), released on nothing (nothing sent); a
+	// booster activated. The panel shows each answer.
+	[Fact]
+	public void DragAndDropMovesAndEquipsItemsThroughTheServer()
 	{
 		using (TestGame game = new TestGame())
 		{
 			InventoryManagerScript inventory = OpenInventory(game);
-			if (bBankFull)
-				inventory.pBankSlot.SetEntityArray(0, 200, System.Array.ConvertAll(new int[200], i => Item(1, 0)));
-			List<string> listLog = new List<string>();
-			Debug.Logged += listLog.Add;
-			game.ClickButton("Icons/" + strIcon + ".png");
-			Assert.True(game.Screen(strShown), PlayerLoop.Look());
-			game.ClickButton(strButton);
-			Debug.Logged -= listLog.Add;
-			Assert.Contains(listLog, strLine => strLine.Contains(strSent));
-			Assert.False(PopupControll.IsShowPopup());
-			PlayerLoop.Step();
-			Assert.Equal(bBankFull, game.Screen("box \"Bank is full!\""));
-			if (bBankFull)
-				game.ClickButton("OK");
+			game.Drag(262, 230, 952, 166);	// head slot -> inventory slot 15
+			Assert.True(game.StepUntil(() => inventory.pcData.aInven[15].iID == 5 && inventory.pcData.aEquip[4].iID == 0));
+			Assert.True(game.Screen("button \"Icons/head_ballcap.png\" 950,164"));
+			Assert.Equal(0, inventory.status.iEquipSlot[4]);
+
+			game.Drag(952, 166, 400, 250);	// onto the avatar
+			Assert.True(game.StepUntil(() => inventory.pcData.aEquip[4].iID == 5 && inventory.pcData.aInven[15].iID == 0));
+			Assert.True(game.Screen("button \"Icons/head_ballcap.png\" 260,228"));
+
+			game.Drag(262, 230, 262, 118);	// onto the weapon slot
+			game.Drag(262, 230, 1250, 700);	// on nothing
+			game.ClickButton("Icons/booster_quest.png");
+			game.ClickButton("ACTIVATE");
+			Assert.True(game.StepUntil(() => inventory.pcData.aInven[0].iID == 0));
+			Assert.Equal(5, inventory.pcData.aEquip[4].iID);
+			Assert.Equal(1, inventory.pcData.aEquip[0].iID);
+			lock (game.Server.Log)
+				Assert.Equal(new string[] { "REP_ITEM_MOVE_SUCC", "REP_ITEM_MOVE_SUCC", "REP_ITEM_MOVE_FAIL", "REP_ITEM_USE_SUCC" },
+					game.Server.Log.FindAll(line => line.StartsWith("send REP_ITEM_")).ConvertAll(line => line.Substring(5)).ToArray());
 		}
 	}
 

@@ -78,6 +78,15 @@ public class TestGame : IDisposable
 		throw new Exception("no button " + strText + " on the screen:\n" + PlayerLoop.Look());
 	}
 
+	// Presses at the first point and releases at the second a frame later.
+	public void Drag(float x1, float y1, float x2, float y2)
+	{
+		PlayerLoop.Press(x1, y1);
+		PlayerLoop.Step();
+		PlayerLoop.Release(x2, y2);
+		PlayerLoop.Step();
+	}
+
 	public static int CurrentMode()
 	{
 		cnEvent ev = new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_GETCURRENTMODE);

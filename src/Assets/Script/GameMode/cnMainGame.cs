@@ -28,7 +28,9 @@ public class cnMainGame : MonoBehaviour
 
 	public void ReceivePacket( cnEvent myevent )
 	{
-		Logger.Log("cnMainGame ReceivePacket " + ((csSocketData)myevent[0]).GetPacketType());
+		InventoryManagerScript pInventory = FindObjectOfType(typeof(InventoryManagerScript)) as InventoryManagerScript;
+		if (!pInventory.ReceivePacket(myevent))
+			Logger.Log("cnMainGame ReceivePacket " + ((csSocketData)myevent[0]).GetPacketType());
 	}
 
 	private void InitPcDataSucc( sP_FE2CL_REP_PC_ENTER_SUCC pkEnter )

@@ -20,7 +20,14 @@ public class CnCharNameCreationMode : cnOuterMode {}
 public class cnMissionJournal : cnOuterMode {}
 public class cnVendor : cnOuterMode {}
 public class cnTrade : cnOuterMode {}
-public class cnBank : cnOuterMode {}
+// The vault: the scene puts it on the inventory's object, so its answers are the inventory's.
+public class cnBank : cnOuterMode
+{
+	public new void ReceivePacket( cnEvent myevent )
+	{
+		(GetComponent(typeof(CnEquip)) as CnEquip).ReceivePacket(myevent);
+	}
+}
 public class cnOptionMode : cnOuterMode {}
 public class cnLauncher : cnOuterMode {}
 public class ResurrectMode : cnOuterMode {}

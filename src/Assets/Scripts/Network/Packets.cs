@@ -149,6 +149,36 @@ public struct sP_CL2FE_REQ_PC_FIRST_USE_FLAG_SET
 	public int iFlagCode;
 }
 
+// The item requests: slot types 0 equipped, 1 inventory, 3 bank.
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
+public struct sP_CL2FE_REQ_ITEM_MOVE
+{
+	public int iFromSlotType;
+	public int iFromSlotNum;
+	public int iToSlotType;
+	public int iToSlotNum;
+}
+
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
+public struct sP_CL2FE_REQ_ITEM_USE
+{
+	public int iSlotNum;	// inventory slot
+	public int iUseOpt;
+}
+
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
+public struct sP_CL2FE_REQ_ITEM_DELETE
+{
+	public int iSlotType;
+	public int iSlotNum;
+}
+
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
+public struct sP_CL2FE_REQ_QUICK_USE
+{
+	public int iQuickSlot;	// 0..7
+}
+
 // login server -> client
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
 public struct sP_LS2CL_REP_LOGIN_SUCC
@@ -231,5 +261,33 @@ public struct sP_FE2CL_REP_NANO_TUNE
 {
 	public short iNanoID;
 	public short iTuneID;
+	public int iErrorCode;
+}
+
+// The items in both slots after a move (a swap when the target held one).
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
+public struct sP_FE2CL_REP_ITEM_MOVE_SUCC
+{
+	public int iFromSlotType;
+	public int iFromSlotNum;
+	public sItemBase FromItem;
+	public int iToSlotType;
+	public int iToSlotNum;
+	public sItemBase ToItem;
+}
+
+// The one body of REP_ITEM_USE_SUCC and REP_ITEM_DELETE_SUCC: the slot's item after it.
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
+public struct sP_FE2CL_REP_ITEM_SLOT
+{
+	public int iSlotType;
+	public int iSlotNum;
+	public sItemBase Item;
+}
+
+// The one body of REP_ITEM_MOVE_FAIL and REP_ITEM_USE_FAIL.
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
+public struct sP_FE2CL_REP_ITEM_FAIL
+{
 	public int iErrorCode;
 }

@@ -17,7 +17,7 @@ public class BagicPopup
 
 	public int depth = 1;
 	public int popupType;
-	public int uiMode = 1;
+	public int uiMode;
 	public eInout mInout = eInout.eIn;
 	public InventoryManagerScript.PlayerInventoryItem mClickItem;
 	public LocalSetting localized = new LocalSetting();

@@ -144,7 +144,7 @@ public class cnQuickSlot : MonoBehaviour
 						}
 						Logger.Log(text);
 						cnEvent cnEvent2 = new cnEvent(11, 16);
-						cnEvent2[0] = num + 1;
+						cnEvent2[0] = num;
 						cnEvent.SendEvent(cnEvent2);
 					}
 					GUI.enabled = enabled;

@@ -1,7 +1,8 @@
 using UnityEngine;
 
-// The inventory mode (MODE.EQUIP): opening it shows the character panel, each frame updates and draws it, the
-// inventory's items and the shown item popup, closing frees the panel's assets.
+// The inventory mode (MODE.EQUIP, and the vault, MODE.BANK, on the same object): opening it shows the character panel,
+// each frame updates and draws it, the inventory's items and the shown item popup, closing frees the panel's assets.
+// The item answers go to the inventory.
 public class CnEquip : MonoBehaviour
 {
 	private Panel_UserClothes pPanel;
@@ -26,6 +27,9 @@ public class CnEquip : MonoBehaviour
 
 	void Update()
 	{
+		cnEvent ev = new cnEvent((int)cnEvent.EVENT_SUB_TYPE.MENU_TYPE, (int)cnEvent.MENU_EVENT.MENU_GET_ACTIVE_MENU_INDEX);
+		cnEvent.SendEvent(ev);
+		pInventory.InvenMode = ((int)ev[0] == (int)MODE.BANK) ? GUIMode.eGui_Bank : GUIMode.eGui_Equip;
 		pPanel.DoUpdate();
 	}
 
@@ -43,6 +47,7 @@ public class CnEquip : MonoBehaviour
 
 	public void ReceivePacket( cnEvent myevent )
 	{
-		Logger.Log("CnEquip ReceivePacket " + ((csSocketData)myevent[0]).GetPacketType());
+		if (!pInventory.ReceivePacket(myevent))
+			Logger.Log("CnEquip ReceivePacket " + ((csSocketData)myevent[0]).GetPacketType());
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using UnityEngine;
 
 // The inventory: the player's items, equipment and quick slots, and the drawing helpers its panels use.
@@ -106,9 +107,128 @@ public class InventoryManagerScript : MonoBehaviour
 	public BoosterPopup pBoosterPopup = new BoosterPopup();
 	public UnequipPopup pUnequipPopup = new UnequipPopup();
 
+	private PlayerInventoryItem pDragItem;	// picked up by a press on its slot, until the button goes up
+
 	void Awake()
 	{
 		cnEvent.Register((int)eTrackingType.TIME_TYPE, ReceiveEvent);
+		cnEvent.Register(2, ReceiveItemEvent);
+		cnEvent.Register(11, ReceiveItemEvent);
+	}
+
+	void Update()
+	{
+		if (Input.GetMouseButtonDown(0))
+			pDragItem = null;
+	}
+
+	// The item requests (2: 3,1 move {from slot type, from slot, to slot type, to slot}, 3,2 use {slot, option},
+	// 26 "DeleteItem" {item}) and the quick slots' use (11, 16 {quick slot}) go to the FE server.
+	private void ReceiveItemEvent(cnEvent e)
+	{
+		if (e.Type == 11)
+		{
+			sP_CL2FE_REQ_QUICK_USE quick = new sP_CL2FE_REQ_QUICK_USE();
+			quick.iQuickSlot = (int)e[0];
+			cnEvent.SendPacket(Marshal.SizeOf(quick), (int)P_CL2FE.REQ_QUICK_USE, quick);
+		}
+		else if (e.FuncNumber == 26)
+		{
+			sP_CL2FE_REQ_ITEM_DELETE delete = new sP_CL2FE_REQ_ITEM_DELETE();
+			delete.iSlotType = ((PlayerInventoryItem)e[1]).iSlotType;
+			delete.iSlotNum = ((PlayerInventoryItem)e[1]).SlotID;
+			cnEvent.SendPacket(Marshal.SizeOf(delete), (int)P_CL2FE.REQ_ITEM_DELETE, delete);
+		}
+		else if (e.ElementFuncNumber == 1)
+		{
+			sP_CL2FE_REQ_ITEM_MOVE move = new sP_CL2FE_REQ_ITEM_MOVE();
+			move.iFromSlotType = (int)e[0];
+			move.iFromSlotNum = (int)e[1];
+			move.iToSlotType = (int)e[2];
+			move.iToSlotNum = (int)e[3];
+			cnEvent.SendPacket(Marshal.SizeOf(move), (int)P_CL2FE.REQ_ITEM_MOVE, move);
+		}
+		else if (e.ElementFuncNumber == 2)
+		{
+			sP_CL2FE_REQ_ITEM_USE use = new sP_CL2FE_REQ_ITEM_USE();
+			use.iSlotNum = (int)e[0];
+			use.iUseOpt = (int)e[1];
+			cnEvent.SendPacket(Marshal.SizeOf(use), (int)P_CL2FE.REQ_ITEM_USE, use);
+		}
+		else
+			Logger.Log("inventory: no request for " + e);
+	}
+
+	// The FE server's answers to the item requests, handed on by the current mode; false for any other packet.
+	// A refused request changes nothing.
+	public bool ReceivePacket(cnEvent e)
+	{
+		csSocketData packet = (csSocketData)e[0];
+		switch (packet.GetPacketType())
+		{
+			case (int)P_FE2CL.REP_ITEM_MOVE_SUCC:
+				sP_FE2CL_REP_ITEM_MOVE_SUCC move = packet.GetStructT<sP_FE2CL_REP_ITEM_MOVE_SUCC>(0);
+				SetSlot(move.iFromSlotType, move.iFromSlotNum, move.FromItem);
+				SetSlot(move.iToSlotType, move.iToSlotNum, move.ToItem);
+				break;
+			case (int)P_FE2CL.REP_ITEM_USE_SUCC:
+			case (int)P_FE2CL.REP_ITEM_DELETE_SUCC:
+				sP_FE2CL_REP_ITEM_SLOT slot = packet.GetStructT<sP_FE2CL_REP_ITEM_SLOT>(0);
+				SetSlot(slot.iSlotType, slot.iSlotNum, slot.Item);
+				break;
+			case (int)P_FE2CL.REP_ITEM_MOVE_FAIL:
+			case (int)P_FE2CL.REP_ITEM_USE_FAIL:
+				Logger.Log("item request refused: " + packet.GetStructT<sP_FE2CL_REP_ITEM_FAIL>(0).iErrorCode);
+				break;
+			default:
+				return false;
+		}
+		return true;
+	}
+
+	// One slot's new item (slot type 0 equipped, 1 inventory, 3 bank); the quick slots follow the inventory.
+	private void SetSlot(int iSlotType, int iSlot, sItemBase item)
+	{
+		if (iSlotType == 0)
+		{
+			pcData.aEquip[iSlot] = item;
+			status.iEquipSlot[iSlot] = item.iID;
+		}
+		else if (iSlotType == 1)
+		{
+			SetInvenSlot(iSlot, item);
+			SetQuickSlots();
+		}
+		else if (iSlotType == 3)
+			pBankSlot.SetEntity(0, iSlot, item);
+	}
+
+	private void SetInvenSlot(int iSlot, sItemBase item)
+	{
+		pcData.aInven[iSlot] = item;
+		arrInven[iSlot] = new OCSlotEntity();
+		arrInven[iSlot].SlotType = 1;
+		arrInven[iSlot].SetSlotPos(0, iSlot);
+		if (arrInven[iSlot].SetItemBase(item) > 0)
+			arrInven[iSlot] = null;
+	}
+
+	private void SetQuickSlots()
+	{
+		for (int i = 0; i < QuickItem.Length; i++)
+		{
+			QuickItem[i] = pcData.aQuickItem[i] > 0 ? pcData.aInven[pcData.aQuickItem[i] - 1].iID : 0;
+			QuickInfo[i].bEmpty = false;
+			QuickInfo[i].t = ItemIcon(QuickItem[i]);
+		}
+	}
+
+	// The equip slot of an item type (0..6 their own, 8 the vehicle), -1 for an item that isn't worn.
+	public static int EquipSlotOf(int iType)
+	{
+		if (iType == (int)sItemType.eItemType_Vehicle)
+			return 8;
+		return iType <= (int)sItemType.eItemType_Back ? iType : -1;
 	}
 
 	// GET_TIME: [0] the booster of the tab [2] (quest 11, hunter 12, racer 13), or null.
@@ -159,20 +279,9 @@ public class InventoryManagerScript : MonoBehaviour
 		baseStatus.iCurHP = data.iHP;
 		baseStatus.iMaxHP = data.iMaxHP;
 		baseStatus.iLevel = data.iLevel;
-		for (int i = 0; i < QuickItem.Length; i++)
-		{
-			QuickItem[i] = data.aQuickItem[i] > 0 ? data.aInven[data.aQuickItem[i] - 1].iID : 0;
-			QuickInfo[i].bEmpty = false;
-			QuickInfo[i].t = ItemIcon(QuickItem[i]);
-		}
+		SetQuickSlots();
 		for (int i = 0; i < arrInven.Length; i++)
-		{
-			arrInven[i] = new OCSlotEntity();
-			arrInven[i].SlotType = 1;
-			arrInven[i].SetSlotPos(0, i);
-			if (arrInven[i].SetItemBase(data.aInven[i]) > 0)
-				arrInven[i] = null;
-		}
+			SetInvenSlot(i, data.aInven[i]);
 		pQuestSlot.SetEntityArray(0, data.aQInven.Length, data.aQInven);
 		pNanoSlot.SetEntityArray(0, data.aNanoBank.Length - 1, data.aNanoBank);
 	}
@@ -208,7 +317,8 @@ public class InventoryManagerScript : MonoBehaviour
 			DrawItem(new Rect(730f + 44f * (i % 10), 120f + 44f * (i / 10), 40f, 40f), pcData.aInven[i], i, 1);
 	}
 
-	// One item slot (slot type 0 equipped, 1 inventory); a click on its item shows the popup for it.
+	// One item slot (slot type 0 equipped, 1 inventory); a click on its item shows the popup for it, with the
+	// inventory's buttons (popup type 2) of the screen it is open in (uiMode: the GUIMode, 1 the vault).
 	private void DrawItem(Rect rect, sItemBase item, int iSlot, int iSlotType)
 	{
 		PlayerInventoryItem pItem = new PlayerInventoryItem(item.iID, item.iType, "", item.iOpt, iSlot, item.iTimeLimit, (sItemType)item.iType);
@@ -218,12 +328,31 @@ public class InventoryManagerScript : MonoBehaviour
 		int iKind = GeneralKind(item.iID);
 		BagicPopup popup = (iSlotType == 0) ? pUnequipPopup : (iKind >= 11 && iKind <= 13) ? pBoosterPopup : (BagicPopup)pTuringPopup;
 		popup.mClickItem = pItem;
+		popup.popupType = 2;
+		popup.uiMode = (int)InvenMode;
 		popup.Init(this);
 		PopupControll.ShowPopup(popup);
 	}
 
+	// A button that a press on picks up its item (bDragable) and a release over drops the picked item on (bDropable):
+	// the move goes to the item requests (2,3,1). A drop target that isn't a slot (the avatar) equips the item.
 	public bool DragButton(Rect rect, GUIContent content, GUIStyle style, PlayerInventoryItem item, bool bDragable, bool bDropable, sItemType eDropType)
 	{
+		bool bDown = Input.GetMouseButtonDown(0);
+		bool bUp = Input.GetMouseButtonUp(0);
+		if (rect.Contains(Event.current.mousePosition) && bDown != bUp)
+		{
+			if (bDragable && bDown && item.iID > 0)
+				pDragItem = item;
+			else if (bDropable && bUp && pDragItem != null)
+			{
+				int iToSlotType = bDragable ? item.iSlotType : 0;
+				int iToSlot = bDragable ? item.SlotID : EquipSlotOf(pDragItem.iType);
+				if (iToSlotType != pDragItem.iSlotType || iToSlot != pDragItem.SlotID)
+					cnEvent.SendEvent(new cnEvent(2, 3, 1), pDragItem.iSlotType, pDragItem.SlotID, iToSlotType, iToSlot, pDragItem);
+				pDragItem = null;
+			}
+		}
 		if (style == null)
 			return GUI.Button(rect, content);
 		return GUI.Button(rect, content, style);
