@@ -1,5 +1,5 @@
 // The stand-in for the game's login/FE server: on 127.0.0.1 it plays the login server (characters, char select,
-// shard select, char delete) and the FE server (PC enter, loading complete, nano tune, the item requests) with the
+// shard select, char delete) and the FE server (PC enter, loading complete, nano tune, the item requests, HOP ON/OFF) with the
 // project's own packet structs, from the characters of its data file (characters.txt), and logs every packet it gets.
 using System;
 using System.Collections.Generic;
@@ -279,6 +279,26 @@ public class GameServer
 						{
 							rep.iErrorCode = 1;
 							Send(stream, (int)P_FE2CL.GM_REP_PC_NANO_TUNE_FAIL, rep);
+						}
+						break;
+					}
+					case (int)ePACKET_TYPE.CL2FE_REQ_PC_VEHICLE_ON:
+					case (int)ePACKET_TYPE.CL2FE_REQ_PC_VEHICLE_OFF:
+					{
+						// HOP ON rides the vehicle of equip slot 8 while it has time left; HOP OFF always succeeds
+						sItemBase vehicle = (ch == null) ? new sItemBase() : ch.data.aEquip[8];
+						sP_FE2CL_REP_PC_VEHICLE rep = new sP_FE2CL_REP_PC_VEHICLE();
+						if( packet.GetPacketType() == (int)ePACKET_TYPE.CL2FE_REQ_PC_VEHICLE_OFF )
+							Send(stream, (int)P_FE2CL.REP_PC_VEHICLE_OFF_SUCC, rep);
+						else if( vehicle.iID == 0 || (vehicle.iTimeLimit != 0 && vehicle.iTimeLimit <= DateTimeOffset.UtcNow.ToUnixTimeSeconds()) )
+						{
+							rep.iErrorCode = 1;
+							Send(stream, (int)P_FE2CL.REP_PC_VEHICLE_ON_FAIL, rep);
+						}
+						else
+						{
+							rep.iVehicleID = vehicle.iID;
+							Send(stream, (int)P_FE2CL.REP_PC_VEHICLE_ON_SUCC, rep);
 						}
 						break;
 					}

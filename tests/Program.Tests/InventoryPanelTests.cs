@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -18,15 +19,43 @@ public class InventoryPanelTests
 	}
 
 	[Fact]
-	public void InventoryShowsTheCharacterAndHopOnSendsVehicleOn()
+	public void InventoryShowsTheCharacter()
 	{
 		using (TestGame game = new TestGame())
 		{
 			OpenInventory(game);
 			foreach (string strShown in new string[] { "label \"Max Power\"", "label \"10\"", "label \"800/800\"", "label \"120/500\"", "label \"18\"", "label \"Dexter\"", "label \"Buttercup\"", "label \"Hoverboard\"", "button \"Icons/head_ballcap.png\"", "quest_1hour", "combat_1day", "race_1day" })
 				Assert.True(game.Screen(strShown), strShown + "\n" + PlayerLoop.Look());
+		}
+	}
+
+	// HOP ON with the expired vehicle is refused; with the in-time one dragged onto the avatar it gives HOP OFF, and
+	// HOP OFF gives HOP ON again: the server's answers set the avatar's vehicle.
+	[Fact]
+	public void HopOnRidesOnlyAVehicleWithTimeLeftAndHopOffGetsOff()
+	{
+		using (TestGame game = new TestGame())
+		{
+			OpenInventory(game);
+			cnAvatarAnimation anim = (cnAvatarAnimation)UserContainer.GetPlayer().GetComponent(typeof(cnAvatarAnimation));
+			bool bRefused = false;
+			Action<string> watch = line => bRefused |= line.Contains("HOP ON refused");
+			Debug.Logged += watch;
 			game.ClickButton("HOP ON");
-			Assert.True(game.StepUntil(() => game.ServerGot("CL2FE_REQ_PC_VEHICLE_ON")));
+			Assert.True(game.StepUntil(() => bRefused));
+			Debug.Logged -= watch;
+			PlayerLoop.Step();
+			Assert.Equal(0, anim.iVehicle);
+			Assert.True(game.Screen("button \"HOP ON\""));
+
+			game.Drag(999, 125, 400, 250);	// the Skyboard, inventory slot 6, onto the avatar
+			Assert.True(game.StepUntil(() => game.Screen("label \"Skyboard\"")));
+			game.ClickButton("HOP ON");
+			Assert.True(game.StepUntil(() => game.Screen("button \"HOP OFF\"")));
+			Assert.Equal(11, anim.iVehicle);
+			game.ClickButton("HOP OFF");
+			Assert.True(game.StepUntil(() => game.Screen("button \"HOP ON\"")));
+			Assert.Equal(0, anim.iVehicle);
 		}
 	}
 

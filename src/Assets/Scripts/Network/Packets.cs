@@ -291,3 +291,11 @@ public struct sP_FE2CL_REP_ITEM_FAIL
 {
 	public int iErrorCode;
 }
+
+// The one body of REP_PC_VEHICLE_ON_SUCC, _ON_FAIL and _OFF_SUCC: the vehicle ridden (item id), 0 none.
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
+public struct sP_FE2CL_REP_PC_VEHICLE
+{
+	public int iVehicleID;
+	public int iErrorCode;
+}

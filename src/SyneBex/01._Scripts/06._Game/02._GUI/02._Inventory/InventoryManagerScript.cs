@@ -159,8 +159,8 @@ public class InventoryManagerScript : MonoBehaviour
 			Logger.Log("inventory: no request for " + e);
 	}
 
-	// The FE server's answers to the item requests, handed on by the current mode; false for any other packet.
-	// A refused request changes nothing.
+	// The FE server's answers to the item requests and HOP ON/OFF, handed on by the current mode; false for any
+	// other packet. A refused request changes nothing.
 	public bool ReceivePacket(cnEvent e)
 	{
 		csSocketData packet = (csSocketData)e[0];
@@ -175,6 +175,13 @@ public class InventoryManagerScript : MonoBehaviour
 			case (int)P_FE2CL.REP_ITEM_DELETE_SUCC:
 				sP_FE2CL_REP_ITEM_SLOT slot = packet.GetStructT<sP_FE2CL_REP_ITEM_SLOT>(0);
 				SetSlot(slot.iSlotType, slot.iSlotNum, slot.Item);
+				break;
+			case (int)P_FE2CL.REP_PC_VEHICLE_ON_SUCC:
+			case (int)P_FE2CL.REP_PC_VEHICLE_OFF_SUCC:
+				(OwnAvatar.GetComponent(typeof(cnAvatarAnimation)) as cnAvatarAnimation).iVehicle = packet.GetStructT<sP_FE2CL_REP_PC_VEHICLE>(0).iVehicleID;
+				break;
+			case (int)P_FE2CL.REP_PC_VEHICLE_ON_FAIL:
+				Logger.Log("HOP ON refused: " + packet.GetStructT<sP_FE2CL_REP_PC_VEHICLE>(0).iErrorCode);
 				break;
 			case (int)P_FE2CL.REP_ITEM_MOVE_FAIL:
 			case (int)P_FE2CL.REP_ITEM_USE_FAIL:
@@ -193,6 +200,7 @@ public class InventoryManagerScript : MonoBehaviour
 		{
 			pcData.aEquip[iSlot] = item;
 			status.iEquipSlot[iSlot] = item.iID;
+			(GetComponent(typeof(Panel_UserClothes)) as Panel_UserClothes).SetNanoInfo();
 		}
 		else if (iSlotType == 1)
 		{
