@@ -36,11 +36,12 @@ public static class Program
 					PlayerLoop.TypeText(words.Length > 1 ? words[1] : "");
 					break;
 				case "mode":
+					string strMode = words.Length > 1 ? words[1] : "";
 					MODE mode;
-					if (Enum.TryParse(words.Length > 1 ? words[1] : "", out mode))
+					if (Enum.TryParse(strMode, out mode))
 						cnEvent.SendEvent(new cnEvent((int)cnGameEvent.Func.GUI, (int)CF.CF_CREATEGAMEMODE), (int)mode);
 					else
-						Console.WriteLine("no mode " + (words.Length > 1 ? words[1] : ""));
+						Console.WriteLine("no mode " + strMode);
 					break;
 				case "tune":
 					// what the part of the game that starts a tuning sends: the mode becomes current, then its InitMode

@@ -316,9 +316,10 @@ public class GameServer
 					}
 					case (int)P_CL2FE.REQ_ITEM_DELETE:
 					{
+						sP_CL2FE_REQ_ITEM_DELETE req = packet.GetStructT<sP_CL2FE_REQ_ITEM_DELETE>(0);
 						sP_FE2CL_REP_ITEM_SLOT rep = new sP_FE2CL_REP_ITEM_SLOT();
-						rep.iSlotType = packet.GetStructT<sP_CL2FE_REQ_ITEM_DELETE>(0).iSlotType;
-						rep.iSlotNum = packet.GetStructT<sP_CL2FE_REQ_ITEM_DELETE>(0).iSlotNum;
+						rep.iSlotType = req.iSlotType;
+						rep.iSlotNum = req.iSlotNum;
 						sItemBase[] arrSlots = Slots(ch, rep.iSlotType);
 						if( !InSlots(arrSlots, rep.iSlotNum) )
 						{

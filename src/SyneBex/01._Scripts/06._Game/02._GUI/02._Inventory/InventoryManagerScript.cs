@@ -134,9 +134,10 @@ public class InventoryManagerScript : MonoBehaviour
 		}
 		else if (e.FuncNumber == 26)
 		{
+			PlayerInventoryItem item = (PlayerInventoryItem)e[1];
 			sP_CL2FE_REQ_ITEM_DELETE delete = new sP_CL2FE_REQ_ITEM_DELETE();
-			delete.iSlotType = ((PlayerInventoryItem)e[1]).iSlotType;
-			delete.iSlotNum = ((PlayerInventoryItem)e[1]).SlotID;
+			delete.iSlotType = item.iSlotType;
+			delete.iSlotNum = item.SlotID;
 			cnEvent.SendPacket(Marshal.SizeOf(delete), (int)P_CL2FE.REQ_ITEM_DELETE, delete);
 		}
 		else if (e.ElementFuncNumber == 1)
