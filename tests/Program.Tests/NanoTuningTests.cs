@@ -42,7 +42,8 @@ public class NanoTuningTests
 		}
 	}
 
-	// nano 1 is the player's: success, skill motion, message, phases 6-7, EndMode; nano 3 isn't: only the message
+	// nano 1 is the player's: success, skill motion, message, phases 6-7, EndMode, whose unlock goes back to play;
+	// nano 3 isn't: only the message, and the tuning mode stays
 	[Theory]
 	[InlineData(1, "Damage", true)]
 	[InlineData(3, "Heal", false)]
@@ -57,13 +58,15 @@ public class NanoTuningTests
 			Assert.True(game.StepUntil(() => game.Screen("button \"" + strTune + "\"")));
 			game.ClickButton(strTune);
 			Assert.True(game.StepUntil(() => listLines.Exists(line => line.Contains("cnEvent 140,1,0 values: 3 "))));
-			game.StepUntil(() => listLines.Exists(line => line.Contains("cnEvent 121,")), 120);
+			game.StepUntil(() => TestGame.CurrentMode() == (int)MODE.MAINGAME, 120);
 			Debug.Logged -= watch;
 
 			Assert.True(game.ServerGot("GM_REQ_PC_NANO_TUNE"));
 			Assert.Equal(0, mode.ui.iSendSkill);
 			Assert.False(game.Screen("button \"" + strTune + "\""));
-			Assert.Equal(bSucc, listLines.Exists(line => line.Contains("cnEvent 121,")));
+			Assert.Equal(bSucc ? (int)MODE.MAINGAME : (int)MODE.NANOFREETUNING, TestGame.CurrentMode());
+			Assert.Equal(bSucc, game.Screen("GUI/QuickSlotBack"));
+			Assert.DoesNotContain(listLines, line => line.Contains("cnEvent 121,"));
 			Assert.Equal(bSucc, mode.pNewNano == null);
 			Assert.Equal(bSucc ? 7 : 5, mode.iNanoCreatePhase);
 			cnPlayerCamera camera = Camera.main.GetComponent(typeof(cnPlayerCamera)) as cnPlayerCamera;

@@ -10,6 +10,15 @@ public partial class GameFrame : MonoBehaviour
 	{
 		cnEvent.Register((int)cnGameEvent.Func.GUI, ReceiveEvent);
 		cnEvent.Register((int)cnEvent.EVENT_SUB_TYPE.MAP_TYPE, GetFullMap);
+		cnEvent.Register((int)INTERFACE_EVENT_CODE.UNLOCK_INTERFACE, UnlockInterface);
+	}
+
+	// a mode that locked the interface (the nano tuning) has ended: back to play
+	private void UnlockInterface(cnEvent myevent)
+	{
+		cnEvent changeMode = new cnEvent();
+		changeMode.Add((int)MODE.MAINGAME);
+		CreateGameMode(changeMode);
 	}
 
 	// 월드맵(전체 지도)이 열려 있는지
