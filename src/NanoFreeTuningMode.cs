@@ -187,7 +187,6 @@ public class NanoFreeTuningMode : MonoBehaviour
 
                 ui.bShow = true;
 
-                bCursor = Screen.lockCursor;
                 Screen.lockCursor = false;
 
 
@@ -208,7 +207,7 @@ public class NanoFreeTuningMode : MonoBehaviour
             {
                 NanoAnimation pNanoAni = pNewNano.GetComponent(typeof(NanoAnimation)) as NanoAnimation;
 
-                int iRand = Random.Range(0, 2);
+                int iRand = Random.Range(0, 3);
 
                 switch (iRand)
                 {
@@ -275,6 +274,7 @@ public class NanoFreeTuningMode : MonoBehaviour
         
         sendEvent = new cnEvent((int)INTERFACE_EVENT_CODE.CONTROL_FADE);
         sendEvent[0] = eFadeType.In;
+        cnEvent.SendEvent(sendEvent);
     }
 
     public void ReceivePacket(cnEvent myevent)
@@ -313,6 +313,7 @@ public class NanoFreeTuningMode : MonoBehaviour
                     break;
                 case (int)P_FE2CL.GM_REP_PC_NANO_TUNE_FAIL:
                     {
+                        ui.bGUIEnabled = true;
                         cnEvent sendEvent = new cnEvent((int)CHAT_EVENT_CODE.ADD_SYSTMESSAGE, (int)TEXT_TABLE.TEXT_NANO_UI_EFFECT_OFF);
                         sendEvent[0] = (int)eCHAT_MSG_COLOR.YELLOW;
                         cnEvent.SendEvent(sendEvent);
@@ -320,6 +321,7 @@ public class NanoFreeTuningMode : MonoBehaviour
                     break;
                 case (int)P_FE2CL.GM_REP_PC_NANO_TUNE_SET_TIMELIMIT_FAIL:
                     {
+                        ui.bGUIEnabled = true;
                         cnEvent sendEvent = new cnEvent((int)CHAT_EVENT_CODE.ADD_SYSTMESSAGE, (int)TEXT_TABLE.TEXT_NANO_UI_EFFECT_OFF);
                         sendEvent[0] = (int)eCHAT_MSG_COLOR.YELLOW;
                         cnEvent.SendEvent(sendEvent);
@@ -357,6 +359,7 @@ public class NanoFreeTuningMode : MonoBehaviour
 
     public void InitMode(cnEvent myEvent)
     {
+        bCursor = Screen.lockCursor;
         StartCoroutine(LoadEffect());
 
         cnEvent sendEvent = new cnEvent((int)PLAYER_EVENT_CODE.REQUEST_MY_TRANSFORM);

@@ -60,6 +60,7 @@ public class CharSelectionTests
 			Assert.True(game.ServerGot("P_CL2LS_REQ_CHAR_DELETE"));
 			Assert.True(mode.arrCharacterInfo[0].bEmpty);
 			Assert.False(game.Screen("Max Power"));
+			Assert.True(game.Screen("label \"Player  Lv 5\""));
 		}
 	}
 

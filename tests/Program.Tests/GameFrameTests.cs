@@ -79,6 +79,31 @@ public class GameFrameTests
 		}
 	}
 
+	// A mode object that the scene already holds is the one that opens, not the prefab that GameFrame's field names.
+	[Fact]
+	public void ModeFoundInTheSceneIsTheOneThatOpens()
+	{
+		PlayerLoop.Reset();
+		cnEvent.Reset();
+		GameObject live = null;
+		PlayerLoop.LoadScene(() =>
+		{
+			GameObject prefab = new GameObject("WorldMap");
+			((Behaviour)prefab.AddComponent(typeof(WorldMapMode))).enabled = false;
+			prefab.SetActiveRecursively(false);
+			live = new GameObject("WorldMap");
+			((Behaviour)live.AddComponent(typeof(WorldMapMode))).enabled = false;
+			(new GameObject("GameFrame").AddComponent(typeof(GameFrame)) as GameFrame).WorldMap = prefab;
+		});
+		Send(CF.CF_CREATEGAMEMODE, (int)MODE.WORLDMAP);
+		bool bOpened = ((Behaviour)live.GetComponent(typeof(WorldMapMode))).enabled;
+		string strErrors = string.Join("\n", PlayerLoop.Errors);
+		PlayerLoop.Reset();
+		cnEvent.Reset();
+		Assert.True(bOpened);
+		Assert.Equal("", strErrors);
+	}
+
 	[Fact]
 	public void SetterAndGetterAnswerThroughTheEvent()
 	{

@@ -81,19 +81,27 @@ public class InventoryPanelTests
 		}
 	}
 
-	// In combat the hop-on button is off; with no vehicle there is none.
+	// In combat or behind a shown item popup the hop-on button is off, and behind the popup nothing drags; with no
+	// vehicle there is none.
 	[Theory]
-	[InlineData(true, 6)]
-	[InlineData(false, 0)]
-	public void HopOnIsBlockedInCombatOrWithoutVehicle(bool bCombat, int iVehicle)
+	[InlineData(true, 6, false)]
+	[InlineData(false, 6, true)]
+	[InlineData(false, 0, false)]
+	public void HopOnIsBlockedInCombatOrWithoutVehicle(bool bCombat, int iVehicle, bool bPopup)
 	{
 		using (TestGame game = new TestGame())
 		{
 			GameCondition.SetGameCondition(eCondition.eC_Combat, bCombat);
 			OpenInventory(game, iVehicle);
-			Assert.Equal(bCombat, game.Screen("button(off) \"HOP ON\""));
+			if (bPopup)
+			{
+				game.ClickButton("Icons/crate.png");
+				game.Drag(999, 125, 400, 250);	// the Skyboard onto the avatar
+				Assert.False(game.StepUntil(() => game.ServerGot("REQ_ITEM_MOVE"), 30));
+			}
+			Assert.Equal(bCombat || bPopup, game.Screen("button(off) \"HOP ON\""));
 			Assert.False(game.Screen("button \"HOP ON\""));
-			Assert.Equal(bCombat, game.Screen("label \"Hoverboard\""));
+			Assert.Equal(iVehicle > 0, game.Screen("label \"Hoverboard\""));
 		}
 	}
 }

@@ -133,4 +133,15 @@ public class ItemPopupTests
 		Assert.Null(bank.GetEntity(0, 0));
 		Assert.Equal(0, bank.GetEmptySlot(0));
 	}
+
+	// The nano slots' last column takes a nano too.
+	[Fact]
+	public void NanoSlotTakesANanoInItsLastColumn()
+	{
+		OCNanoSlot nanoSlot = new OCNanoSlot();
+		sNano nano = new sNano();
+		nano.iID = 36;
+		Assert.Equal(0, nanoSlot.SetEntity(0, 36, nano, 0));
+		Assert.Equal(36, nanoSlot.GetEntity(0, 36).Item.iItemTableID);
+	}
 }

@@ -43,7 +43,7 @@ public class NanoTuningTests
 	}
 
 	// nano 1 is the player's: success, skill motion, message, phases 6-7, EndMode, whose unlock goes back to play;
-	// nano 3 isn't: only the message, and the tuning mode stays
+	// nano 3 isn't: only the message, and the tuning mode stays with its options enabled again
 	[Theory]
 	[InlineData(1, "Damage", true)]
 	[InlineData(3, "Heal", false)]
@@ -63,7 +63,7 @@ public class NanoTuningTests
 
 			Assert.True(game.ServerGot("GM_REQ_PC_NANO_TUNE"));
 			Assert.Equal(0, mode.ui.iSendSkill);
-			Assert.False(game.Screen("button \"" + strTune + "\""));
+			Assert.Equal(!bSucc, game.Screen("button \"" + strTune + "\""));
 			Assert.Equal(bSucc ? (int)MODE.MAINGAME : (int)MODE.NANOFREETUNING, TestGame.CurrentMode());
 			Assert.Equal(bSucc, game.Screen("GUI/QuickSlotBack"));
 			Assert.DoesNotContain(listLines, line => line.Contains("cnEvent 121,"));

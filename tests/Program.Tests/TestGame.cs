@@ -21,6 +21,7 @@ public class TestGame : IDisposable
 		GameCondition.SetGameCondition(eCondition.eC_Combat, false);
 		cnFirstUseSysManager.iFirstUseFlag1 = 0;
 		cnFirstUseSysManager.iFirstUseFlag2 = 0;
+		typeof(PopupControll).GetField("pShowPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		Server = new GameServer(AppContext.BaseDirectory + "characters.txt");
 		Server.bPaid = bPaid;
 		int iPort = Server.Start(0);

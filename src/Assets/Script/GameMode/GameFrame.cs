@@ -235,8 +235,8 @@ public partial class GameFrame : MonoBehaviour
 				if( Find == null )
 				{
 					Find = (GameObject)Instantiate( GameModes[i] );
-					GameModes[i] = Find;
 				}
+				GameModes[i] = Find;
 			}
 		}
 
@@ -246,8 +246,8 @@ public partial class GameFrame : MonoBehaviour
 			if( FindFirstUse == null )
 			{
 				FindFirstUse = (GameObject)Instantiate( FirstUse );
-				FirstUse = FindFirstUse;
 			}
+			FirstUse = FindFirstUse;
 		}
 
 		if(GameModes[(int)MODE.MAINGAME])
@@ -520,7 +520,7 @@ public partial class GameFrame : MonoBehaviour
 				}
 				else
 				{
-					Debug.LogError("www3 has error : " + www3.error);
+					Debug.LogError("www3 has error : " + (www3 == null ? "not sent" : www3.error));
 					if (i > MAXTRYCOUNT)
 					{
 						Debug.LogError("Loading : well...!");

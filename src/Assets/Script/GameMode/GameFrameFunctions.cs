@@ -11,6 +11,7 @@ public partial class GameFrame : MonoBehaviour
 		cnEvent.Register((int)cnGameEvent.Func.GUI, ReceiveEvent);
 		cnEvent.Register((int)cnEvent.EVENT_SUB_TYPE.MAP_TYPE, GetFullMap);
 		cnEvent.Register((int)INTERFACE_EVENT_CODE.UNLOCK_INTERFACE, UnlockInterface);
+		cnEvent.Register((int)INTERFACE_EVENT_CODE.CONTROL_FADE, ReceiveFadeInOut);
 	}
 
 	// a mode that locked the interface (the nano tuning) has ended: back to play

@@ -52,7 +52,7 @@ public class localized
 		if( data == null )
 			return;
 
-		string[] arrField = System.Text.Encoding.ASCII.GetString( data ).Trim().Split( ':' );
+		string[] arrField = System.Text.Encoding.ASCII.GetString( data ).Trim().Split( '\n' )[0].Trim().Split( ':' );
 		if( arrField[0].Length > 0 )
 			strLoginServerIP = arrField[0];
 		int iPort;

@@ -17,7 +17,7 @@ public class Define
 {
 	public enum EVENT_TYPE
 	{
-		SHARED = cnGameEvent.Func.GUI,
+		SHARED = (int)cnGameEvent.Func.GUI,
 		TITLE = 103,
 	}
 
@@ -31,20 +31,20 @@ public class Define_Lib
 {
 	public enum EVENT
 	{
-		SHARED_GET_FIRST_USE_MSG = CF.CF_ADDFIRSTUSE,
-		SHARED_SET_HELPSCENE_LINK_PAGE = CF.CF_INIHELPMODE2,
+		SHARED_GET_FIRST_USE_MSG = (int)CF.CF_ADDFIRSTUSE,
+		SHARED_SET_HELPSCENE_LINK_PAGE = (int)CF.CF_INIHELPMODE2,
 		QUICK_MENU = 1,
 	}
 }
 
 public enum EVENT_TYPE
 {
-	NET_SEND = cnGameEvent.Func.Network,
+	NET_SEND = (int)cnGameEvent.Func.Network,
 }
 
 public enum GLOBAL_EVENT_CODE
 {
-	SEND_PACKET = cnGameEvent.Func.Network,
+	SEND_PACKET = (int)cnGameEvent.Func.Network,
 }
 
 public enum INVENTORY_EVENT_CODE

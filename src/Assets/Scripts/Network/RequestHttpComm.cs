@@ -12,8 +12,12 @@ namespace jsonTest
 	{
 		public class RestClient
 		{
+			// the engine stand-in's WWW only reads a file: a request with post data can't be sent
 			public bool SendRequest( string strUrl, byte[] postData, out WWW www )
 			{
+				www = null;
+				if( postData != null )
+					return false;
 				www = new WWW( strUrl );
 				return true;
 			}

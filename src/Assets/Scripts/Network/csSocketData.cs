@@ -42,7 +42,7 @@ public class csSocketData
 	public T GetStructT<T>( int offset )
 	{
 		byte[] arrStruct = new byte[Marshal.SizeOf(typeof(T))];
-		Array.Copy(arrBody, offset, arrStruct, 0, Math.Min(arrStruct.Length, arrBody.Length - offset));
+		Array.Copy(arrBody, offset, arrStruct, 0, Math.Max(0, Math.Min(arrStruct.Length, arrBody.Length - offset)));
 		GCHandle handle = GCHandle.Alloc(arrStruct, GCHandleType.Pinned);
 		try { return Marshal.PtrToStructure<T>(handle.AddrOfPinnedObject()); }
 		finally { handle.Free(); }

@@ -162,7 +162,7 @@ public class TuringPopup : BagicPopup
             }
             else if (popupType == 8 && (mClickItem.iSlotType == 20 || mClickItem.iSlotType == 19))
             {
-                Rect sellRawButtonRect = new Rect(110f, 180f, 220f, 28f);
+                Rect sellRawButtonRect = rectEquipBut;
                 if (GUI.Button(sellRawButtonRect, TextManager.GetStr("MOVE TO MY STUFF")))
                 {
                     script.DetachCombiItem(mClickItem, mClickItem.iSlotType);

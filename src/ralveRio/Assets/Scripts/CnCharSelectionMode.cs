@@ -415,8 +415,10 @@ public class CnCharSelectionMode : MonoBehaviour
 		if(iCurCharacterIndex >= 0)
 		{
 			guiSelection.SetCurCharNameNLevel(iCurCharacterIndex, charInfo.iLevel);
-			for(int i=0; i<iMaxCharacter; i++)
+			for(int i=0; i<MAX_CHARACTER; i++)
 			{
+				if(arrCharacterInfo[i].bEmpty)
+					continue;
 				arrMyAvatars[i].SetActiveRecursively(true);
 				cnAvatarStatus charComponent = arrMyAvatars[i].GetComponent(typeof(cnAvatarStatus)) as cnAvatarStatus;
 				if(charComponent != null && charComponent.actorSkin != null)
@@ -589,6 +591,8 @@ public class CnCharSelectionMode : MonoBehaviour
 		else
 		{
 			iCurCharacterIndex = 0;
+			while(arrCharacterInfo[iCurCharacterIndex].bEmpty)
+				iCurCharacterIndex++;
 		}
 		guiSelection.ClearCharNames();
 		guiSelection.SetCharNames();

@@ -88,7 +88,7 @@ public class OCNanoSlot
 		}
 		this.m_Slot[iRow, iColum] = new OCSlotEntity();
 		this.m_Slot[iRow, iColum].SlotType = 5;
-		this.m_Nano[iRow, iColum + 1] = nanoBase;
+		this.m_Nano[iRow, iColum] = nanoBase;
 		this.m_Slot[iRow, iColum].SetSlotPos(iRow, iColum);
 		return this.m_Slot[iRow, iColum].SetItemBase(toCopy, iCondition);
 	}

@@ -410,6 +410,7 @@ public class cnGuiFirstUse : MonoBehaviour
 				sCurInfo.iTableID == 15))
 			{
 				queCompuHelp.Enqueue(sCurInfo);
+				StopFirstUseSound();
 			}
 			else
 			{

@@ -37,6 +37,7 @@ public class CnEquip : MonoBehaviour
 	{
 		pPanel.DoGUI();
 		pInventory.RenderInventory();
+		GUI.enabled = true;	// the shown popup is on top of the panel that it disables
 		PopupControll.DrawPopup();
 	}
 

@@ -345,11 +345,12 @@ public class InventoryManagerScript : MonoBehaviour
 
 	// A button that a press on picks up its item (bDragable) and a release over drops the picked item on (bDropable):
 	// the move goes to the item requests (2,3,1). A drop target that isn't a slot (the avatar) equips the item.
+	// Disabled (GUI.enabled off), it does neither.
 	public bool DragButton(Rect rect, GUIContent content, GUIStyle style, PlayerInventoryItem item, bool bDragable, bool bDropable, sItemType eDropType)
 	{
 		bool bDown = Input.GetMouseButtonDown(0);
 		bool bUp = Input.GetMouseButtonUp(0);
-		if (rect.Contains(Event.current.mousePosition) && bDown != bUp)
+		if (GUI.enabled && rect.Contains(Event.current.mousePosition) && bDown != bUp)
 		{
 			if (bDragable && bDown && item.iID > 0)
 				pDragItem = item;

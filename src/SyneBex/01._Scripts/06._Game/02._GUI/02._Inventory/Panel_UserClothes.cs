@@ -963,7 +963,8 @@ public partial class Panel_UserClothes : MonoBehaviour
         
         bool bEvent = GameCondition.IsEventCondition(eCondition.eC_Combat);
         string txt = ((bVehicle == true)?"HOP OFF":"HOP ON");
-        GUI.enabled = !bEvent && (strVehicleName != null) && !pOAS.bInsMap == bInsMap && !pAvatarAni.IsSpecialAnimation();
+        bool bEnabled = GUI.enabled;
+        GUI.enabled = bEnabled && !bEvent && (strVehicleName != null) && !pOAS.bInsMap == bInsMap && !pAvatarAni.IsSpecialAnimation();
         if (mInventoryManagerScript.InvenMode != GUIMode.eGui_NanoMachine)
         {
             if (strVehicleName != null)
@@ -994,7 +995,7 @@ public partial class Panel_UserClothes : MonoBehaviour
                 }
             }
         }
-        GUI.enabled = true;
+        GUI.enabled = bEnabled;
         
         if (mInventoryManagerScript.InvenMode == GUIMode.eGui_NanoMachine)
         {
