@@ -161,14 +161,14 @@ public class UnequipPopup : BagicPopup
 	{
 		if (bEquip)
 		{
-			int num = (int)this.mClickItem.ItemType;
+			int iEquipSlot = (int)mClickItem.ItemType;
 			if (this.mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Vehicle)
 			{
-				num = 8;
+				iEquipSlot = 8;
 			}
 			if (iEquipOpt > 0)
 			{
-				num = 7;
+				iEquipSlot = 7;
 			}
 			cnEvent e = new cnEvent(2, 3, 1);
 			cnEvent.SendEvent(e, new object[]
@@ -176,28 +176,28 @@ public class UnequipPopup : BagicPopup
 				1,
 				this.mClickItem.SlotID,
 				0,
-				num,
+				iEquipSlot,
 				this.mClickItem
 			});
 		}
 		else
 		{
-			cnEvent cnEvent = new cnEvent(5, 16, 6);
-			cnEvent.SendEvent(cnEvent, new object[]
+			cnEvent pEvent = new cnEvent(5, 16, 6);
+			cnEvent.SendEvent(pEvent, new object[]
 			{
 				1,
 				0
 			});
-			int num2 = (int)cnEvent[0];
-			if (num2 > -1)
+			int iInvenSlot = (int)pEvent[0];
+			if (iInvenSlot > -1)
 			{
-				cnEvent = new cnEvent(2, 3, 1);
-				cnEvent.SendEvent(cnEvent, new object[]
+				pEvent = new cnEvent(2, 3, 1);
+				cnEvent.SendEvent(pEvent, new object[]
 				{
 					0,
 					this.mClickItem.SlotID,
 					1,
-					num2,
+					iInvenSlot,
 					this.mClickItem
 				});
 			}
