@@ -128,29 +128,29 @@ public class UnequipPopup : BagicPopup
 		this.colorDod = (this.colorDef = (this.colorPow = (this.colorAcc = this.colorW)));
 		if ((int)this.mClickItem.ItemType >= 0 || (int)this.mClickItem.ItemType <= 3)
 		{
-			cnItemDisplayInfo cnItemDisplayInfo = new cnItemDisplayInfo();
-			cnItemDisplayInfo.SetData((int)this.mClickItem.ItemType, this.mClickItem.iID, this.mClickItem.iOpt);
-			if (cnItemDisplayInfo.iPointRat > 0)
+			cnItemDisplayInfo pItemInfo = new cnItemDisplayInfo();
+			pItemInfo.SetData((int)mClickItem.ItemType, mClickItem.iID, mClickItem.iOpt);
+			if (pItemInfo.iPointRat > 0)
 			{
 				this.colorAcc = this.colorGreen;
 			}
-			else if (cnItemDisplayInfo.iPointRat < 0)
+			else if (pItemInfo.iPointRat < 0)
 			{
 				this.colorAcc = this.colorRed;
 			}
-			if (cnItemDisplayInfo.iGroupRat > 0)
+			if (pItemInfo.iGroupRat > 0)
 			{
 				this.colorPow = this.colorGreen;
 			}
-			else if (cnItemDisplayInfo.iGroupRat < 0)
+			else if (pItemInfo.iGroupRat < 0)
 			{
 				this.colorPow = this.colorRed;
 			}
-			if (cnItemDisplayInfo.iDefenseRat > 0)
+			if (pItemInfo.iDefenseRat > 0)
 			{
 				this.colorDef = this.colorGreen;
 			}
-			else if (cnItemDisplayInfo.iDefenseRat < 0)
+			else if (pItemInfo.iDefenseRat < 0)
 			{
 				this.colorDef = this.colorRed;
 			}
