@@ -221,16 +221,16 @@ public class UnequipPopup : BagicPopup
 
 	public override void DrawPopup()
 	{
-		GUISkin skin = GUI.skin;
+		GUISkin orgSkin = GUI.skin;
 		GUI.skin = this.skin;
-		GUIStyle guiStyle = new GUIStyle(GUI.skin.GetStyle("label"));
-		guiStyle.alignment = TextAnchor.MiddleCenter;
+		GUIStyle styleCenter = new GUIStyle(GUI.skin.GetStyle("label"));
+		styleCenter.alignment = TextAnchor.MiddleCenter;
 		GUI.depth = this.depth;
 		GUI.BeginGroup(this.rectWindow, this.window);
-		Color color = GUI.color;
+		Color colorOrg = GUI.color;
 		GUI.color = Color.black;
 		GUI.Label(new Rect(10f, -2f, 100f, 20f), TextManager.GetStr("Equipped"));
-		GUI.color = color;
+		GUI.color = colorOrg;
 		if (this.mClickItem.ItemType != InventoryManagerScript.sItemType.eItemType_Vehicle)
 		{
 			GUI.Label(this.rectEquipInfo, string.Empty, this.equipinfo);
@@ -256,11 +256,11 @@ public class UnequipPopup : BagicPopup
 		GUI.DrawTexture(this.rectIcon, this.info.Icon);
 		if ((int)this.mClickItem.ItemType <= 3)
 		{
-			short num = (short)(this.mClickItem.iOpt >> 16 & 65535);
-			if (this.localized.combine == eCombine.USE && num > 0)
+			short iCombine = (short)(mClickItem.iOpt >> 16 & 65535);
+			if (localized.combine == eCombine.USE && iCombine > 0)
 			{
-				Rect position = new Rect(this.rectIcon.x + 36f, this.rectIcon.y + 36f, 26f, 26f);
-				GUI.Label(position, string.Empty, "combi");
+				Rect rectCombi = new Rect(rectIcon.x + 36f, rectIcon.y + 36f, 26f, 26f);
+				GUI.Label(rectCombi, string.Empty, "combi");
 				Logger.Log(string.Concat(new object[]
 				{
 					"Combined item 2 CreateType is ",
@@ -269,28 +269,28 @@ public class UnequipPopup : BagicPopup
 			}
 			if (this.localized.korEnchant == eKorEnchant.USE && (this.mClickItem.iOpt & 65535) > 1)
 			{
-				int num2 = this.mClickItem.iOpt & 65535;
-				num2--;
-				Rect position2 = new Rect(this.rectIcon.x, this.rectIcon.y + 55f, 25f, 12f);
-				GUI.Label(position2, "+" + num2.ToString(), "enchantlevel");
+				int iEnchantLevel = mClickItem.iOpt & 65535;
+				iEnchantLevel--;
+				Rect rectEnchant = new Rect(rectIcon.x, rectIcon.y + 55f, 25f, 12f);
+				GUI.Label(rectEnchant, "+" + iEnchantLevel.ToString(), "enchantlevel");
 			}
 		}
 		if (this.mClickItem.serialNumber.IsLimitedEditionItem())
 		{
-			Rect position3 = new Rect(this.rectIcon.x, this.rectIcon.y, 62f, 62f);
-			GUI.Label(position3, string.Empty, "limiteded");
+			Rect rectLimited = new Rect(rectIcon.x, rectIcon.y, 62f, 62f);
+			GUI.Label(rectLimited, string.Empty, "limiteded");
 		}
-		string text = this.info.Name;
+		string strName = info.Name;
 		if (this.mClickItem.iTimeLimit > 0)
 		{
 			DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
 			DateTime t = dateTime.AddSeconds((double)this.mClickItem.iTimeLimit).ToLocalTime();
 			if (this.mClickItem.ItemType != InventoryManagerScript.sItemType.eItemType_Vehicle)
 			{
-				text = text + "\n" + t.ToString();
+				strName = strName + "\n" + t.ToString();
 			}
 		}
-		GUI.Label(this.rectName, text);
+		GUI.Label(rectName, strName);
 		Color color2 = new Color(1f, 1f, 0f);
 		GUI.color = color2;
 		GUI.Label(this.rectLevel, TextManager.GetStr("Level") + " " + this.info.iLevel.ToString());
@@ -300,11 +300,11 @@ public class UnequipPopup : BagicPopup
 		if (this.mClickItem.ItemType != InventoryManagerScript.sItemType.eItemType_Vehicle)
 		{
 			GUI.color = this.colorAcc;
-			GUI.Label(this.rectOneLabel, this.info.iPointRat.ToString(), guiStyle);
+			GUI.Label(rectOneLabel, info.iPointRat.ToString(), styleCenter);
 			GUI.color = this.colorPow;
-			GUI.Label(this.rectGroupLabel, this.info.iGroupRat.ToString(), guiStyle);
+			GUI.Label(rectGroupLabel, info.iGroupRat.ToString(), styleCenter);
 			GUI.color = this.colorDef;
-			GUI.Label(this.rectDefenseLabel, this.info.iDefenseRat.ToString(), guiStyle);
+			GUI.Label(rectDefenseLabel, info.iDefenseRat.ToString(), styleCenter);
 			GUI.color = this.colorW;
 		}
 		else if (this.mClickItem.iTimeLimit > 0)
@@ -312,17 +312,17 @@ public class UnequipPopup : BagicPopup
 			GUI.Label(this.rectRent, TextManager.GetStr("RENTAL PERIOD"));
 			DateTime dateTime2 = new DateTime(1970, 1, 1, 0, 0, 0, 0);
 			DateTime dateTime3 = dateTime2.AddSeconds((double)this.mClickItem.iTimeLimit);
-			string text2 = string.Empty;
-			string text3 = string.Empty;
+			string strExpireDate = string.Empty;
+			string strExpireTime = string.Empty;
 			DateTime expireTime = dateTime3.ToLocalTime();
-			text2 = "Expires " + expireTime.ToString("MMMM d, yyyy");
-			text3 = " At " + expireTime.ToString("hh:mm tt ") + base.TimeZoneName(expireTime);
-			Rect position4 = this.rectTimeLabel;
-			position4.y -= 10f;
-			GUI.Label(position4, text2, new GUIStyle(GUI.skin.GetStyle("ybiglabel")));
-			position4 = this.rectTimeLabel;
-			position4.y += 10f;
-			GUI.Label(position4, text3, new GUIStyle(GUI.skin.GetStyle("ybiglabel")));
+			strExpireDate = "Expires " + expireTime.ToString("MMMM d, yyyy");
+			strExpireTime = " At " + expireTime.ToString("hh:mm tt ") + TimeZoneName(expireTime);
+			Rect rectTime = rectTimeLabel;
+			rectTime.y -= 10f;
+			GUI.Label(rectTime, strExpireDate, new GUIStyle(GUI.skin.GetStyle("ybiglabel")));
+			rectTime = rectTimeLabel;
+			rectTime.y += 10f;
+			GUI.Label(rectTime, strExpireTime, new GUIStyle(GUI.skin.GetStyle("ybiglabel")));
 		}
 		GUI.Label(this.rectInfo, TextManager.GetStr("INFO"));
 		Color color4 = new Color(0.78f, 1f, 1f);
@@ -372,6 +372,6 @@ public class UnequipPopup : BagicPopup
 		this.UpdateBut();
 		GUI.EndGroup();
 		GUI.EndGroup();
-		GUI.skin = skin;
+		GUI.skin = orgSkin;
 	}
 }
