@@ -211,7 +211,7 @@ public class UnequipPopup : BagicPopup
 			PopupControll.HidePopup(this);
 			SoundUtil.ButtonSound();
 		}
-		if (this.popupType != 8U && GUI.Button(this.rectUnEquipBut, TextManager.GetStr("UNEQUIP")))
+		if (popupType != 8 && GUI.Button(rectUnEquipBut, TextManager.GetStr("UNEQUIP")))
 		{
 			this.SendEquip(false, 0);
 			PopupControll.HidePopup(this);
@@ -236,7 +236,7 @@ public class UnequipPopup : BagicPopup
 			GUI.Label(this.rectEquipInfo, string.Empty, this.equipinfo);
 		}
 		GUI.BeginGroup(this.rect);
-		if (((int)this.mClickItem.ItemType <= 6 || this.mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Vehicle)
+		if ((mClickItem.ItemType <= InventoryManagerScript.sItemType.eItemType_Back || mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Vehicle)
 			&& !this.script.EnableEquip((int)this.mClickItem.ItemType, this.mClickItem.iID, this.mClickItem.iOpt, this.mClickItem.serialNumber))
 		{
 			GUI.Label(this.rectIcon, string.Empty, this.redBox);
@@ -254,7 +254,7 @@ public class UnequipPopup : BagicPopup
 			GUI.Label(this.rectIcon, string.Empty, this.script.FFSlot);
 		}
 		GUI.DrawTexture(this.rectIcon, this.info.Icon);
-		if ((int)this.mClickItem.ItemType <= 3)
+		if (mClickItem.ItemType <= InventoryManagerScript.sItemType.eItemType_Foot)
 		{
 			short iCombine = (short)(mClickItem.iOpt >> 16 & 65535);
 			if (localized.combine == eCombine.USE && iCombine > 0)
@@ -343,7 +343,7 @@ public class UnequipPopup : BagicPopup
 		ItemElement itemElement = null;
 		if (this.mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Vehicle)
 		{
-			itemElement = (ItemElement)TableContainer.GetTableData(26, 0, this.info.iID);
+			itemElement = (ItemElement)TableContainer.GetTableData((int)eTDataTable.Item, 0, info.iID);
 			GUI.Label(this.rectRateVal, itemElement.m_iUp_runSpeed + " Class", this.centerLabel);
 		}
 		else if (this.info.RateOfFire == TextManager.GetStr("N/A"))
