@@ -301,35 +301,35 @@ public class TuringPopup : BagicPopup
         }
         if (mClickItem.iSlotType == 3)
         {
-            var iToken = new cnEvent(5, 16, 6);
-            cnEvent.SendEvent(iToken, 1, 0);
-            int num;
-            if ((num = (int)iToken[0]) < 0)
+            var pEvent = new cnEvent(5, 16, 6);
+            cnEvent.SendEvent(pEvent, 1, 0);
+            int iInvenSlot = (int)pEvent[0];
+            if (iInvenSlot < 0)
             {
                 cnSystemMessageManager.SendSystemMessageBox(cnSystemMessageElement.Type.eMsg_Ok, null, "", "", "Inventory is full");
             }
             else
             {
-                iToken = new cnEvent(2, 3, 1);
-                Logger.Log("click slot " + mClickItem.SlotID + " inven slot " + num);
-                cnEvent.SendEvent(iToken, 3, mClickItem.SlotID, 1, num, mClickItem);
+                pEvent = new cnEvent(2, 3, 1);
+                Logger.Log("click slot " + mClickItem.SlotID + " inven slot " + iInvenSlot);
+                cnEvent.SendEvent(pEvent, 3, mClickItem.SlotID, 1, iInvenSlot, mClickItem);
             }
         }
         else
         {
-            var mcToken = new cnEvent(5, 16, 6);
-            cnEvent.SendEvent(mcToken, 3, 0);
-            int num2;
-            if ((num2 = (int)mcToken[0]) < 0)
+            var pEvent = new cnEvent(5, 16, 6);
+            cnEvent.SendEvent(pEvent, 3, 0);
+            int iBankSlot = (int)pEvent[0];
+            if (iBankSlot < 0)
             {
                 cnSystemMessageManager.SendSystemMessageBox(cnSystemMessageElement.Type.eMsg_Ok, null, "", "", "Bank is full!");
             }
             else
             {
-                mcToken = new cnEvent(2, 3, 1);
+                pEvent = new cnEvent(2, 3, 1);
 
-                Logger.Log("click slot " + mClickItem.SlotID + " bank slot " + num2);
-                cnEvent.SendEvent(mcToken, 1, mClickItem.SlotID, 3, num2, mClickItem);
+                Logger.Log("click slot " + mClickItem.SlotID + " bank slot " + iBankSlot);
+                cnEvent.SendEvent(pEvent, 1, mClickItem.SlotID, 3, iBankSlot, mClickItem);
             }
         }
     }
