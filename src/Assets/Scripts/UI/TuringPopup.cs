@@ -180,12 +180,12 @@ public class TuringPopup : BagicPopup
                 SoundUtil.ButtonSound();
             }
 
-            if (uiMode == 4)
+            if (uiMode == (int)GUIMode.eGui_Email)
             {
                 return;
             }
 
-            if (uiMode == 1)
+            if (uiMode == (int)GUIMode.eGui_Bank)
             {
                 if (mInout == eInout.eIn)
                 {
