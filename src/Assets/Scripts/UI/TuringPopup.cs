@@ -162,8 +162,7 @@ public class TuringPopup : BagicPopup
             }
             else if (popupType == 8 && (mClickItem.iSlotType == 20 || mClickItem.iSlotType == 19))
             {
-                Rect sellRawButtonRect = rectEquipBut;
-                if (GUI.Button(sellRawButtonRect, TextManager.GetStr("MOVE TO MY STUFF")))
+                if (GUI.Button(rectEquipBut, TextManager.GetStr("MOVE TO MY STUFF")))
                 {
                     script.DetachCombiItem(mClickItem, mClickItem.iSlotType);
                     PopupControll.HidePopup(this);
@@ -206,12 +205,12 @@ public class TuringPopup : BagicPopup
                 }
                 else
                 {
-                    Rect byuButtonRect = rectBankBut;
+                    Rect rectMoveBut = rectBankBut;
 
-                    byuButtonRect.x -= 70f;
-                    byuButtonRect.width += 70f;
+                    rectMoveBut.x -= 70f;
+                    rectMoveBut.width += 70f;
 
-                    if (GUI.Button(byuButtonRect, TextManager.GetStr("MOVE TO MY EQUIPMENT")))
+                    if (GUI.Button(rectMoveBut, TextManager.GetStr("MOVE TO MY EQUIPMENT")))
                     {
                         SendBank();
                         PopupControll.HidePopup(this);
