@@ -88,8 +88,7 @@ public class TuringPopup : BagicPopup
 
                 if (GUI.Button(rectTrashBut, "", acm))
                 {
-                    var iToken = new cnEvent(2, 26);
-                    cnEvent.SendEvent(iToken, "DeleteItem", mClickItem);
+                    cnEvent.SendEvent(new cnEvent(2, 26), "DeleteItem", mClickItem);
                     PopupControll.HidePopup(this);
                     SoundUtil.ButtonSound();
                 }
@@ -108,15 +107,13 @@ public class TuringPopup : BagicPopup
                 {
                     if (GUI.Button(rectEquipBut, TextManager.GetStr("UNREGIST")))
                     {
-                        var iToken2 = new cnEvent(2, 3, 3);
-                        cnEvent.SendEvent(iToken2, mClickItem.BankSlotID);
+                        cnEvent.SendEvent(new cnEvent(2, 3, 3), mClickItem.BankSlotID);
                         PopupControll.HidePopup(this);
                     }
                 }
                 else if (mClickItem.iSlotType == 18 && GUI.Button(rectEquipBut, TextManager.GetStr("BUY ITEM")))
                 {
-                    var iToken3 = new cnEvent(2, 3, 4);
-                    cnEvent.SendEvent(iToken3, mClickItem.BankSlotID, mClickItem.iTaros);
+                    cnEvent.SendEvent(new cnEvent(2, 3, 4), mClickItem.BankSlotID, mClickItem.iTaros);
                     PopupControll.HidePopup(this);
                 }
             }
@@ -173,8 +170,7 @@ public class TuringPopup : BagicPopup
         {
             if (popupType != 2 && GUI.Button(rectTrashBut, "", acm))
             {
-                var iToken4 = new cnEvent(2, 26);
-                cnEvent.SendEvent(iToken4, "DeleteItem", mClickItem);
+                cnEvent.SendEvent(new cnEvent(2, 26), "DeleteItem", mClickItem);
                 PopupControll.HidePopup(this);
                 SoundUtil.ButtonSound();
             }
@@ -197,8 +193,7 @@ public class TuringPopup : BagicPopup
 
                     if (GUI.Button(rectTrashBut, "", acm))
                     {
-                        var iToken5 = new cnEvent(2, 26);
-                        cnEvent.SendEvent(iToken5, "DeleteItem", mClickItem);
+                        cnEvent.SendEvent(new cnEvent(2, 26), "DeleteItem", mClickItem);
                         PopupControll.HidePopup(this);
                         SoundUtil.ButtonSound();
                     }
@@ -233,8 +228,7 @@ public class TuringPopup : BagicPopup
 
                 if (GUI.Button(rectTrashBut, "", acm))
                 {
-                    var iToken6 = new cnEvent(2, 26);
-                    cnEvent.SendEvent(iToken6, "DeleteItem", mClickItem);
+                    cnEvent.SendEvent(new cnEvent(2, 26), "DeleteItem", mClickItem);
                     PopupControll.HidePopup(this);
                     SoundUtil.ButtonSound();
                 }
