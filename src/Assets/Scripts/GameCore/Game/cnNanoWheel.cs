@@ -131,15 +131,15 @@ public class cnNanoWheel : MonoBehaviour
 					ActiveSkill[i] = false;
 					continue;
 				}
-				NanoElement nanoInfo = (NanoElement)TableContainer.GetTableData(9, 0, nanoids[i]);
+				NanoElement nanoInfo = (NanoElement)TableContainer.GetTableData((int)eTDataTable.Nano, 0, nanoids[i]);
 				nanostyle[i] = nanoInfo.m_iStyle;
 				nanoMaxStamina[i] = (float)nanoInfo.m_iNanoBattery1;
-				IconElement NanoIconInfo = (IconElement)TableContainer.GetTableData(9, 3, nanoInfo.m_iIcon1);
+				IconElement NanoIconInfo = (IconElement)TableContainer.GetTableData((int)eTDataTable.Nano, 3, nanoInfo.m_iIcon1);
 				int SkillID = ownstatus.aNanoBank[nanoids[i]].iSkillID;
 				nanoskillids[i] = SkillID;
-				SkillElement pSkillElement = (SkillElement)TableContainer.GetTableData(12, 0, SkillID);
+				SkillElement pSkillElement = (SkillElement)TableContainer.GetTableData((int)eTDataTable.Skill, 0, SkillID);
 				ActiveSkill[i] = pSkillElement.m_iBatteryDrainType == 1;
-				IconElement SkillIconInfo = (IconElement)TableContainer.GetTableData(12, 2, pSkillElement.m_iIcon);
+				IconElement SkillIconInfo = (IconElement)TableContainer.GetTableData((int)eTDataTable.Skill, 2, pSkillElement.m_iIcon);
 				string icon = AvatarUtil.GetIconName(NanoIconInfo);
 				AssetLoader.ResultHolder resultHolder = new AssetLoader.ResultHolder();
 				yield return AssetLoader.RequestLoad("Icons/" + icon + ".png", typeof(Texture), resultHolder);
