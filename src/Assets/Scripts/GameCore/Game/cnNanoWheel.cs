@@ -264,9 +264,9 @@ public class cnNanoWheel : MonoBehaviour
 				if (nanoStaminaRemain[i] < 0.2f && i != status.iCurActiveNanoSlot)
 				{
 					nnRect = NanoRect[i];
-					float num = 24f + (nnRect.height - 24f) * nanoStaminaRemain[i] / 0.2f;
-					nnRect.y += nnRect.height - num;
-					nnRect.height = num;
+					float fHeight = 24f + (nnRect.height - 24f) * nanoStaminaRemain[i] / 0.2f;
+					nnRect.y += nnRect.height - fHeight;
+					nnRect.height = fHeight;
 					GUI.BeginGroup(nnRect);
 					nnRect.x = 0f;
 					nnRect.y = 0f;
@@ -301,31 +301,31 @@ public class cnNanoWheel : MonoBehaviour
 				GUI.DrawTexture(SkillRect[i], SkillIcon[i]);
 				if (ActiveSkill[i] && GameCondition.IsCoolTime(6 + i))
 				{
-					float num2 = Time.time - GameCondition.GetCoolTime(6 + i);
+					float fTime = Time.time - GameCondition.GetCoolTime(6 + i);
 					float coolTimeMax = GameCondition.GetCoolTimeMax(6 + i);
-					num2 = coolTimeMax - num2;
-					int num3 = Mathf.Min(7, Mathf.FloorToInt(num2 * 7f / coolTimeMax)) - 1;
-					float num4 = num2 * 360f / coolTimeMax;
-					float f = num4 - (float)(num3 * 45);
-					Rect position2 = SkillRect[i];
-					position2.x -= 1f;
-					if (num4 > 45f && num3 >= 0)
+					fTime = coolTimeMax - fTime;
+					int iStep = Mathf.Min(7, Mathf.FloorToInt(fTime * 7f / coolTimeMax)) - 1;
+					float fAngle = fTime * 360f / coolTimeMax;
+					float fStepAngle = fAngle - iStep * 45;
+					Rect rectCool = SkillRect[i];
+					rectCool.x -= 1f;
+					if (fAngle > 45f && iStep >= 0)
 					{
-						Vector2 pivotPoint = new Vector2(position2.x + position2.width * 0.5f, position2.y + position2.height * 0.5f);
-						GUIUtility.RotateAroundPivot(f - 45f, pivotPoint);
-						GUI.DrawTexture(position2, CoolTime[Mathf.Min(6, num3 + 1)]);
-						GUIUtility.RotateAroundPivot(0f - (f - 45f), pivotPoint);
-						GUI.DrawTexture(position2, CoolTime[Mathf.Max(1, num3)]);
+						Vector2 pivotPoint = new Vector2(rectCool.x + rectCool.width * 0.5f, rectCool.y + rectCool.height * 0.5f);
+						GUIUtility.RotateAroundPivot(fStepAngle - 45f, pivotPoint);
+						GUI.DrawTexture(rectCool, CoolTime[Mathf.Min(6, iStep + 1)]);
+						GUIUtility.RotateAroundPivot(0f - (fStepAngle - 45f), pivotPoint);
+						GUI.DrawTexture(rectCool, CoolTime[Mathf.Max(1, iStep)]);
 					}
 					else
 					{
-						Vector2 b = new Vector2(position2.x + position2.width * 0.5f, position2.y + position2.height * 0.5f);
-						int num5 = Mathf.FloorToInt(f / 5f);
-						for (int j = 0; j < num5; j++)
+						Vector2 pivotPoint = new Vector2(rectCool.x + rectCool.width * 0.5f, rectCool.y + rectCool.height * 0.5f);
+						int iCount = Mathf.FloorToInt(fStepAngle / 5f);
+						for (int j = 0; j < iCount; j++)
 						{
-							GUIUtility.RotateAroundPivot(j * 5, b);
-							GUI.DrawTexture(position2, CoolTime_00);
-							GUIUtility.RotateAroundPivot(-j * 5, b);
+							GUIUtility.RotateAroundPivot(j * 5, pivotPoint);
+							GUI.DrawTexture(rectCool, CoolTime_00);
+							GUIUtility.RotateAroundPivot(-j * 5, pivotPoint);
 						}
 					}
 				}
