@@ -122,45 +122,45 @@ public class cnQuickSlot : MonoBehaviour
 		GUI.BeginGroup(EquippedContentRect);
 		df = 1;
 		bsize = 34;
-		for (int num = 0; num < 8; num++)
+		for (int iSlot = 0; iSlot < 8; iSlot++)
 		{
-			if (InventoryManagerScript.QuickItem[num] > 0)
+			if (InventoryManagerScript.QuickItem[iSlot] > 0)
 			{
-				if (InventoryManagerScript.QuickInfo[num].t != null)
+				if (InventoryManagerScript.QuickInfo[iSlot].t != null)
 				{
 					GUIStyle style = mInventoryManagerScript.FFSlot;
 					bool enabled = GUI.enabled;
-					if (InventoryManagerScript.QuickInfo[num].bEmpty)
+					if (InventoryManagerScript.QuickInfo[iSlot].bEmpty)
 					{
 						GUI.enabled = false;
 					}
-					Rect position = new Rect((float)(num * (bsize + df)), 0f, bsize, bsize);
-					if (GUI.Button(position, new GUIContent(InventoryManagerScript.QuickInfo[num].t), style) && bEnClick)
+					Rect rectSlot = new Rect(iSlot * (bsize + df), 0f, bsize, bsize);
+					if (GUI.Button(rectSlot, new GUIContent(InventoryManagerScript.QuickInfo[iSlot].t), style) && bEnClick)
 					{
-						string text = "Qslot: ";
-						for (int num2 = 0; num2 < 8; num2++)
+						string strLog = "Qslot: ";
+						for (int i = 0; i < 8; i++)
 						{
-							text = text + InventoryManagerScript.QuickItem[num2] + " ";
+							strLog = strLog + InventoryManagerScript.QuickItem[i] + " ";
 						}
-						Logger.Log(text);
-						cnEvent cnEvent2 = new cnEvent(11, 16);
-						cnEvent2[0] = num;
-						cnEvent.SendEvent(cnEvent2);
+						Logger.Log(strLog);
+						cnEvent pEvent = new cnEvent(11, 16);
+						pEvent[0] = iSlot;
+						cnEvent.SendEvent(pEvent);
 					}
 					GUI.enabled = enabled;
-					Rect rect = new Rect((float)(num * (bsize + df) + 1), 1f, bsize - 2, bsize - 2);
-					GameCondition.QuickItemCool(rect, InventoryManagerScript.QuickItem[num]);
+					Rect rectCool = new Rect(iSlot * (bsize + df) + 1, 1f, bsize - 2, bsize - 2);
+					GameCondition.QuickItemCool(rectCool, InventoryManagerScript.QuickItem[iSlot]);
 				}
 				else
 				{
-					Rect position2 = new Rect((float)(num * (bsize + df)), 0f, bsize, bsize);
-					GUI.Button(position2, new GUIContent(string.Empty), mInventoryManagerScript.FFSlotEmpty);
+					Rect rectSlot = new Rect(iSlot * (bsize + df), 0f, bsize, bsize);
+					GUI.Button(rectSlot, new GUIContent(string.Empty), mInventoryManagerScript.FFSlotEmpty);
 				}
 			}
 			else
 			{
-				Rect position3 = new Rect((float)(num * (bsize + df)), 0f, bsize, bsize);
-				GUI.Button(position3, new GUIContent(string.Empty), mInventoryManagerScript.FFSlotEmpty);
+				Rect rectSlot = new Rect(iSlot * (bsize + df), 0f, bsize, bsize);
+				GUI.Button(rectSlot, new GUIContent(string.Empty), mInventoryManagerScript.FFSlotEmpty);
 			}
 		}
 		GUI.EndGroup();
