@@ -30,15 +30,14 @@ public class OCBankSlot
 
 	public OCSlotEntity[] GetEntityArray(int iRow)
 	{
-		OCSlotEntity[] oCSlotEntity = new OCSlotEntity[200];
-		int num = 0;
-		num = 0;
-		while (num < 200)
+		OCSlotEntity[] arrEntity = new OCSlotEntity[200];
+		int i = 0;
+		while (i < 200)
 		{
-			oCSlotEntity[num] = this.m_Slot[iRow, num];
-			num++;
+			arrEntity[i] = this.m_Slot[iRow, i];
+			i++;
 		}
-		return oCSlotEntity;
+		return arrEntity;
 	}
 
 	public int GetEmptySlot(int iRow)
@@ -55,16 +54,16 @@ public class OCBankSlot
 
 	public int GetEmptySlotNums(int iRow, System.Collections.ArrayList list)
 	{
-		int num = 0;
+		int iCount = 0;
 		for (int i = 0; i < 200; i++)
 		{
 			if (this.m_Slot[iRow, i] == null)
 			{
-				num++;
+				iCount++;
 				list.Add(i);
 			}
 		}
-		return num;
+		return iCount;
 	}
 
 	public int GetSearchItem(int iRow, int iItemTableNum, int iItemType)

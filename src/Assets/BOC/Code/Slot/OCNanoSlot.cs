@@ -20,15 +20,14 @@ public class OCNanoSlot
 
 	public OCSlotEntity[] GetEntityArray(int iRow)
 	{
-		OCSlotEntity[] oCSlotEntity = new OCSlotEntity[37];
-		int num = 0;
-		num = 0;
-		while (num < 37)
+		OCSlotEntity[] arrEntity = new OCSlotEntity[37];
+		int i = 0;
+		while (i < 37)
 		{
-			oCSlotEntity[num] = this.m_Slot[iRow, num];
-			num++;
+			arrEntity[i] = this.m_Slot[iRow, i];
+			i++;
 		}
-		return oCSlotEntity;
+		return arrEntity;
 	}
 
 	public int GetEmptySlot(int iRow)
@@ -45,16 +44,16 @@ public class OCNanoSlot
 
 	public int GetEmptySlotNums(int iRow, ArrayList list)
 	{
-		int num = 0;
+		int iCount = 0;
 		for (int i = 0; i < 37; i++)
 		{
 			if (this.m_Slot[iRow, i] == null)
 			{
-				num++;
+				iCount++;
 				list.Add(i);
 			}
 		}
-		return num;
+		return iCount;
 	}
 
 	public int GetSearchItem(int iRow, int iItemTableNum)

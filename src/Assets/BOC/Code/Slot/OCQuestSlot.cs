@@ -17,15 +17,14 @@ public class OCQuestSlot
 
 	public OCSlotEntity[] GetEntityArray(int iRow)
 	{
-		OCSlotEntity[] oCSlotEntity = new OCSlotEntity[50];
-		int num = 0;
-		num = 0;
-		while (num < 50)
+		OCSlotEntity[] arrEntity = new OCSlotEntity[50];
+		int i = 0;
+		while (i < 50)
 		{
-			oCSlotEntity[num] = this.m_Slot[iRow, num];
-			num++;
+			arrEntity[i] = this.m_Slot[iRow, i];
+			i++;
 		}
-		return oCSlotEntity;
+		return arrEntity;
 	}
 
 	public int GetEmptySlot(int iRow)
@@ -42,16 +41,16 @@ public class OCQuestSlot
 
 	public int GetEmptySlotNums(int iRow, ArrayList list)
 	{
-		int num = 0;
+		int iCount = 0;
 		for (int i = 0; i < 50; i++)
 		{
 			if (this.m_Slot[iRow, i] == null)
 			{
-				num++;
+				iCount++;
 				list.Add(i);
 			}
 		}
-		return num;
+		return iCount;
 	}
 
 	public int GetSearchItem(int iRow, int iItemTableNum, int iItemType)
