@@ -249,9 +249,9 @@ public class cnNanoWheel : MonoBehaviour
 	private void DoWindow(Rect nRect)
 	{
 		GUI.BeginGroup(nRect);
-		Rect position = WindowRect;
-		position.y += 64f;
-		GUI.DrawTexture(position, backTexture);
+		Rect rectBack = WindowRect;
+		rectBack.y += 64f;
+		GUI.DrawTexture(rectBack, backTexture);
 		for (int i = 0; i < 3; i++)
 		{
 			if ((bool)NanoIcon[i])
