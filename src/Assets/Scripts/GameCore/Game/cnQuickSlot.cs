@@ -129,7 +129,7 @@ public class cnQuickSlot : MonoBehaviour
 				if (InventoryManagerScript.QuickInfo[iSlot].t != null)
 				{
 					GUIStyle style = mInventoryManagerScript.FFSlot;
-					bool enabled = GUI.enabled;
+					bool bEnabled = GUI.enabled;
 					if (InventoryManagerScript.QuickInfo[iSlot].bEmpty)
 					{
 						GUI.enabled = false;
@@ -147,7 +147,7 @@ public class cnQuickSlot : MonoBehaviour
 						pEvent[0] = iSlot;
 						cnEvent.SendEvent(pEvent);
 					}
-					GUI.enabled = enabled;
+					GUI.enabled = bEnabled;
 					Rect rectCool = new Rect(iSlot * (bsize + df) + 1, 1f, bsize - 2, bsize - 2);
 					GameCondition.QuickItemCool(rectCool, InventoryManagerScript.QuickItem[iSlot]);
 				}
