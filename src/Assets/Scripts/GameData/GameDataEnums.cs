@@ -1,4 +1,4 @@
-// Table ids of TableContainer (cnNanoWheel uses 9 and 12 raw, UnequipPopup 26).
+// Table ids of TableContainer.
 public enum eTDataTable
 {
 	ClassType = 3,
