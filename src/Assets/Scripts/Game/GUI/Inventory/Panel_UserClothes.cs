@@ -905,8 +905,8 @@ public partial class Panel_UserClothes : MonoBehaviour
             mInventoryManagerScript.RenderCharactor(tempCharacterRect);
         }
         
-        GUIStyle bb = new GUIStyle(GUI.skin.GetStyle("label"));
-        bb.alignment = TextAnchor.MiddleCenter;
+        GUIStyle centerStyle = new GUIStyle(GUI.skin.GetStyle("label"));
+        centerStyle.alignment = TextAnchor.MiddleCenter;
         
         if (mInventoryManagerScript.InvenMode != GUIMode.eGui_NanoMachine)
         {
@@ -914,15 +914,14 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.Label(rectManyIcon, ManyText);
             GUI.Label(rectDefenseIcon, DefenseText);
             
-            Color ot = GUI.color;
-            Color wx = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = wx;
+            Color tColor = GUI.color;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             
-            GUI.Label(rectOneLabel, mInventoryManagerScript.status.CurAttrib.iPointRat.ToString(), bb);
-            GUI.Label(rectManyLabel, mInventoryManagerScript.status.CurAttrib.iGroupRat.ToString(), bb);
-            GUI.Label(rectDefenseLabel, mInventoryManagerScript.status.CurAttrib.iDefenseRat.ToString(), bb);
+            GUI.Label(rectOneLabel, mInventoryManagerScript.status.CurAttrib.iPointRat.ToString(), centerStyle);
+            GUI.Label(rectManyLabel, mInventoryManagerScript.status.CurAttrib.iGroupRat.ToString(), centerStyle);
+            GUI.Label(rectDefenseLabel, mInventoryManagerScript.status.CurAttrib.iDefenseRat.ToString(), centerStyle);
             
-            GUI.color = ot;
+            GUI.color = tColor;
         }
         
         for (int i = 0; i < 3; i++)
@@ -962,14 +961,14 @@ public partial class Panel_UserClothes : MonoBehaviour
         }
         
         bool bEvent = GameCondition.IsEventCondition(eCondition.eC_Combat);
-        string txt = ((bVehicle == true)?"HOP OFF":"HOP ON");
+        string strHop = ((bVehicle == true)?"HOP OFF":"HOP ON");
         bool bEnabled = GUI.enabled;
         GUI.enabled = bEnabled && !bEvent && (strVehicleName != null) && !pOAS.bInsMap == bInsMap && !pAvatarAni.IsSpecialAnimation();
         if (mInventoryManagerScript.InvenMode != GUIMode.eGui_NanoMachine)
         {
             if (strVehicleName != null)
             {
-                if (GUI.Button(vButRect, txt))
+                if (GUI.Button(vButRect, strHop))
                 {
                     cnSystemMessageManager.SetFocusOUt(true);
                     
@@ -1052,9 +1051,8 @@ public partial class Panel_UserClothes : MonoBehaviour
             }
         }
         
-        InventoryManagerScript drag = mInventoryManagerScript;
-        Rect rr = new Rect(UserClothesRect.width*0.2f, UserClothesRect.height*0.2f, UserClothesRect.width*0.6f, UserClothesRect.height*0.6f);
-        drag.DragButton(rr, new GUIContent(""), null, new InventoryManagerScript.PlayerInventoryItem(0, (int)InventoryManagerScript.sItemType.eItemType_Hand, "", 0, 0, 0,  
+        Rect rectDrag = new Rect(UserClothesRect.width*0.2f, UserClothesRect.height*0.2f, UserClothesRect.width*0.6f, UserClothesRect.height*0.6f);
+        mInventoryManagerScript.DragButton(rectDrag, new GUIContent(""), null, new InventoryManagerScript.PlayerInventoryItem(0, (int)InventoryManagerScript.sItemType.eItemType_Hand, "", 0, 0, 0,  
             InventoryManagerScript.sItemType.eItemType_Hand), false, true, InventoryManagerScript.sItemType.eItemType_Head);
         
         // operate user info
