@@ -734,16 +734,15 @@ public partial class Panel_UserClothes : MonoBehaviour
         {
             GUI.BeginGroup(rectUserInfo, infoStyle);
             
-            Color namein = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = namein;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             
             string name = mInventoryManagerScript.status.szFirstName + " ";
             name += mInventoryManagerScript.status.szLastName;
             
-            GUIStyle temp = new GUIStyle(GUI.skin.GetStyle("label"));
-            temp.alignment = TextAnchor.UpperLeft;
+            GUIStyle nameStyle = new GUIStyle(GUI.skin.GetStyle("label"));
+            nameStyle.alignment = TextAnchor.UpperLeft;
             
-            GUI.Label(rectName, name, temp);
+            GUI.Label(rectName, name, nameStyle);
             GUILayout.BeginArea(rectLevel);
             GUILayout.BeginHorizontal();
             
@@ -771,32 +770,31 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.Label(rectHpString, mInventoryManagerScript.baseStatus.iCurHP + "/" + mInventoryManagerScript.baseStatus.iMaxHP, l_Style);
             
             // draw FM
-            Rect infoback2 = rectHpBarBack;
-            infoback2.y += 22;
-            GUI.DrawTexture( infoback2, infoHpBackText );
+            Rect rectFmBack = rectHpBarBack;
+            rectFmBack.y += 22;
+            GUI.DrawTexture( rectFmBack, infoHpBackText );
             
-            Rect hpbarback2 = rectHpBar;
-            hpbarback2.y += 22;
+            Rect rectFmBar = rectHpBar;
+            rectFmBar.y += 22;
             
-            hpbarback = hpbarback2;
+            hpbarback = rectFmBar;
             hpbarback.width *= character_fmValue;
             GUI.DrawTexture(hpbarback, fmbarTexture);
             
-            Rect rect2 = rectHpBarName;
-            rect2.y += 22;
+            Rect rectFmName = rectHpBarName;
+            rectFmName.y += 22;
             l_Style.alignment = TextAnchor.MiddleLeft;
-            GUI.Label(rect2, "fusion matter", l_Style);
+            GUI.Label(rectFmName, "fusion matter", l_Style);
             
-            Rect rect3 = rectHpString;
-            rect3.y += 22;
+            Rect rectFmString = rectHpString;
+            rectFmString.y += 22;
             l_Style.alignment = TextAnchor.MiddleRight;
-            GUI.Label(rect3, mInventoryManagerScript.ownstatus.iFusionMatter + "/" + mInventoryManagerScript.ownstatus.iMaxFusionMatter, l_Style);
+            GUI.Label(rectFmString, mInventoryManagerScript.ownstatus.iFusionMatter + "/" + mInventoryManagerScript.ownstatus.iMaxFusionMatter, l_Style);
             
             GUI.DrawTexture( rectGuideBox, GuideBoxText );
             GUI.Label(rectGuide, TextManager.GetStr("GUIDE") + ":", lightbluesmalllabel);
             
-            Color guidein = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = guidein;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             GUI.Label(rectGuideName, GuideName[ownStatus.iGuide-1], lightbluesmalllabel);
             GUI.color = Color.white;
             GUI.DrawTexture(rectGuideIcon, GuideIconText[ownStatus.iGuide-1]);
@@ -805,16 +803,15 @@ public partial class Panel_UserClothes : MonoBehaviour
         {
             GUI.BeginGroup(rectUserInfo2, infoStyle);
             
-            Color namein2 = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = namein2;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             
             string name = mInventoryManagerScript.status.szFirstName + " ";
             name += mInventoryManagerScript.status.szLastName;
             
-            GUIStyle temp = new GUIStyle(GUI.skin.GetStyle("label"));
-            temp.alignment = TextAnchor.UpperLeft;
+            GUIStyle nameStyle = new GUIStyle(GUI.skin.GetStyle("label"));
+            nameStyle.alignment = TextAnchor.UpperLeft;
 
-            GUI.Label(rectName, name, temp);
+            GUI.Label(rectName, name, nameStyle);
             GUILayout.BeginArea(rectLevel2);
             GUILayout.BeginHorizontal();
             GUILayout.Label(TextManager.GetStr("LEVEL") + " : ", mInventoryManagerScript.FFGuiSkin.GetStyle("label"));
@@ -833,8 +830,7 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.DrawTexture( rectGuideBox2, GuideBoxText );
             GUI.Label(rectGuide2, TextManager.GetStr("GUIDE") + ":", lightbluesmalllabel);
             
-            Color guidein2 = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = guidein2;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             GUI.Label(rectGuideName2, GuideName[ownStatus.iGuide-1], lightbluesmalllabel);
             GUI.color = Color.white;
             GUI.DrawTexture(rectGuideIcon2, GuideIconText[ownStatus.iGuide-1]);
@@ -842,8 +838,7 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.DrawTexture( rectClassBox, GuideBoxText);
             GUI.Label(rectClassLabel, TextManager.GetStr("CLASS") + ":", lightbluesmalllabel);
             
-            Color classin = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = classin;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             GUI.Label(rectClassName, ClassName[avStatus.iClass-1], lightbluesmalllabel);
             GUI.color = Color.white;
             GUI.DrawTexture(rectClassIcon, ClassIconText[avStatus.iClass-1]);
