@@ -402,16 +402,14 @@ public partial class Panel_UserClothes : MonoBehaviour
         
         if (empty != true)
         {
-            Rect hpbarback = new Rect(
+            Rect rectStaminaBar = new Rect(
                 nanoBarStart.x,
                 nanoBarStart.y,
                 nanoBarStart.width*fNanoStminaRatio[iIndex],
                 nanoBarStart.height);
-            GUI.DrawTexture(hpbarback, barTexture);
+            GUI.DrawTexture(rectStaminaBar, barTexture);
             
-            string sz = string.Format("nano {0}", iIndex+1);
-            
-            GUI.Label(nanoSlotNum, sz, whitesmalllabel);
+            GUI.Label(nanoSlotNum, string.Format("nano {0}", iIndex+1), whitesmalllabel);
             GUI.Label(nanoName, strNanoName[iIndex], lightbluesmalllabel);
             
             if (iNanoType[iIndex] == 0)
