@@ -1068,17 +1068,14 @@ public partial class Panel_UserClothes : MonoBehaviour
             
             if (ownStatus.iNanoSlot[i] > 0)
             {
-                int Stamina = 1;
-                int MaxStamina = 0;
-                
                 NanoElement pNE = (NanoElement) TableContainer.GetTableData((int)eTDataTable.Nano, 0, ownStatus.iNanoSlot[i]);
                 
                 StringTableElement pSE = (StringTableElement) TableContainer.GetTableData((int)eTDataTable.Nano, 1, pNE.m_iNanoName);
                 
-                MaxStamina = pNE.m_iNanoBattery1;
+                int iMaxStamina = pNE.m_iNanoBattery1;
                 
                 sNano tempNano = ownStatus.aNanoBank[ownStatus.iNanoSlot[i]];
-                fNanoStminaRatio[i] = Mathf.Min( 1.0f, (float)tempNano.iStamina / (float)MaxStamina);
+                fNanoStminaRatio[i] = Mathf.Min( 1.0f, (float)tempNano.iStamina / (float)iMaxStamina);
                 
                 strNanoName[i] = pSE.m_strName;
                 strNanoType[i] = pSE.m_strComment1;
