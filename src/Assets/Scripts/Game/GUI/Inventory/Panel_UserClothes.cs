@@ -292,11 +292,11 @@ public partial class Panel_UserClothes : MonoBehaviour
         { 
             for(int i = 0; i < 4; i++)
             {
-                ClassTypeElement tempCT = (ClassTypeElement)TableContainer.GetTableData((int)eTDataTable.ClassType, 0, i+1);
-                StringTableElement tempSE = (StringTableElement)TableContainer.GetTableData(
-                    (int)eTDataTable.ClassType, 2, tempCT.m_iClassName);
+                ClassTypeElement pCTE = (ClassTypeElement)TableContainer.GetTableData((int)eTDataTable.ClassType, 0, i+1);
+                StringTableElement pSE = (StringTableElement)TableContainer.GetTableData(
+                    (int)eTDataTable.ClassType, 2, pCTE.m_iClassName);
 
-                ClassName[i] = tempSE.m_strName;
+                ClassName[i] = pSE.m_strName;
             }
         }
         
@@ -330,7 +330,7 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.enabled = false;
         }
         GUI.depth = 9;
-        GUISkin temp = GUI.skin;
+        GUISkin oldSkin = GUI.skin;
         GUI.skin = mInventoryManagerScript.FFGuiSkin;
         
         Rect fillRect = new Rect(
@@ -375,7 +375,7 @@ public partial class Panel_UserClothes : MonoBehaviour
         }
         RenderClothes();
         
-        GUI.skin = temp;
+        GUI.skin = oldSkin;
     }
     
     private void DrawBack()
