@@ -292,11 +292,11 @@ public partial class Panel_UserClothes : MonoBehaviour
         { 
             for(int i = 0; i < 4; i++)
             {
-                ClassTypeElement tempCT = (ClassTypeElement)TableContainer.GetTableData((int)eTDataTable.ClassType, 0, i+1);
-                StringTableElement tempSE = (StringTableElement)TableContainer.GetTableData(
-                    (int)eTDataTable.ClassType, 2, tempCT.m_iClassName);
+                ClassTypeElement pCTE = (ClassTypeElement)TableContainer.GetTableData((int)eTDataTable.ClassType, 0, i+1);
+                StringTableElement pSE = (StringTableElement)TableContainer.GetTableData(
+                    (int)eTDataTable.ClassType, 2, pCTE.m_iClassName);
 
-                ClassName[i] = tempSE.m_strName;
+                ClassName[i] = pSE.m_strName;
             }
         }
         
@@ -330,7 +330,7 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.enabled = false;
         }
         GUI.depth = 9;
-        GUISkin temp = GUI.skin;
+        GUISkin oldSkin = GUI.skin;
         GUI.skin = mInventoryManagerScript.FFGuiSkin;
         
         Rect fillRect = new Rect(
@@ -375,7 +375,7 @@ public partial class Panel_UserClothes : MonoBehaviour
         }
         RenderClothes();
         
-        GUI.skin = temp;
+        GUI.skin = oldSkin;
     }
     
     private void DrawBack()
@@ -402,16 +402,14 @@ public partial class Panel_UserClothes : MonoBehaviour
         
         if (empty != true)
         {
-            Rect hpbarback = new Rect(
+            Rect rectStaminaBar = new Rect(
                 nanoBarStart.x,
                 nanoBarStart.y,
                 nanoBarStart.width*fNanoStminaRatio[iIndex],
                 nanoBarStart.height);
-            GUI.DrawTexture(hpbarback, barTexture);
+            GUI.DrawTexture(rectStaminaBar, barTexture);
             
-            string sz = string.Format("nano {0}", iIndex+1);
-            
-            GUI.Label(nanoSlotNum, sz, whitesmalllabel);
+            GUI.Label(nanoSlotNum, string.Format("nano {0}", iIndex+1), whitesmalllabel);
             GUI.Label(nanoName, strNanoName[iIndex], lightbluesmalllabel);
             
             if (iNanoType[iIndex] == 0)
@@ -734,16 +732,15 @@ public partial class Panel_UserClothes : MonoBehaviour
         {
             GUI.BeginGroup(rectUserInfo, infoStyle);
             
-            Color namein = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = namein;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             
             string name = mInventoryManagerScript.status.szFirstName + " ";
             name += mInventoryManagerScript.status.szLastName;
             
-            GUIStyle temp = new GUIStyle(GUI.skin.GetStyle("label"));
-            temp.alignment = TextAnchor.UpperLeft;
+            GUIStyle nameStyle = new GUIStyle(GUI.skin.GetStyle("label"));
+            nameStyle.alignment = TextAnchor.UpperLeft;
             
-            GUI.Label(rectName, name, temp);
+            GUI.Label(rectName, name, nameStyle);
             GUILayout.BeginArea(rectLevel);
             GUILayout.BeginHorizontal();
             
@@ -771,32 +768,31 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.Label(rectHpString, mInventoryManagerScript.baseStatus.iCurHP + "/" + mInventoryManagerScript.baseStatus.iMaxHP, l_Style);
             
             // draw FM
-            Rect infoback2 = rectHpBarBack;
-            infoback2.y += 22;
-            GUI.DrawTexture( infoback2, infoHpBackText );
+            Rect rectFmBack = rectHpBarBack;
+            rectFmBack.y += 22;
+            GUI.DrawTexture( rectFmBack, infoHpBackText );
             
-            Rect hpbarback2 = rectHpBar;
-            hpbarback2.y += 22;
+            Rect rectFmBar = rectHpBar;
+            rectFmBar.y += 22;
             
-            hpbarback = hpbarback2;
+            hpbarback = rectFmBar;
             hpbarback.width *= character_fmValue;
             GUI.DrawTexture(hpbarback, fmbarTexture);
             
-            Rect rect2 = rectHpBarName;
-            rect2.y += 22;
+            Rect rectFmName = rectHpBarName;
+            rectFmName.y += 22;
             l_Style.alignment = TextAnchor.MiddleLeft;
-            GUI.Label(rect2, "fusion matter", l_Style);
+            GUI.Label(rectFmName, "fusion matter", l_Style);
             
-            Rect rect3 = rectHpString;
-            rect3.y += 22;
+            Rect rectFmString = rectHpString;
+            rectFmString.y += 22;
             l_Style.alignment = TextAnchor.MiddleRight;
-            GUI.Label(rect3, mInventoryManagerScript.ownstatus.iFusionMatter + "/" + mInventoryManagerScript.ownstatus.iMaxFusionMatter, l_Style);
+            GUI.Label(rectFmString, mInventoryManagerScript.ownstatus.iFusionMatter + "/" + mInventoryManagerScript.ownstatus.iMaxFusionMatter, l_Style);
             
             GUI.DrawTexture( rectGuideBox, GuideBoxText );
             GUI.Label(rectGuide, TextManager.GetStr("GUIDE") + ":", lightbluesmalllabel);
             
-            Color guidein = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = guidein;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             GUI.Label(rectGuideName, GuideName[ownStatus.iGuide-1], lightbluesmalllabel);
             GUI.color = Color.white;
             GUI.DrawTexture(rectGuideIcon, GuideIconText[ownStatus.iGuide-1]);
@@ -805,16 +801,15 @@ public partial class Panel_UserClothes : MonoBehaviour
         {
             GUI.BeginGroup(rectUserInfo2, infoStyle);
             
-            Color namein2 = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = namein2;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             
             string name = mInventoryManagerScript.status.szFirstName + " ";
             name += mInventoryManagerScript.status.szLastName;
             
-            GUIStyle temp = new GUIStyle(GUI.skin.GetStyle("label"));
-            temp.alignment = TextAnchor.UpperLeft;
+            GUIStyle nameStyle = new GUIStyle(GUI.skin.GetStyle("label"));
+            nameStyle.alignment = TextAnchor.UpperLeft;
 
-            GUI.Label(rectName, name, temp);
+            GUI.Label(rectName, name, nameStyle);
             GUILayout.BeginArea(rectLevel2);
             GUILayout.BeginHorizontal();
             GUILayout.Label(TextManager.GetStr("LEVEL") + " : ", mInventoryManagerScript.FFGuiSkin.GetStyle("label"));
@@ -833,8 +828,7 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.DrawTexture( rectGuideBox2, GuideBoxText );
             GUI.Label(rectGuide2, TextManager.GetStr("GUIDE") + ":", lightbluesmalllabel);
             
-            Color guidein2 = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = guidein2;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             GUI.Label(rectGuideName2, GuideName[ownStatus.iGuide-1], lightbluesmalllabel);
             GUI.color = Color.white;
             GUI.DrawTexture(rectGuideIcon2, GuideIconText[ownStatus.iGuide-1]);
@@ -842,8 +836,7 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.DrawTexture( rectClassBox, GuideBoxText);
             GUI.Label(rectClassLabel, TextManager.GetStr("CLASS") + ":", lightbluesmalllabel);
             
-            Color classin = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = classin;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             GUI.Label(rectClassName, ClassName[avStatus.iClass-1], lightbluesmalllabel);
             GUI.color = Color.white;
             GUI.DrawTexture(rectClassIcon, ClassIconText[avStatus.iClass-1]);
@@ -905,8 +898,8 @@ public partial class Panel_UserClothes : MonoBehaviour
             mInventoryManagerScript.RenderCharactor(tempCharacterRect);
         }
         
-        GUIStyle bb = new GUIStyle(GUI.skin.GetStyle("label"));
-        bb.alignment = TextAnchor.MiddleCenter;
+        GUIStyle centerStyle = new GUIStyle(GUI.skin.GetStyle("label"));
+        centerStyle.alignment = TextAnchor.MiddleCenter;
         
         if (mInventoryManagerScript.InvenMode != GUIMode.eGui_NanoMachine)
         {
@@ -914,15 +907,14 @@ public partial class Panel_UserClothes : MonoBehaviour
             GUI.Label(rectManyIcon, ManyText);
             GUI.Label(rectDefenseIcon, DefenseText);
             
-            Color ot = GUI.color;
-            Color wx = new Color(0.8f, 1.0f, 1.0f);
-            GUI.color = wx;
+            Color tColor = GUI.color;
+            GUI.color = new Color(0.8f, 1.0f, 1.0f);
             
-            GUI.Label(rectOneLabel, mInventoryManagerScript.status.CurAttrib.iPointRat.ToString(), bb);
-            GUI.Label(rectManyLabel, mInventoryManagerScript.status.CurAttrib.iGroupRat.ToString(), bb);
-            GUI.Label(rectDefenseLabel, mInventoryManagerScript.status.CurAttrib.iDefenseRat.ToString(), bb);
+            GUI.Label(rectOneLabel, mInventoryManagerScript.status.CurAttrib.iPointRat.ToString(), centerStyle);
+            GUI.Label(rectManyLabel, mInventoryManagerScript.status.CurAttrib.iGroupRat.ToString(), centerStyle);
+            GUI.Label(rectDefenseLabel, mInventoryManagerScript.status.CurAttrib.iDefenseRat.ToString(), centerStyle);
             
-            GUI.color = ot;
+            GUI.color = tColor;
         }
         
         for (int i = 0; i < 3; i++)
@@ -962,14 +954,14 @@ public partial class Panel_UserClothes : MonoBehaviour
         }
         
         bool bEvent = GameCondition.IsEventCondition(eCondition.eC_Combat);
-        string txt = ((bVehicle == true)?"HOP OFF":"HOP ON");
+        string strHop = ((bVehicle == true)?"HOP OFF":"HOP ON");
         bool bEnabled = GUI.enabled;
         GUI.enabled = bEnabled && !bEvent && (strVehicleName != null) && !pOAS.bInsMap == bInsMap && !pAvatarAni.IsSpecialAnimation();
         if (mInventoryManagerScript.InvenMode != GUIMode.eGui_NanoMachine)
         {
             if (strVehicleName != null)
             {
-                if (GUI.Button(vButRect, txt))
+                if (GUI.Button(vButRect, strHop))
                 {
                     cnSystemMessageManager.SetFocusOUt(true);
                     
@@ -1052,9 +1044,8 @@ public partial class Panel_UserClothes : MonoBehaviour
             }
         }
         
-        InventoryManagerScript drag = mInventoryManagerScript;
-        Rect rr = new Rect(UserClothesRect.width*0.2f, UserClothesRect.height*0.2f, UserClothesRect.width*0.6f, UserClothesRect.height*0.6f);
-        drag.DragButton(rr, new GUIContent(""), null, new InventoryManagerScript.PlayerInventoryItem(0, (int)InventoryManagerScript.sItemType.eItemType_Hand, "", 0, 0, 0,  
+        Rect rectDrag = new Rect(UserClothesRect.width*0.2f, UserClothesRect.height*0.2f, UserClothesRect.width*0.6f, UserClothesRect.height*0.6f);
+        mInventoryManagerScript.DragButton(rectDrag, new GUIContent(""), null, new InventoryManagerScript.PlayerInventoryItem(0, (int)InventoryManagerScript.sItemType.eItemType_Hand, "", 0, 0, 0,  
             InventoryManagerScript.sItemType.eItemType_Hand), false, true, InventoryManagerScript.sItemType.eItemType_Head);
         
         // operate user info
@@ -1077,17 +1068,14 @@ public partial class Panel_UserClothes : MonoBehaviour
             
             if (ownStatus.iNanoSlot[i] > 0)
             {
-                int Stamina = 1;
-                int MaxStamina = 0;
-                
                 NanoElement pNE = (NanoElement) TableContainer.GetTableData((int)eTDataTable.Nano, 0, ownStatus.iNanoSlot[i]);
                 
                 StringTableElement pSE = (StringTableElement) TableContainer.GetTableData((int)eTDataTable.Nano, 1, pNE.m_iNanoName);
                 
-                MaxStamina = pNE.m_iNanoBattery1;
+                int iMaxStamina = pNE.m_iNanoBattery1;
                 
                 sNano tempNano = ownStatus.aNanoBank[ownStatus.iNanoSlot[i]];
-                fNanoStminaRatio[i] = Mathf.Min( 1.0f, (float)tempNano.iStamina / (float)MaxStamina);
+                fNanoStminaRatio[i] = Mathf.Min( 1.0f, (float)tempNano.iStamina / (float)iMaxStamina);
                 
                 strNanoName[i] = pSE.m_strName;
                 strNanoType[i] = pSE.m_strComment1;
