@@ -235,12 +235,12 @@ public class cnGuiFirstUse : MonoBehaviour
 			evnt = new cnEvent((int)cnEvent.EVENT_SUB_TYPE.MENU_TYPE, (int)cnEvent.MENU_EVENT.MENU_GET_ACTIVE_MENU_INDEX);
             cnEvent.SendEvent(evnt);
 			int iMenu = (int)evnt[0];
-			if ((iMenu != 5) && (
-				iTableID == 2 ||
-				iTableID == 62 ||
-				iTableID == 63 ||
-				iTableID == 11 ||
-				iTableID == 15))
+			if ((iMenu != (int)MODE.EQUIP) && (
+				iTableID == (int)cnFirstUseSysManager.eConditon.OpenInventory ||
+				iTableID == (int)cnFirstUseSysManager.eConditon.WeaponsSwitching ||
+				iTableID == (int)cnFirstUseSysManager.eConditon.ActivateMissions ||
+				iTableID == (int)cnFirstUseSysManager.eConditon.Email ||
+				iTableID == (int)cnFirstUseSysManager.eConditon.Map))
 			{
 				queCompuHelp.Enqueue(CompInfo);
 			}
@@ -320,13 +320,13 @@ public class cnGuiFirstUse : MonoBehaviour
 				evnt = new cnEvent((int)cnEvent.EVENT_SUB_TYPE.MENU_TYPE, (int)cnEvent.MENU_EVENT.MENU_GET_ACTIVE_MENU_INDEX);
 				cnEvent.SendEvent(evnt);
 				int iMenu = (int)evnt[0];
-				if ((iMenu != 5) && 
+				if ((iMenu != (int)MODE.EQUIP) && 
 					(
-					sCurInfo.iTableID == 2 ||
-					sCurInfo.iTableID == 62 ||
-					sCurInfo.iTableID == 63 ||
-					sCurInfo.iTableID == 11 ||
-					sCurInfo.iTableID == 15))
+					sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.OpenInventory ||
+					sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.WeaponsSwitching ||
+					sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.ActivateMissions ||
+					sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.Email ||
+					sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.Map))
 				{
 					bComputress = false;
 					queCompuHelp.Enqueue(sCurInfo);
@@ -401,13 +401,13 @@ public class cnGuiFirstUse : MonoBehaviour
 			evnt = new cnEvent((int)cnEvent.EVENT_SUB_TYPE.MENU_TYPE, (int)cnEvent.MENU_EVENT.MENU_GET_ACTIVE_MENU_INDEX);
 			cnEvent.SendEvent(evnt);
 			int iMenu = (int)evnt[0];
-			if ((iMenu != 5) &&
+			if ((iMenu != (int)MODE.EQUIP) &&
 				(
-				sCurInfo.iTableID == 2 ||
-				sCurInfo.iTableID == 62 ||
-				sCurInfo.iTableID == 63 ||
-				sCurInfo.iTableID == 11 ||
-				sCurInfo.iTableID == 15))
+				sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.OpenInventory ||
+				sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.WeaponsSwitching ||
+				sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.ActivateMissions ||
+				sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.Email ||
+				sCurInfo.iTableID == (int)cnFirstUseSysManager.eConditon.Map))
 			{
 				queCompuHelp.Enqueue(sCurInfo);
 				StopFirstUseSound();
