@@ -214,11 +214,11 @@ public class cnGuiFirstUse : MonoBehaviour
 		CompInfo.iTableID = iTableID;
 		CompInfo.fTimeToStay = Data.m_iCompDuration;
 
-		StringTableElement Data2;
-		Data2 = (StringTableElement)(TableContainer.GetTableData((int)TableContainer.WHICH.FIRSTUSE, 1, Data.m_iString));
-		CompInfo.strName = Data2.m_strName;
-		CompInfo.strDesc = Data2.m_strComment;
-		CompInfo.strSoundFile = Data2.m_strComment1;
+		StringTableElement StringData;
+		StringData = (StringTableElement)(TableContainer.GetTableData((int)TableContainer.WHICH.FIRSTUSE, 1, Data.m_iString));
+		CompInfo.strName = StringData.m_strName;
+		CompInfo.strDesc = StringData.m_strComment;
+		CompInfo.strSoundFile = StringData.m_strComment1;
 
 		if (queHelpIcons.Count == 10)
 			queHelpIcons.Dequeue();
@@ -248,8 +248,8 @@ public class cnGuiFirstUse : MonoBehaviour
 			{
 				bComputress = true;
 				sCurInfo.iTableID = iTableID;
-				sCurInfo.strDesc = Data2.m_strComment;
-				sCurInfo.strName = Data2.m_strName;
+				sCurInfo.strDesc = StringData.m_strComment;
+				sCurInfo.strName = StringData.m_strName;
 				sCurInfo.fTimeToStay = Time.time + Data.m_iCompDuration;
 
                 StartCoroutine(FirstUseSoundLoad("FU Sound/" + CompInfo.strSoundFile + ".wav"));
@@ -352,10 +352,10 @@ public class cnGuiFirstUse : MonoBehaviour
 			}
 		}
 
-        cnEvent evnt1;
-        evnt1 = new cnEvent((int)cnEvent.EVENT_SUB_TYPE.MAP_TYPE, (int)cnEvent.MAP_EVENT.MAP_GET_FULL_MAP);
-        cnEvent.SendEvent(evnt1);
-        bHelpMode = (bool)evnt1[0];
+        cnEvent evntMap;
+        evntMap = new cnEvent((int)cnEvent.EVENT_SUB_TYPE.MAP_TYPE, (int)cnEvent.MAP_EVENT.MAP_GET_FULL_MAP);
+        cnEvent.SendEvent(evntMap);
+        bHelpMode = (bool)evntMap[0];
 	}
 
 	public void OnGameGuidePressed()
@@ -363,15 +363,15 @@ public class cnGuiFirstUse : MonoBehaviour
 		if (bComputress)
 		{
 			// sCurInfo!
-			int iCount = 0;
+			int iIndex = 0;
 			foreach (sIconInfo Info in queHelpIcons)
 			{
 				if (Info.iTableID == sCurInfo.iTableID)
 				{
-					OnButtonPressed(iCount);
+					OnButtonPressed(iIndex);
 					break;
 				}
-				iCount++;
+				iIndex++;
 			}
 		}
 		else
