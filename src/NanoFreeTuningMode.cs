@@ -98,8 +98,8 @@ public class NanoFreeTuningMode : MonoBehaviour
         {
             if (Time.time - fStartTimer > 1.2f)
             {
-                GameObject obj = GlobalManager.GetManager((int)csGameObjectID.kObjectContainer_Bullet);
-                BulletContainer pBulletCon = obj.GetComponent(typeof(BulletContainer)) as BulletContainer;
+                GameObject pBulletObj = GlobalManager.GetManager((int)csGameObjectID.kObjectContainer_Bullet);
+                BulletContainer pBulletCon = pBulletObj.GetComponent(typeof(BulletContainer)) as BulletContainer;
 
                 Vector3 vec = sFound;
                 if (false == bFound)
@@ -344,11 +344,11 @@ public class NanoFreeTuningMode : MonoBehaviour
     IEnumerator LoadEffect()
     {
         bLoaded = false;
-        AssetBundleRequest rr = EffectController.PreloadEffect(705);
+        AssetBundleRequest pRequest = EffectController.PreloadEffect(705);
 
-        if (null != rr)
+        if (null != pRequest)
         {
-            while (false == rr.isDone )
+            while (false == pRequest.isDone )
             {
                 yield return 0;
             }
@@ -367,8 +367,8 @@ public class NanoFreeTuningMode : MonoBehaviour
 
         myuser = (Transform)sendEvent[0];
 
-        GameObject obj = GlobalManager.GetManager((int)csGameObjectID.kObjectContainer_Npc);
-        pNpcCon = obj.GetComponent(typeof(NpcContainer)) as NpcContainer;
+        GameObject pNpcObj = GlobalManager.GetManager((int)csGameObjectID.kObjectContainer_Npc);
+        pNpcCon = pNpcObj.GetComponent(typeof(NpcContainer)) as NpcContainer;
 
         ui = this.GetComponent(typeof(CnGuiNanoFreeTuning)) as CnGuiNanoFreeTuning;
         iNano = (int)myEvent[0];
@@ -402,10 +402,10 @@ public class NanoFreeTuningMode : MonoBehaviour
 
         bFound = false;
 
-        foreach (DictionaryEntry tt in pNpcCon.member)
+        foreach (DictionaryEntry pEntry in pNpcCon.member)
         {
 
-            Transform enemyUnit = (Transform)tt.Value;
+            Transform enemyUnit = (Transform)pEntry.Value;
             Status stat = (enemyUnit.GetComponent(typeof(Status)) as Status);
 
             if (stat.iCurHP <= 0)
@@ -475,17 +475,17 @@ public class NanoFreeTuningMode : MonoBehaviour
         SoundUtil.Playsound("Add_Attribute");
         ui.bGUIEnabled = false;
 
-        int iNum = (int)ev[0];
+        int iTuneSlot = (int)ev[0];
 
-        sP_CL2FE_REQ_NANO_TUNE pt = new sP_CL2FE_REQ_NANO_TUNE();
+        sP_CL2FE_REQ_NANO_TUNE pTunePacket = new sP_CL2FE_REQ_NANO_TUNE();
 
-        pt.iNanoID = (short)ui.curNanoInfo.iID;
-        pt.iTuneID = (short)(ui.curNanoInfo.arrTuneInfo[iNum].iTuneNum);
+        pTunePacket.iNanoID = (short)ui.curNanoInfo.iID;
+        pTunePacket.iTuneID = (short)(ui.curNanoInfo.arrTuneInfo[iTuneSlot].iTuneNum);
 
         cnEvent sendEvent = new cnEvent((int)GLOBAL_EVENT_CODE.SEND_PACKET, (int)ePACKET_IO_TYPE.CL_TO_FE);
         csSocketData sendpkt = new csSocketData();
         sendpkt.InitPacket(System.Runtime.InteropServices.Marshal.SizeOf(typeof(sP_CL2FE_REQ_NANO_TUNE)), (int)P_CL2FE.GM_REQ_PC_NANO_TUNE);
-        sendpkt.SetStruct(pt);
+        sendpkt.SetStruct(pTunePacket);
         sendEvent[0] = sendpkt;
         cnEvent.SendEvent(sendEvent);
 
