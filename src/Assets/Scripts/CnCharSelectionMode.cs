@@ -286,11 +286,11 @@ public class CnCharSelectionMode : MonoBehaviour
 		
 			
 		cnEvent IDEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int) CnTempLogin.FuncType.SetID);
-		IDEvent[0] = (string)strID;
+		IDEvent[0] = strID;
 		cnEvent.SendEvent( IDEvent );		
 
 		cnEvent portEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int) CnTempLogin.FuncType.SetPortNumber);	
-		portEvent[0] = (int)iServerPortSelected;
+		portEvent[0] = iServerPortSelected;
 		cnEvent.SendEvent( portEvent );
 		
 		
@@ -497,7 +497,7 @@ public class CnCharSelectionMode : MonoBehaviour
 				cnEvent.SendEvent(changeGUIMode);
 				
 				cnEvent OnGUIGameEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton, (int)cnDexterShipEventScene.FuncType.OnClickButton);
-				OnGUIGameEvent[0] = (Int64)charInfo.sStyle.iPC_UID;
+				OnGUIGameEvent[0] = charInfo.sStyle.iPC_UID;
 				OnGUIGameEvent[1] = cnDexterShipEventScene.eEventScene.SelectTutorial;
 				OnGUIGameEvent[2] = 0;
 				OnGUIGameEvent[3] = arrMyAvatars[iCurCharacterIndex];
@@ -646,7 +646,7 @@ public class CnCharSelectionMode : MonoBehaviour
 				cnEvent OnGUIGameEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton, (int)cnDexterShipEventScene.FuncType.OnClickButton);
 				OnGUIGameEvent[0] = (Int64)0;
 				OnGUIGameEvent[1] = cnDexterShipEventScene.eEventScene.NameCreate;
-				OnGUIGameEvent[2] = (int)iSlotNum;
+				OnGUIGameEvent[2] = iSlotNum;
 				OnGUIGameEvent[3] = (GameObject)null;
 				cnEvent.SendEvent(OnGUIGameEvent);
 				
@@ -896,9 +896,9 @@ public class CnCharSelectionMode : MonoBehaviour
 		cnEvent.SendEvent(changeGUIMode);
 		
 		cnEvent OnGUIGameEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton, (int)cnData.FuncType.InitFromLS);
-		OnGUIGameEvent[0] = (int)tempInfo.iSlotNumber;
-		OnGUIGameEvent[1] = (int)tempInfo.sStyle.iNameCheck;
-		OnGUIGameEvent[2] = (Int64)tempInfo.sStyle.iPC_UID;
+		OnGUIGameEvent[0] = tempInfo.iSlotNumber;
+		OnGUIGameEvent[1] = tempInfo.sStyle.iNameCheck;
+		OnGUIGameEvent[2] = tempInfo.sStyle.iPC_UID;
 		cnEvent.SendEvent(OnGUIGameEvent);
 		
 		guiSelection = GetComponent(typeof(CnGuiCharSelection)) as CnGuiCharSelection;
