@@ -372,8 +372,8 @@ public class CnCharSelectionMode : MonoBehaviour
 	{
 		DressupAvatars();
 
-        cnEvent PlayStopMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StartBGM);
-        cnEvent.SendEvent(PlayStopMusic);
+        cnEvent PlayMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StartBGM);
+        cnEvent.SendEvent(PlayMusic);
 
 		cnSimpleCharRenderCamera cam = (cnSimpleCharRenderCamera) guiSelection.cam.GetComponent(typeof(cnSimpleCharRenderCamera));
 		sCharacterInfo charInfo = new sCharacterInfo();
@@ -446,8 +446,8 @@ public class CnCharSelectionMode : MonoBehaviour
 	{
 		if(iCurCharacterIndex < 0) { guiSelection.bGUIEnabled = true; return; };
 
-		cnEvent GUIEvent = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StopBGM);
-		cnEvent.SendEvent( GUIEvent );
+		cnEvent PlayStopMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StopBGM);
+		cnEvent.SendEvent( PlayStopMusic );
 
 		sCharacterInfo charInfo = arrCharacterInfo[iCurCharacterIndex];
 		if(charInfo.sStyle2.iAppearanceFlag == 0)
