@@ -146,14 +146,14 @@ public class CnCharSelectionMode : MonoBehaviour
 					sP_LS2CL_REP_SHARD_SELECT_SUCC enter_succ = pSocketData.GetStructT<sP_LS2CL_REP_SHARD_SELECT_SUCC>(0);
 					Int64 key = enter_succ.iEnterSerialKey;
 					
-					cnEvent dbLow = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.SetServerInfoFE);						
+					cnEvent pEvent = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.SetServerInfoFE);						
 					System.Text.Encoding enc = System.Text.Encoding.Default;
 					string feIp = enc.GetString(enter_succ.g_FE_ServerIP);
 					
-					dbLow[0] = feIp; 				
-					dbLow[1] = enter_succ.g_FE_ServerPort + iServerPortSelected;	
-					cnEvent.SendEvent(dbLow);
-					if(dbLow.iReturn == 0)
+					pEvent[0] = feIp; 				
+					pEvent[1] = enter_succ.g_FE_ServerPort + iServerPortSelected;	
+					cnEvent.SendEvent(pEvent);
+					if(pEvent.iReturn == 0)
 					{
 
 						sP_CL2FE_REQ_PC_ENTER btn_pc_enter = new sP_CL2FE_REQ_PC_ENTER();
@@ -161,19 +161,19 @@ public class CnCharSelectionMode : MonoBehaviour
 						Logger.Log(btn_pc_enter.szID);
 						btn_pc_enter.iEnterSerialKey = key;			
 						
-						dbLow = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.OnCharSelectLSSend);
+						pEvent = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.OnCharSelectLSSend);
 						
 						csSocketData pSendData = new csSocketData();
 						pSendData.InitPacket(Marshal.SizeOf(typeof(sP_CL2FE_REQ_PC_ENTER)), (int)CLP2V.P_CL2FE_REQ_PC_ENTER);		
 						pSendData.SetStruct(btn_pc_enter, 0);		
 						
-						dbLow[0] = pSendData;	
-						cnEvent.SendEvent(dbLow);	
+						pEvent[0] = pSendData;	
+						cnEvent.SendEvent(pEvent);	
 					}
 					
-					dbLow= new cnEvent((int)cnGameEvent.Func.GUI, (int)CnServerConn.FuncType.FeConnect);						
-					dbLow[0] = key;					
-					cnEvent.SendEvent(dbLow);
+					pEvent= new cnEvent((int)cnGameEvent.Func.GUI, (int)CnServerConn.FuncType.FeConnect);						
+					pEvent[0] = key;					
+					cnEvent.SendEvent(pEvent);
 					myEvent.iReturn = 1;
 					break;
 				}
@@ -202,14 +202,14 @@ public class CnCharSelectionMode : MonoBehaviour
 				case (int)CNP2V.P_FE2CL_REP_PC_ENTER_SUCC:
 				{
 					Logger.Log ("P_FE2CL_REP_PC_ENTER_SUCC CharSelectionMode");
-					cnEvent dbLow = new cnEvent((int)cnGameEvent.Func.GUI,(int)CnGUIManager.FuncType.SetMode);
-					dbLow[0] = (int)CnGUIManager.Mode.ON_GAME_PLAY;
-					cnEvent.SendEvent(dbLow);
+					cnEvent pEvent = new cnEvent((int)cnGameEvent.Func.GUI,(int)CnGUIManager.FuncType.SetMode);
+					pEvent[0] = (int)CnGUIManager.Mode.ON_GAME_PLAY;
+					cnEvent.SendEvent(pEvent);
 					
 					sP_FE2CL_REP_PC_ENTER_SUCC pc_enter_succ =  pSocketData.GetStructT<sP_FE2CL_REP_PC_ENTER_SUCC>(0);
-					dbLow = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton,(int)cnData.FuncType.InitPcDataSucc);
-					dbLow[0] = pc_enter_succ;
-					cnEvent.SendEvent(dbLow);					
+					pEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton,(int)cnData.FuncType.InitPcDataSucc);
+					pEvent[0] = pc_enter_succ;
+					cnEvent.SendEvent(pEvent);					
 					
 					GameFrame.uiServerTime = pc_enter_succ.uiSvrTime;
 					GameFrame.uiClientTime = GameFrame.ClientTime;
