@@ -723,7 +723,7 @@ public class CnCharSelectionMode : MonoBehaviour
 
 		for(int i=0; i<MAX_CHARACTER; i++)
 		{
-			for(int j=0; j<12; j++)
+			for(int j=0; j<(int)Define.DefineConst.EQUIP_SLOT_NUM; j++)
 				Logger.Log(arrCharacterInfo[i].arrItems[j].iID);
 		}
 		
@@ -738,73 +738,73 @@ public class CnCharSelectionMode : MonoBehaviour
 
                 int iCombination = 0;
 
-                iCombination = charInfo.arrItems[2].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY] = iCombination;
                 }
                 else
-                    charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY] = charInfo.arrItems[2].iID;
+                    charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY].iID;
 
 				Logger.Log("EQUIP_SLOT_LOWERBODY " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY]);
 	
-                iCombination = charInfo.arrItems[1].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY] = charInfo.arrItems[1].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY].iID;
 
 				Logger.Log("EQUIP_SLOT_UPPERBODY " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY]);
 				
-                iCombination = charInfo.arrItems[3].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT] = charInfo.arrItems[3].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT].iID;
 
 				Logger.Log("EQUIP_SLOT_FOOT " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT]);
 
-                iCombination = charInfo.arrItems[0].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND] = charInfo.arrItems[0].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND].iID;
 
 				Logger.Log("EQUIP_SLOT_HAND " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND]);
 
-                iCombination = charInfo.arrItems[6].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK] = charInfo.arrItems[6].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK].iID;
 
 				Logger.Log("EQUIP_SLOT_BACK " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK]);
 
-                iCombination = charInfo.arrItems[5].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE] = charInfo.arrItems[5].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE].iID;
 
 				Logger.Log("EQUIP_SLOT_FACE " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE]);
 
-                iCombination = charInfo.arrItems[4].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD] = charInfo.arrItems[4].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD].iID;
 
 				Logger.Log("EQUIP_SLOT_HEAD " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD]);				
 				
