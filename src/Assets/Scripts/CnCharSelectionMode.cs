@@ -23,7 +23,7 @@ public class CnCharSelectionMode : MonoBehaviour
 	public bool isTutorial;
 	private sCharacterInfo tempInfo;
 	public bool bPlayMovie;
-	private cnMoviePlayer Player;
+	private cnMoviePlayer moviePlayer;
 	public sCharacterInfo[] arrCharacterInfo = new sCharacterInfo[4];
 	public int MAX_CHARACTER = 4;
 	public GameObject[] arrMyAvatars = new GameObject[4];
@@ -69,16 +69,16 @@ public class CnCharSelectionMode : MonoBehaviour
             if (Input.anyKeyDown)
             {
                 bPlayMovie = false;
-                GameObject.Destroy(Player.gameObject);
+                GameObject.Destroy(moviePlayer.gameObject);
 
                 cnEvent PlayMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StartBGM);
                 cnEvent.SendEvent(PlayMusic);
             }
             
-            if(Player.IsDone() )
+            if(moviePlayer.IsDone() )
             {
                 bPlayMovie = false;
-                GameObject.Destroy(Player.gameObject);
+                GameObject.Destroy(moviePlayer.gameObject);
                 
                 cnEvent PlayMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StartBGM);
                 cnEvent.SendEvent(PlayMusic);
@@ -301,8 +301,8 @@ public class CnCharSelectionMode : MonoBehaviour
 		
 		if(bIntro)
 		{
-			Player = cnMoviePlayer.Play("intro.ogv");
-			if( Player != null )
+			moviePlayer = cnMoviePlayer.Play("intro.ogv");
+			if( moviePlayer != null )
 			{
 				bPlayMovie = true;
 				cnEvent PlayStopMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StopBGM);
