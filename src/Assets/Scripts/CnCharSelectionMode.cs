@@ -123,10 +123,10 @@ public class CnCharSelectionMode : MonoBehaviour
 					sP_CL2LS_REQ_SHARD_SELECT shard_sel = new sP_CL2LS_REQ_SHARD_SELECT();
 					shard_sel.ShardNum = (sbyte) iServerSelected;
 					cnEvent reqShardSelect = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.OnCharSelectLSSend);
-					csSocketData pSendData2 = new csSocketData();
-					pSendData2.InitPacket(Marshal.SizeOf(typeof(sP_CL2LS_REQ_SHARD_SELECT)), (int)CLP2V.P_CL2LS_REQ_SHARD_SELECT);
-					pSendData2.SetStruct(shard_sel, 0);
-					reqShardSelect[0] = pSendData2;
+					csSocketData pSendData = new csSocketData();
+					pSendData.InitPacket(Marshal.SizeOf(typeof(sP_CL2LS_REQ_SHARD_SELECT)), (int)CLP2V.P_CL2LS_REQ_SHARD_SELECT);
+					pSendData.SetStruct(shard_sel, 0);
+					reqShardSelect[0] = pSendData;
 					cnEvent.SendEvent(reqShardSelect);
 					myEvent.iReturn = 1;
 					break;					
