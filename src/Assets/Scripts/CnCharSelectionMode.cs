@@ -23,7 +23,7 @@ public class CnCharSelectionMode : MonoBehaviour
 	public bool isTutorial;
 	private sCharacterInfo tempInfo;
 	public bool bPlayMovie;
-	private cnMoviePlayer Player;
+	private cnMoviePlayer moviePlayer;
 	public sCharacterInfo[] arrCharacterInfo = new sCharacterInfo[4];
 	public int MAX_CHARACTER = 4;
 	public GameObject[] arrMyAvatars = new GameObject[4];
@@ -69,16 +69,16 @@ public class CnCharSelectionMode : MonoBehaviour
             if (Input.anyKeyDown)
             {
                 bPlayMovie = false;
-                GameObject.Destroy(Player.gameObject);
+                GameObject.Destroy(moviePlayer.gameObject);
 
                 cnEvent PlayMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StartBGM);
                 cnEvent.SendEvent(PlayMusic);
             }
             
-            if(Player.IsDone() )
+            if(moviePlayer.IsDone() )
             {
                 bPlayMovie = false;
-                GameObject.Destroy(Player.gameObject);
+                GameObject.Destroy(moviePlayer.gameObject);
                 
                 cnEvent PlayMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StartBGM);
                 cnEvent.SendEvent(PlayMusic);
@@ -123,10 +123,10 @@ public class CnCharSelectionMode : MonoBehaviour
 					sP_CL2LS_REQ_SHARD_SELECT shard_sel = new sP_CL2LS_REQ_SHARD_SELECT();
 					shard_sel.ShardNum = (sbyte) iServerSelected;
 					cnEvent reqShardSelect = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.OnCharSelectLSSend);
-					csSocketData pSendData2 = new csSocketData();
-					pSendData2.InitPacket(Marshal.SizeOf(typeof(sP_CL2LS_REQ_SHARD_SELECT)), (int)CLP2V.P_CL2LS_REQ_SHARD_SELECT);
-					pSendData2.SetStruct(shard_sel, 0);
-					reqShardSelect[0] = pSendData2;
+					csSocketData pSendData = new csSocketData();
+					pSendData.InitPacket(Marshal.SizeOf(typeof(sP_CL2LS_REQ_SHARD_SELECT)), (int)CLP2V.P_CL2LS_REQ_SHARD_SELECT);
+					pSendData.SetStruct(shard_sel, 0);
+					reqShardSelect[0] = pSendData;
 					cnEvent.SendEvent(reqShardSelect);
 					myEvent.iReturn = 1;
 					break;					
@@ -146,14 +146,14 @@ public class CnCharSelectionMode : MonoBehaviour
 					sP_LS2CL_REP_SHARD_SELECT_SUCC enter_succ = pSocketData.GetStructT<sP_LS2CL_REP_SHARD_SELECT_SUCC>(0);
 					Int64 key = enter_succ.iEnterSerialKey;
 					
-					cnEvent dbLow = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.SetServerInfoFE);						
+					cnEvent pEvent = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.SetServerInfoFE);						
 					System.Text.Encoding enc = System.Text.Encoding.Default;
 					string feIp = enc.GetString(enter_succ.g_FE_ServerIP);
 					
-					dbLow[0] = feIp; 				
-					dbLow[1] = enter_succ.g_FE_ServerPort + iServerPortSelected;	
-					cnEvent.SendEvent(dbLow);
-					if(dbLow.iReturn == 0)
+					pEvent[0] = feIp; 				
+					pEvent[1] = enter_succ.g_FE_ServerPort + iServerPortSelected;	
+					cnEvent.SendEvent(pEvent);
+					if(pEvent.iReturn == 0)
 					{
 
 						sP_CL2FE_REQ_PC_ENTER btn_pc_enter = new sP_CL2FE_REQ_PC_ENTER();
@@ -161,19 +161,19 @@ public class CnCharSelectionMode : MonoBehaviour
 						Logger.Log(btn_pc_enter.szID);
 						btn_pc_enter.iEnterSerialKey = key;			
 						
-						dbLow = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.OnCharSelectLSSend);
+						pEvent = new cnEvent((int)cnGameEvent.Func.Network, (int)cnNetwork.FunctionType.OnCharSelectLSSend);
 						
 						csSocketData pSendData = new csSocketData();
 						pSendData.InitPacket(Marshal.SizeOf(typeof(sP_CL2FE_REQ_PC_ENTER)), (int)CLP2V.P_CL2FE_REQ_PC_ENTER);		
 						pSendData.SetStruct(btn_pc_enter, 0);		
 						
-						dbLow[0] = pSendData;	
-						cnEvent.SendEvent(dbLow);	
+						pEvent[0] = pSendData;	
+						cnEvent.SendEvent(pEvent);	
 					}
 					
-					dbLow= new cnEvent((int)cnGameEvent.Func.GUI, (int)CnServerConn.FuncType.FeConnect);						
-					dbLow[0] = key;					
-					cnEvent.SendEvent(dbLow);
+					pEvent= new cnEvent((int)cnGameEvent.Func.GUI, (int)CnServerConn.FuncType.FeConnect);						
+					pEvent[0] = key;					
+					cnEvent.SendEvent(pEvent);
 					myEvent.iReturn = 1;
 					break;
 				}
@@ -202,14 +202,14 @@ public class CnCharSelectionMode : MonoBehaviour
 				case (int)CNP2V.P_FE2CL_REP_PC_ENTER_SUCC:
 				{
 					Logger.Log ("P_FE2CL_REP_PC_ENTER_SUCC CharSelectionMode");
-					cnEvent dbLow = new cnEvent((int)cnGameEvent.Func.GUI,(int)CnGUIManager.FuncType.SetMode);
-					dbLow[0] = (int)CnGUIManager.Mode.ON_GAME_PLAY;
-					cnEvent.SendEvent(dbLow);
+					cnEvent pEvent = new cnEvent((int)cnGameEvent.Func.GUI,(int)CnGUIManager.FuncType.SetMode);
+					pEvent[0] = (int)CnGUIManager.Mode.ON_GAME_PLAY;
+					cnEvent.SendEvent(pEvent);
 					
 					sP_FE2CL_REP_PC_ENTER_SUCC pc_enter_succ =  pSocketData.GetStructT<sP_FE2CL_REP_PC_ENTER_SUCC>(0);
-					dbLow = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton,(int)cnData.FuncType.InitPcDataSucc);
-					dbLow[0] = pc_enter_succ;
-					cnEvent.SendEvent(dbLow);					
+					pEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton,(int)cnData.FuncType.InitPcDataSucc);
+					pEvent[0] = pc_enter_succ;
+					cnEvent.SendEvent(pEvent);					
 					
 					GameFrame.uiServerTime = pc_enter_succ.uiSvrTime;
 					GameFrame.uiClientTime = GameFrame.ClientTime;
@@ -286,11 +286,11 @@ public class CnCharSelectionMode : MonoBehaviour
 		
 			
 		cnEvent IDEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int) CnTempLogin.FuncType.SetID);
-		IDEvent[0] = (string)strID;
+		IDEvent[0] = strID;
 		cnEvent.SendEvent( IDEvent );		
 
 		cnEvent portEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int) CnTempLogin.FuncType.SetPortNumber);	
-		portEvent[0] = (int)iServerPortSelected;
+		portEvent[0] = iServerPortSelected;
 		cnEvent.SendEvent( portEvent );
 		
 		
@@ -301,8 +301,8 @@ public class CnCharSelectionMode : MonoBehaviour
 		
 		if(bIntro)
 		{
-			Player = cnMoviePlayer.Play("intro.ogv");
-			if( Player != null )
+			moviePlayer = cnMoviePlayer.Play("intro.ogv");
+			if( moviePlayer != null )
 			{
 				bPlayMovie = true;
 				cnEvent PlayStopMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StopBGM);
@@ -372,8 +372,8 @@ public class CnCharSelectionMode : MonoBehaviour
 	{
 		DressupAvatars();
 
-        cnEvent PlayStopMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StartBGM);
-        cnEvent.SendEvent(PlayStopMusic);
+        cnEvent PlayMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StartBGM);
+        cnEvent.SendEvent(PlayMusic);
 
 		cnSimpleCharRenderCamera cam = (cnSimpleCharRenderCamera) guiSelection.cam.GetComponent(typeof(cnSimpleCharRenderCamera));
 		sCharacterInfo charInfo = new sCharacterInfo();
@@ -446,8 +446,8 @@ public class CnCharSelectionMode : MonoBehaviour
 	{
 		if(iCurCharacterIndex < 0) { guiSelection.bGUIEnabled = true; return; };
 
-		cnEvent GUIEvent = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StopBGM);
-		cnEvent.SendEvent( GUIEvent );
+		cnEvent PlayStopMusic = new cnEvent((int)cnGameEvent.Func.Music, (int)MusicController.EventFunc.StopBGM);
+		cnEvent.SendEvent( PlayStopMusic );
 
 		sCharacterInfo charInfo = arrCharacterInfo[iCurCharacterIndex];
 		if(charInfo.sStyle2.iAppearanceFlag == 0)
@@ -497,7 +497,7 @@ public class CnCharSelectionMode : MonoBehaviour
 				cnEvent.SendEvent(changeGUIMode);
 				
 				cnEvent OnGUIGameEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton, (int)cnDexterShipEventScene.FuncType.OnClickButton);
-				OnGUIGameEvent[0] = (Int64)charInfo.sStyle.iPC_UID;
+				OnGUIGameEvent[0] = charInfo.sStyle.iPC_UID;
 				OnGUIGameEvent[1] = cnDexterShipEventScene.eEventScene.SelectTutorial;
 				OnGUIGameEvent[2] = 0;
 				OnGUIGameEvent[3] = arrMyAvatars[iCurCharacterIndex];
@@ -646,7 +646,7 @@ public class CnCharSelectionMode : MonoBehaviour
 				cnEvent OnGUIGameEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton, (int)cnDexterShipEventScene.FuncType.OnClickButton);
 				OnGUIGameEvent[0] = (Int64)0;
 				OnGUIGameEvent[1] = cnDexterShipEventScene.eEventScene.NameCreate;
-				OnGUIGameEvent[2] = (int)iSlotNum;
+				OnGUIGameEvent[2] = iSlotNum;
 				OnGUIGameEvent[3] = (GameObject)null;
 				cnEvent.SendEvent(OnGUIGameEvent);
 				
@@ -723,7 +723,7 @@ public class CnCharSelectionMode : MonoBehaviour
 
 		for(int i=0; i<MAX_CHARACTER; i++)
 		{
-			for(int j=0; j<12; j++)
+			for(int j=0; j<(int)Define.DefineConst.EQUIP_SLOT_NUM; j++)
 				Logger.Log(arrCharacterInfo[i].arrItems[j].iID);
 		}
 		
@@ -738,73 +738,73 @@ public class CnCharSelectionMode : MonoBehaviour
 
                 int iCombination = 0;
 
-                iCombination = charInfo.arrItems[2].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY] = iCombination;
                 }
                 else
-                    charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY] = charInfo.arrItems[2].iID;
+                    charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY].iID;
 
 				Logger.Log("EQUIP_SLOT_LOWERBODY " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_LOWERBODY]);
 	
-                iCombination = charInfo.arrItems[1].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY] = charInfo.arrItems[1].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY].iID;
 
 				Logger.Log("EQUIP_SLOT_UPPERBODY " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_UPPERBODY]);
 				
-                iCombination = charInfo.arrItems[3].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT] = charInfo.arrItems[3].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT].iID;
 
 				Logger.Log("EQUIP_SLOT_FOOT " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FOOT]);
 
-                iCombination = charInfo.arrItems[0].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND] = charInfo.arrItems[0].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND].iID;
 
 				Logger.Log("EQUIP_SLOT_HAND " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HAND]);
 
-                iCombination = charInfo.arrItems[6].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK] = charInfo.arrItems[6].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK].iID;
 
 				Logger.Log("EQUIP_SLOT_BACK " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_BACK]);
 
-                iCombination = charInfo.arrItems[5].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE] = charInfo.arrItems[5].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE].iID;
 
 				Logger.Log("EQUIP_SLOT_FACE " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_FACE]);
 
-                iCombination = charInfo.arrItems[4].iOpt >> 16 & 0x0000FFFF;
+                iCombination = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD].iOpt >> 16 & 0x0000FFFF;
                 if (localized.combine == eCombine.Combine && iCombination > 0)
                 {
                     charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD] = iCombination;
                 }
                 else
-    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD] = charInfo.arrItems[4].iID;
+    				charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD] = charInfo.arrItems[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD].iID;
 
 				Logger.Log("EQUIP_SLOT_HEAD " + charComponent.iEquipSlot[(int)ActorSkinCombiner.AttachName.EQUIP_SLOT_HEAD]);				
 				
@@ -896,9 +896,9 @@ public class CnCharSelectionMode : MonoBehaviour
 		cnEvent.SendEvent(changeGUIMode);
 		
 		cnEvent OnGUIGameEvent = new cnEvent((int)cnGameEvent.Func.GUI, (int)CnGUIManager.FuncType.OnClickButton, (int)cnData.FuncType.InitFromLS);
-		OnGUIGameEvent[0] = (int)tempInfo.iSlotNumber;
-		OnGUIGameEvent[1] = (int)tempInfo.sStyle.iNameCheck;
-		OnGUIGameEvent[2] = (Int64)tempInfo.sStyle.iPC_UID;
+		OnGUIGameEvent[0] = tempInfo.iSlotNumber;
+		OnGUIGameEvent[1] = tempInfo.sStyle.iNameCheck;
+		OnGUIGameEvent[2] = tempInfo.sStyle.iPC_UID;
 		cnEvent.SendEvent(OnGUIGameEvent);
 		
 		guiSelection = GetComponent(typeof(CnGuiCharSelection)) as CnGuiCharSelection;
