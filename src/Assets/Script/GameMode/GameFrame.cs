@@ -231,23 +231,23 @@ public partial class GameFrame : MonoBehaviour
 		{
 			if(	GameModes[i] != null )
 			{
-				GameObject Find = (GameObject)GameObject.Find(GameModes[i].name);
-				if( Find == null )
+				GameObject pModeObject = GameObject.Find(GameModes[i].name);
+				if( pModeObject == null )
 				{
-					Find = (GameObject)Instantiate( GameModes[i] );
+					pModeObject = (GameObject)Instantiate( GameModes[i] );
 				}
-				GameModes[i] = Find;
+				GameModes[i] = pModeObject;
 			}
 		}
 
 		if(	FirstUse != null )
 		{
-			GameObject FindFirstUse = (GameObject)GameObject.Find( FirstUse.name );
-			if( FindFirstUse == null )
+			GameObject pFirstUse = GameObject.Find( FirstUse.name );
+			if( pFirstUse == null )
 			{
-				FindFirstUse = (GameObject)Instantiate( FirstUse );
+				pFirstUse = (GameObject)Instantiate( FirstUse );
 			}
-			FirstUse = FindFirstUse;
+			FirstUse = pFirstUse;
 		}
 
 		if(GameModes[(int)MODE.MAINGAME])
