@@ -643,7 +643,7 @@ public partial class GameFrame : MonoBehaviour
 	 */
 	public void ReceiveEvent( cnEvent myevent )
 	{
-		arrayCallFunc[(int)myevent.FuncNumber](myevent);
+		arrayCallFunc[myevent.FuncNumber](myevent);
 	}
 
 	void Start()
@@ -804,9 +804,9 @@ public partial class GameFrame : MonoBehaviour
 					if( fNoInputTime > _NoInputTimeOut && bTimeOut == false )
 					{
 						// 로그 아웃 보내기 전에 타임아웃이라는걸 알려야 한다
-						sP_CL2FE_REQ_PC_EXIT rp = new sP_CL2FE_REQ_PC_EXIT();
-						rp.iID	 = mystatus.iID;
-						cnEvent.SendPacket(Marshal.SizeOf(typeof(sP_CL2FE_REQ_PC_EXIT)), (int)EGameToServerLogin.REQ_PC_EXIT, rp);
+						sP_CL2FE_REQ_PC_EXIT pkExitInfo = new sP_CL2FE_REQ_PC_EXIT();
+						pkExitInfo.iID	 = mystatus.iID;
+						cnEvent.SendPacket(Marshal.SizeOf(typeof(sP_CL2FE_REQ_PC_EXIT)), (int)EGameToServerLogin.REQ_PC_EXIT, pkExitInfo);
 						
 						bTimeOut = true;
 
