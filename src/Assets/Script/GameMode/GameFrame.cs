@@ -872,28 +872,28 @@ public partial class GameFrame : MonoBehaviour
 		myani = myuser.GetComponent(typeof(cnAvatarAnimation)) as cnAvatarAnimation;
 	}
 
-	private void EnAbleComponent( GameObject obj, bool bEnable )
+	private void EnAbleComponent( GameObject pTarget, bool bEnable )
 	{
-		Component[] mycomponents = obj.GetComponents(typeof(Behaviour));
-		foreach( Behaviour component in mycomponents )
+		Component[] mycomponents = pTarget.GetComponents(typeof(Behaviour));
+		foreach( Behaviour pBehaviour in mycomponents )
 		{
-			component.enabled = bEnable;
+			pBehaviour.enabled = bEnable;
 		}
-		mycomponents = obj.GetComponents(typeof(Renderer));
-		foreach( Renderer component in mycomponents )
+		mycomponents = pTarget.GetComponents(typeof(Renderer));
+		foreach( Renderer pRenderer in mycomponents )
 		{
-			component.enabled = bEnable;
+			pRenderer.enabled = bEnable;
 		}
 	}
 
-	private void ActiveObjects( GameObject obj, bool bFlag )
+	private void ActiveObjects( GameObject pTarget, bool bActive )
 	{
-		EnAbleComponent(obj,bFlag);
-		Transform child = obj.transform;
+		EnAbleComponent(pTarget,bActive);
+		Transform pParent = pTarget.transform;
 
-		for(int i=0; i<child.GetChildCount(); ++i)
+		for(int i=0; i<pParent.GetChildCount(); ++i)
 		{
-			ActiveObjects(child.GetChild(i).gameObject,bFlag);
+			ActiveObjects(pParent.GetChild(i).gameObject,bActive);
 		}
 	}
 }
