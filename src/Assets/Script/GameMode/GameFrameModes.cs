@@ -129,10 +129,10 @@ public partial class GameFrame : MonoBehaviour
 				cnPlayerCamera comCamera = Camera.main.GetComponent(typeof(cnPlayerCamera)) as cnPlayerCamera;
 				comCamera.EndSubTarget();
 				
-				cnEvent event1 = new cnEvent((int)SceneStorageRoot.Scenes.NPCCollision, (int)NpcCollisionScript.ECallFunc.SetShadow);
-				event1[0] = false;
+				cnEvent pEvent = new cnEvent((int)SceneStorageRoot.Scenes.NPCCollision, (int)NpcCollisionScript.ECallFunc.SetShadow);
+				pEvent[0] = false;
 				
-				cnEvent.SendEvent(event1);
+				cnEvent.SendEvent(pEvent);
 			}
 		}
 		
@@ -246,8 +246,8 @@ public partial class GameFrame : MonoBehaviour
 	{
 		if(!Application.isEditor)
 		{
-			cnEvent event1 = new cnEvent((int)SceneStorageRoot.Scenes.UIInterface, (int)UIInterfaceScript.ECallFunc.ShowMessageBoxState);
-			cnEvent.SendEvent(event1);
+			cnEvent pEvent = new cnEvent((int)SceneStorageRoot.Scenes.UIInterface, (int)UIInterfaceScript.ECallFunc.ShowMessageBoxState);
+			cnEvent.SendEvent(pEvent);
 			
 			WorldDataContainer.SkipUpdate(true);
 			bSaveResolution = false;
@@ -294,10 +294,10 @@ public partial class GameFrame : MonoBehaviour
 	{
 		if((CurrentMode == GameModes[(int)SceneStorageRoot.Scenes.WorldMap]) || (LinkGameMode == GameModes[(int)SceneStorageRoot.Scenes.WorldMap]))
 		{
-			cnEvent event1 = new cnEvent((int)SceneStorageRoot.Scenes.UIInterface, (int)UIInterfaceScript.ECallFunc.CloseElement);
-			event1[0] = (int)SceneStorageRoot.Scenes.WorldMap;
+			cnEvent pEvent = new cnEvent((int)SceneStorageRoot.Scenes.UIInterface, (int)UIInterfaceScript.ECallFunc.CloseElement);
+			pEvent[0] = (int)SceneStorageRoot.Scenes.WorldMap;
 			
-			cnEvent.SendEvent(event1);
+			cnEvent.SendEvent(pEvent);
 		}
 	}
 	
