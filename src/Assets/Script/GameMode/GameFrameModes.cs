@@ -211,7 +211,7 @@ public partial class GameFrame : MonoBehaviour
 			
 			pkCombatInfo.iPC_ID = mystatus.iID;
 			
-			cnEvent.SendPacket( System.Runtime.InteropServices.Marshal.SizeOf(pkCombatInfo), (int)PACKETID.ClientPCPacketID.P_CL2FE_REQ_PC_COMBAT_BEGIN, pkCombatInfo );
+			cnEvent.SendPacket( Marshal.SizeOf(pkCombatInfo), (int)PACKETID.ClientPCPacketID.P_CL2FE_REQ_PC_COMBAT_BEGIN, pkCombatInfo );
 		}
 		
 		GameCondition.SetGameCondition( eCondition.eC_Combat, true, new ConditionDelegate( EndCombatMode ), new System.Object[]{ Time.time } );
@@ -232,7 +232,7 @@ public partial class GameFrame : MonoBehaviour
 				
 				pkCombatInfo.iPC_ID = mystatus.iID;
 				
-				cnEvent.SendPacket( System.Runtime.InteropServices.Marshal.SizeOf(pkCombatInfo), (int)PACKETID.ClientPCPacketID.P_CL2FE_REQ_PC_COMBAT_END, pkCombatInfo );
+				cnEvent.SendPacket( Marshal.SizeOf(pkCombatInfo), (int)PACKETID.ClientPCPacketID.P_CL2FE_REQ_PC_COMBAT_END, pkCombatInfo );
 				
 				return 1;
 			}
