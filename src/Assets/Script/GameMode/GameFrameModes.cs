@@ -180,15 +180,15 @@ public partial class GameFrame : MonoBehaviour
 	
 	void SendToMode(cnEvent myevent)
 	{
-		int index = (int)myevent[0];
+		int iMode = (int)myevent[0];
 		
-		if(GameModes[index])
+		if(GameModes[iMode])
 		{
 			myevent.ValueList.RemoveAt(0);
 			
-			if( arrayModeCallFunc[index] != null )
+			if( arrayModeCallFunc[iMode] != null )
 			{
-				arrayModeCallFunc[index](myevent);
+				arrayModeCallFunc[iMode](myevent);
 			}
 		}
 	}
