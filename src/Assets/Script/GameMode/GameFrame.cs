@@ -485,8 +485,8 @@ public partial class GameFrame : MonoBehaviour
 			yield break;
 		}
 
-		byte[] tmpdata = null;
-		byte[] tmpdata2 = null;
+		byte[] arrPostData = null;
+		byte[] arrLocalState = null;
 
 		string localpath = AssetLoader.APP_DIRECTORY + "/" + "local.txt";
 		localpath = localpath.Replace("\\", "/");
@@ -501,7 +501,7 @@ public partial class GameFrame : MonoBehaviour
 			{
 				++i;
 
-				if (RequestHttpComm.RestClients[(int)flag_send_type.send_localtext].SendRequest(localpath, tmpdata, out www3))
+				if (RequestHttpComm.RestClients[(int)flag_send_type.send_localtext].SendRequest(localpath, arrPostData, out www3))
 				{
 					while (www3.isDone == false)
 						yield return null;
@@ -533,9 +533,9 @@ public partial class GameFrame : MonoBehaviour
 			if (www3 != null)
 			{
 				if (AssetLoader.DxnVersion == 3)
-					DongLoader.Decrypt(www3.data, 0, out tmpdata2);
+					DongLoader.Decrypt(www3.data, 0, out arrLocalState);
 				else
-					tmpdata2 = www3.data;
+					arrLocalState = www3.data;
 			}
 			else
 			{
@@ -557,34 +557,34 @@ public partial class GameFrame : MonoBehaviour
 					StreamReader sr = new StreamReader(localpath);
 					version = sr.ReadLine();
 					sr.Close();
-					tmpdata2 = new byte[version.Length];
+					arrLocalState = new byte[version.Length];
 					for (int i = 0; i < version.Length; ++i)
-						tmpdata2[i] = (byte)version[i];
+						arrLocalState[i] = (byte)version[i];
 				}
 				catch (System.Exception e)
 				{
 					Debug.LogWarning(e.Message);
-					tmpdata2 = new byte[5];				//5byte
-					tmpdata2[0] = (byte)'1';            //   1
-					tmpdata2[1] = (byte)'.';            //	 1
-					tmpdata2[2] = (byte)'1';            //   1
-					tmpdata2[3] = (byte)'.';            //   1
-					tmpdata2[4] = (byte)'1';            //   1
+					arrLocalState = new byte[5];				//5byte
+					arrLocalState[0] = (byte)'1';            //   1
+					arrLocalState[1] = (byte)'.';            //	 1
+					arrLocalState[2] = (byte)'1';            //   1
+					arrLocalState[3] = (byte)'.';            //   1
+					arrLocalState[4] = (byte)'1';            //   1
 				}
 			}
 			else
 			{
 				version = localized.ParseEditModeVersion().ToString();
-				tmpdata2 = new byte[version.Length];
+				arrLocalState = new byte[version.Length];
 				for (int i = 0; i < version.Length; ++i)
-					tmpdata2[i] = (byte)version[i];
+					arrLocalState[i] = (byte)version[i];
 			}
 		}
 
 		if (AssetLoader.DxnVersion == 3)		// Thread 로 만듬
-			CryptoDataParser.ParseLocalTextSetSereverStateV3(tmpdata2);
+			CryptoDataParser.ParseLocalTextSetSereverStateV3(arrLocalState);
 		else
-			CryptoDataParser.ParseLocalTextSetSereverStateV2(tmpdata2);
+			CryptoDataParser.ParseLocalTextSetSereverStateV2(arrLocalState);
 
 		bSetLocalState = true;
 		yield return null;
