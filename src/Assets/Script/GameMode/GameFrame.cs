@@ -613,13 +613,13 @@ public partial class GameFrame : MonoBehaviour
 
 		WWW www = new WWW(localpath);
 
-		int www_loop = 0;
+		int iRetry = 0;
 		while (www.error != null)
 		{
-			www_loop++;
+			iRetry++;
 			www = new WWW(localpath);
 
-			if (www_loop > 5)
+			if (iRetry > 5)
 			{
 				break;
 			}
