@@ -231,23 +231,23 @@ public partial class GameFrame : MonoBehaviour
 		{
 			if(	GameModes[i] != null )
 			{
-				GameObject Find = (GameObject)GameObject.Find(GameModes[i].name);
-				if( Find == null )
+				GameObject pModeObject = GameObject.Find(GameModes[i].name);
+				if( pModeObject == null )
 				{
-					Find = (GameObject)Instantiate( GameModes[i] );
+					pModeObject = (GameObject)Instantiate( GameModes[i] );
 				}
-				GameModes[i] = Find;
+				GameModes[i] = pModeObject;
 			}
 		}
 
 		if(	FirstUse != null )
 		{
-			GameObject FindFirstUse = (GameObject)GameObject.Find( FirstUse.name );
-			if( FindFirstUse == null )
+			GameObject pFirstUse = GameObject.Find( FirstUse.name );
+			if( pFirstUse == null )
 			{
-				FindFirstUse = (GameObject)Instantiate( FirstUse );
+				pFirstUse = (GameObject)Instantiate( FirstUse );
 			}
-			FirstUse = FindFirstUse;
+			FirstUse = pFirstUse;
 		}
 
 		if(GameModes[(int)MODE.MAINGAME])
@@ -485,8 +485,8 @@ public partial class GameFrame : MonoBehaviour
 			yield break;
 		}
 
-		byte[] tmpdata = null;
-		byte[] tmpdata2 = null;
+		byte[] arrPostData = null;
+		byte[] arrLocalState = null;
 
 		string localpath = AssetLoader.APP_DIRECTORY + "/" + "local.txt";
 		localpath = localpath.Replace("\\", "/");
@@ -501,7 +501,7 @@ public partial class GameFrame : MonoBehaviour
 			{
 				++i;
 
-				if (RequestHttpComm.RestClients[(int)flag_send_type.send_localtext].SendRequest(localpath, tmpdata, out www3))
+				if (RequestHttpComm.RestClients[(int)flag_send_type.send_localtext].SendRequest(localpath, arrPostData, out www3))
 				{
 					while (www3.isDone == false)
 						yield return null;
@@ -533,9 +533,9 @@ public partial class GameFrame : MonoBehaviour
 			if (www3 != null)
 			{
 				if (AssetLoader.DxnVersion == 3)
-					DongLoader.Decrypt(www3.data, 0, out tmpdata2);
+					DongLoader.Decrypt(www3.data, 0, out arrLocalState);
 				else
-					tmpdata2 = www3.data;
+					arrLocalState = www3.data;
 			}
 			else
 			{
@@ -557,34 +557,34 @@ public partial class GameFrame : MonoBehaviour
 					StreamReader sr = new StreamReader(localpath);
 					version = sr.ReadLine();
 					sr.Close();
-					tmpdata2 = new byte[version.Length];
+					arrLocalState = new byte[version.Length];
 					for (int i = 0; i < version.Length; ++i)
-						tmpdata2[i] = (byte)version[i];
+						arrLocalState[i] = (byte)version[i];
 				}
 				catch (System.Exception e)
 				{
 					Debug.LogWarning(e.Message);
-					tmpdata2 = new byte[5];				//5byte
-					tmpdata2[0] = (byte)'1';            //   1
-					tmpdata2[1] = (byte)'.';            //	 1
-					tmpdata2[2] = (byte)'1';            //   1
-					tmpdata2[3] = (byte)'.';            //   1
-					tmpdata2[4] = (byte)'1';            //   1
+					arrLocalState = new byte[5];				//5byte
+					arrLocalState[0] = (byte)'1';            //   1
+					arrLocalState[1] = (byte)'.';            //	 1
+					arrLocalState[2] = (byte)'1';            //   1
+					arrLocalState[3] = (byte)'.';            //   1
+					arrLocalState[4] = (byte)'1';            //   1
 				}
 			}
 			else
 			{
 				version = localized.ParseEditModeVersion().ToString();
-				tmpdata2 = new byte[version.Length];
+				arrLocalState = new byte[version.Length];
 				for (int i = 0; i < version.Length; ++i)
-					tmpdata2[i] = (byte)version[i];
+					arrLocalState[i] = (byte)version[i];
 			}
 		}
 
 		if (AssetLoader.DxnVersion == 3)		// Thread 로 만듬
-			CryptoDataParser.ParseLocalTextSetSereverStateV3(tmpdata2);
+			CryptoDataParser.ParseLocalTextSetSereverStateV3(arrLocalState);
 		else
-			CryptoDataParser.ParseLocalTextSetSereverStateV2(tmpdata2);
+			CryptoDataParser.ParseLocalTextSetSereverStateV2(arrLocalState);
 
 		bSetLocalState = true;
 		yield return null;
@@ -613,13 +613,13 @@ public partial class GameFrame : MonoBehaviour
 
 		WWW www = new WWW(localpath);
 
-		int www_loop = 0;
+		int iRetry = 0;
 		while (www.error != null)
 		{
-			www_loop++;
+			iRetry++;
 			www = new WWW(localpath);
 
-			if (www_loop > 5)
+			if (iRetry > 5)
 			{
 				break;
 			}
@@ -643,7 +643,7 @@ public partial class GameFrame : MonoBehaviour
 	 */
 	public void ReceiveEvent( cnEvent myevent )
 	{
-		arrayCallFunc[(int)myevent.FuncNumber](myevent);
+		arrayCallFunc[myevent.FuncNumber](myevent);
 	}
 
 	void Start()
@@ -804,9 +804,9 @@ public partial class GameFrame : MonoBehaviour
 					if( fNoInputTime > _NoInputTimeOut && bTimeOut == false )
 					{
 						// 로그 아웃 보내기 전에 타임아웃이라는걸 알려야 한다
-						sP_CL2FE_REQ_PC_EXIT rp = new sP_CL2FE_REQ_PC_EXIT();
-						rp.iID	 = mystatus.iID;
-						cnEvent.SendPacket(Marshal.SizeOf(typeof(sP_CL2FE_REQ_PC_EXIT)), (int)EGameToServerLogin.REQ_PC_EXIT, rp);
+						sP_CL2FE_REQ_PC_EXIT pkExitInfo = new sP_CL2FE_REQ_PC_EXIT();
+						pkExitInfo.iID	 = mystatus.iID;
+						cnEvent.SendPacket(Marshal.SizeOf(typeof(sP_CL2FE_REQ_PC_EXIT)), (int)EGameToServerLogin.REQ_PC_EXIT, pkExitInfo);
 						
 						bTimeOut = true;
 
@@ -872,28 +872,28 @@ public partial class GameFrame : MonoBehaviour
 		myani = myuser.GetComponent(typeof(cnAvatarAnimation)) as cnAvatarAnimation;
 	}
 
-	private void EnAbleComponent( GameObject obj, bool bEnable )
+	private void EnAbleComponent( GameObject pTarget, bool bEnable )
 	{
-		Component[] mycomponents = obj.GetComponents(typeof(Behaviour));
-		foreach( Behaviour component in mycomponents )
+		Component[] mycomponents = pTarget.GetComponents(typeof(Behaviour));
+		foreach( Behaviour pBehaviour in mycomponents )
 		{
-			component.enabled = bEnable;
+			pBehaviour.enabled = bEnable;
 		}
-		mycomponents = obj.GetComponents(typeof(Renderer));
-		foreach( Renderer component in mycomponents )
+		mycomponents = pTarget.GetComponents(typeof(Renderer));
+		foreach( Renderer pRenderer in mycomponents )
 		{
-			component.enabled = bEnable;
+			pRenderer.enabled = bEnable;
 		}
 	}
 
-	private void ActiveObjects( GameObject obj, bool bFlag )
+	private void ActiveObjects( GameObject pTarget, bool bActive )
 	{
-		EnAbleComponent(obj,bFlag);
-		Transform child = obj.transform;
+		EnAbleComponent(pTarget,bActive);
+		Transform pParent = pTarget.transform;
 
-		for(int i=0; i<child.GetChildCount(); ++i)
+		for(int i=0; i<pParent.GetChildCount(); ++i)
 		{
-			ActiveObjects(child.GetChild(i).gameObject,bFlag);
+			ActiveObjects(pParent.GetChild(i).gameObject,bActive);
 		}
 	}
 }

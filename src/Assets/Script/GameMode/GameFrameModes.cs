@@ -129,10 +129,10 @@ public partial class GameFrame : MonoBehaviour
 				cnPlayerCamera comCamera = Camera.main.GetComponent(typeof(cnPlayerCamera)) as cnPlayerCamera;
 				comCamera.EndSubTarget();
 				
-				cnEvent event1 = new cnEvent((int)SceneStorageRoot.Scenes.NPCCollision, (int)NpcCollisionScript.ECallFunc.SetShadow);
-				event1[0] = false;
+				cnEvent pEvent = new cnEvent((int)SceneStorageRoot.Scenes.NPCCollision, (int)NpcCollisionScript.ECallFunc.SetShadow);
+				pEvent[0] = false;
 				
-				cnEvent.SendEvent(event1);
+				cnEvent.SendEvent(pEvent);
 			}
 		}
 		
@@ -180,15 +180,15 @@ public partial class GameFrame : MonoBehaviour
 	
 	void SendToMode(cnEvent myevent)
 	{
-		int index = (int)myevent[0];
+		int iMode = (int)myevent[0];
 		
-		if(GameModes[index])
+		if(GameModes[iMode])
 		{
 			myevent.ValueList.RemoveAt(0);
 			
-			if( arrayModeCallFunc[index] != null )
+			if( arrayModeCallFunc[iMode] != null )
 			{
-				arrayModeCallFunc[index](myevent);
+				arrayModeCallFunc[iMode](myevent);
 			}
 		}
 	}
@@ -211,7 +211,7 @@ public partial class GameFrame : MonoBehaviour
 			
 			pkCombatInfo.iPC_ID = mystatus.iID;
 			
-			cnEvent.SendPacket( System.Runtime.InteropServices.Marshal.SizeOf(pkCombatInfo), (int)PACKETID.ClientPCPacketID.P_CL2FE_REQ_PC_COMBAT_BEGIN, pkCombatInfo );
+			cnEvent.SendPacket( Marshal.SizeOf(pkCombatInfo), (int)PACKETID.ClientPCPacketID.P_CL2FE_REQ_PC_COMBAT_BEGIN, pkCombatInfo );
 		}
 		
 		GameCondition.SetGameCondition( eCondition.eC_Combat, true, new ConditionDelegate( EndCombatMode ), new System.Object[]{ Time.time } );
@@ -232,7 +232,7 @@ public partial class GameFrame : MonoBehaviour
 				
 				pkCombatInfo.iPC_ID = mystatus.iID;
 				
-				cnEvent.SendPacket( System.Runtime.InteropServices.Marshal.SizeOf(pkCombatInfo), (int)PACKETID.ClientPCPacketID.P_CL2FE_REQ_PC_COMBAT_END, pkCombatInfo );
+				cnEvent.SendPacket( Marshal.SizeOf(pkCombatInfo), (int)PACKETID.ClientPCPacketID.P_CL2FE_REQ_PC_COMBAT_END, pkCombatInfo );
 				
 				return 1;
 			}
@@ -246,8 +246,8 @@ public partial class GameFrame : MonoBehaviour
 	{
 		if(!Application.isEditor)
 		{
-			cnEvent event1 = new cnEvent((int)SceneStorageRoot.Scenes.UIInterface, (int)UIInterfaceScript.ECallFunc.ShowMessageBoxState);
-			cnEvent.SendEvent(event1);
+			cnEvent pEvent = new cnEvent((int)SceneStorageRoot.Scenes.UIInterface, (int)UIInterfaceScript.ECallFunc.ShowMessageBoxState);
+			cnEvent.SendEvent(pEvent);
 			
 			WorldDataContainer.SkipUpdate(true);
 			bSaveResolution = false;
@@ -294,10 +294,10 @@ public partial class GameFrame : MonoBehaviour
 	{
 		if((CurrentMode == GameModes[(int)SceneStorageRoot.Scenes.WorldMap]) || (LinkGameMode == GameModes[(int)SceneStorageRoot.Scenes.WorldMap]))
 		{
-			cnEvent event1 = new cnEvent((int)SceneStorageRoot.Scenes.UIInterface, (int)UIInterfaceScript.ECallFunc.CloseElement);
-			event1[0] = (int)SceneStorageRoot.Scenes.WorldMap;
+			cnEvent pEvent = new cnEvent((int)SceneStorageRoot.Scenes.UIInterface, (int)UIInterfaceScript.ECallFunc.CloseElement);
+			pEvent[0] = (int)SceneStorageRoot.Scenes.WorldMap;
 			
-			cnEvent.SendEvent(event1);
+			cnEvent.SendEvent(pEvent);
 		}
 	}
 	
