@@ -40,9 +40,9 @@ public class cnQuickSlot : MonoBehaviour
 			{
 				return;
 			}
-			cnEvent cnEvent2 = new cnEvent(11, 16);
-			cnEvent2[0] = 0;
-			cnEvent.SendEvent(cnEvent2);
+			cnEvent pEvent = new cnEvent(11, 16);
+			pEvent[0] = 0;
+			cnEvent.SendEvent(pEvent);
 			Logger.Log("UseQuick 1");
 		}
 		else if (Input.GetKeyDown(KeyCode.Alpha6))
@@ -51,9 +51,9 @@ public class cnQuickSlot : MonoBehaviour
 			{
 				return;
 			}
-			cnEvent cnEvent3 = new cnEvent(11, 16);
-			cnEvent3[0] = 1;
-			cnEvent.SendEvent(cnEvent3);
+			cnEvent pEvent = new cnEvent(11, 16);
+			pEvent[0] = 1;
+			cnEvent.SendEvent(pEvent);
 			Logger.Log("UseQuick 2");
 		}
 		else if (Input.GetKeyDown(KeyCode.Alpha7))
@@ -62,9 +62,9 @@ public class cnQuickSlot : MonoBehaviour
 			{
 				return;
 			}
-			cnEvent cnEvent4 = new cnEvent(11, 16);
-			cnEvent4[0] = 2;
-			cnEvent.SendEvent(cnEvent4);
+			cnEvent pEvent = new cnEvent(11, 16);
+			pEvent[0] = 2;
+			cnEvent.SendEvent(pEvent);
 			Logger.Log("UseQuick 3");
 		}
 		else if (Input.GetKeyDown(KeyCode.Alpha8))
@@ -73,9 +73,9 @@ public class cnQuickSlot : MonoBehaviour
 			{
 				return;
 			}
-			cnEvent cnEvent5 = new cnEvent(11, 16);
-			cnEvent5[0] = 3;
-			cnEvent.SendEvent(cnEvent5);
+			cnEvent pEvent = new cnEvent(11, 16);
+			pEvent[0] = 3;
+			cnEvent.SendEvent(pEvent);
 			Logger.Log("UseQuick 4");
 		}
 		else if (Input.GetKeyDown(KeyCode.Alpha9))
@@ -84,34 +84,34 @@ public class cnQuickSlot : MonoBehaviour
 			{
 				return;
 			}
-			cnEvent cnEvent6 = new cnEvent(11, 16);
-			cnEvent6[0] = 4;
-			cnEvent.SendEvent(cnEvent6);
+			cnEvent pEvent = new cnEvent(11, 16);
+			pEvent[0] = 4;
+			cnEvent.SendEvent(pEvent);
 			Logger.Log("UseQuick 5");
 		}
 		else if (Input.GetKeyDown(KeyCode.Alpha0))
 		{
 			if (InventoryManagerScript.QuickItem[5] > 0)
 			{
-				cnEvent cnEvent7 = new cnEvent(11, 16);
-				cnEvent7[0] = 5;
-				cnEvent.SendEvent(cnEvent7);
+				cnEvent pEvent = new cnEvent(11, 16);
+				pEvent[0] = 5;
+				cnEvent.SendEvent(pEvent);
 			}
 		}
 		else if (Input.GetKeyDown(KeyCode.KeypadMinus))
 		{
 			if (InventoryManagerScript.QuickItem[6] > 0)
 			{
-				cnEvent cnEvent8 = new cnEvent(11, 16);
-				cnEvent8[0] = 6;
-				cnEvent.SendEvent(cnEvent8);
+				cnEvent pEvent = new cnEvent(11, 16);
+				pEvent[0] = 6;
+				cnEvent.SendEvent(pEvent);
 			}
 		}
 		else if (Input.GetKeyDown(KeyCode.KeypadEquals) && InventoryManagerScript.QuickItem[7] > 0)
 		{
-			cnEvent cnEvent9 = new cnEvent(11, 16);
-			cnEvent9[0] = 7;
-			cnEvent.SendEvent(cnEvent9);
+			cnEvent pEvent = new cnEvent(11, 16);
+			pEvent[0] = 7;
+			cnEvent.SendEvent(pEvent);
 		}
 	}
 
