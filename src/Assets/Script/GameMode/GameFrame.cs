@@ -494,20 +494,20 @@ public partial class GameFrame : MonoBehaviour
 		// 로컬라이즈 정보 받기
 		if (AssetLoader.UseWWW())
 		{
-			WWW www3 = null;
+			WWW www = null;
 
 			int i = 0;
 			while (true)
 			{
 				++i;
 
-				if (RequestHttpComm.RestClients[(int)flag_send_type.send_localtext].SendRequest(localpath, arrPostData, out www3))
+				if (RequestHttpComm.RestClients[(int)flag_send_type.send_localtext].SendRequest(localpath, arrPostData, out www))
 				{
-					while (www3.isDone == false)
+					while (www.isDone == false)
 						yield return null;
-					if (www3.error != null)
+					if (www.error != null)
 					{
-						Debug.LogError("www3 has error : " + www3.error);
+						Debug.LogError("www3 has error : " + www.error);
 						if (i > MAXTRYCOUNT)
 						{
 							Debug.LogError("Loading : well...!");
@@ -520,7 +520,7 @@ public partial class GameFrame : MonoBehaviour
 				}
 				else
 				{
-					Debug.LogError("www3 has error : " + (www3 == null ? "not sent" : www3.error));
+					Debug.LogError("www3 has error : " + (www == null ? "not sent" : www.error));
 					if (i > MAXTRYCOUNT)
 					{
 						Debug.LogError("Loading : well...!");
@@ -530,12 +530,12 @@ public partial class GameFrame : MonoBehaviour
 				}
 			}
 
-			if (www3 != null)
+			if (www != null)
 			{
 				if (AssetLoader.DxnVersion == 3)
-					DongLoader.Decrypt(www3.data, 0, out arrLocalState);
+					DongLoader.Decrypt(www.data, 0, out arrLocalState);
 				else
-					arrLocalState = www3.data;
+					arrLocalState = www.data;
 			}
 			else
 			{

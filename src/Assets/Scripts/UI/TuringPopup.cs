@@ -52,8 +52,7 @@ public class TuringPopup : BagicPopup
     private void SendUse(int iUseOpt)
     {
         Logger.Log("SendUse slot " + mClickItem.SlotID);
-        var iInvToken = new cnEvent(2, 3, 2);
-        cnEvent.SendEvent(iInvToken, mClickItem.SlotID, iUseOpt);
+        cnEvent.SendEvent(new cnEvent(2, 3, 2), mClickItem.SlotID, iUseOpt);
     }
 
     public TuringPopup()
@@ -260,29 +259,24 @@ public class TuringPopup : BagicPopup
 
             if (mClickItem.ItemType < InventoryManagerScript.sItemType.eItemType_Vehicle)
             {
-                var iToken = new cnEvent(2, 3, 1);
-                cnEvent.SendEvent(iToken, mClickItem.iID, (int)mClickItem.ItemType, 0, mClickItem.iTimeLimit);
+                cnEvent.SendEvent(new cnEvent(2, 3, 1), mClickItem.iID, (int)mClickItem.ItemType, 0, mClickItem.iTimeLimit);
             }
             else if (mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Chest)
             {
-                var iToken2 = new cnEvent(2, 3, 1);
-                cnEvent.SendEvent(iToken2, mClickItem.iID, (int)mClickItem.ItemType, 0, mClickItem.iTimeLimit);
+                cnEvent.SendEvent(new cnEvent(2, 3, 1), mClickItem.iID, (int)mClickItem.ItemType, 0, mClickItem.iTimeLimit);
             }
             else
             {
-                var iToken3 = new cnEvent(2, 3, 1);
-                cnEvent.SendEvent(iToken3, mClickItem.iID, (int)mClickItem.ItemType, 0, mClickItem.iTimeLimit);
+                cnEvent.SendEvent(new cnEvent(2, 3, 1), mClickItem.iID, (int)mClickItem.ItemType, 0, mClickItem.iTimeLimit);
             }
         }
         else if (mClickItem.ItemType < InventoryManagerScript.sItemType.eItemType_Vehicle && mClickItem.ItemType == InventoryManagerScript.sItemType.eItemType_Vehicle)
         {
-            var iToken4 = new cnEvent(2, 3, 3);
-            cnEvent.SendEvent(iToken4, mClickItem.SlotID + 1, mClickItem.iID, (int)mClickItem.ItemType, mClickItem.iOpt);
+            cnEvent.SendEvent(new cnEvent(2, 3, 3), mClickItem.SlotID + 1, mClickItem.iID, (int)mClickItem.ItemType, mClickItem.iOpt);
         }
         else
         {
-            var iToken5 = new cnEvent(2, 3, 3);
-            cnEvent.SendEvent(iToken5, mClickItem.SlotID + 1, mClickItem.iID, (int)mClickItem.ItemType, mClickItem.iOpt);
+            cnEvent.SendEvent(new cnEvent(2, 3, 3), mClickItem.SlotID + 1, mClickItem.iID, (int)mClickItem.ItemType, mClickItem.iOpt);
         }
     }
 
